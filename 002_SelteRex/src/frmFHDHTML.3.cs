@@ -8,7 +8,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using AddinExpress.OL;
-using ralvatix;
+using bs365;
 using LORDEVOCommonCodes;
 using Microsoft.CSharp.RuntimeBinder;
 using Microsoft.Office.Interop.Outlook;

@@ -3,7 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using ralvatix;
+using bs365;
 using System.Runtime.InteropServices;
 using System.Data;
 using Exception = System.Exception;

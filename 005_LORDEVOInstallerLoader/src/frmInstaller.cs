@@ -3,7 +3,7 @@ using System.Configuration;
 using System.Diagnostics;
 using System.Windows.Forms;
 using LORDEVOCommonCodes;
-using ralvatix;
+using ralvatix = bs365;
 using Microsoft.Win32;
 using System.Reflection;
 

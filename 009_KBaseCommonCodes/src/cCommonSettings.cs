@@ -36,6 +36,7 @@ namespace KBaseCommonCodes
         public string ProxyPort { get; set; }
         public int ProxyUseIE { get; set; }
         public ProxyEnabled ProxyStatus { get; set; }
+        [ScriptIgnore] public cCommonFunctions.RegStatus objRegStatus;
 
        
 

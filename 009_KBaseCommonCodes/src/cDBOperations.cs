@@ -101,9 +101,9 @@ namespace KBaseCommonCodes
                     OleDbCon1.ConnectionString = _connectionString;
                     System.Data.OleDb.OleDbDataAdapter OleDbAdapter = null;
                     string strSql = "Select * from tblArticles where ArticleID = " + objArticles.ArticleID;
-                    // The adapter is returned through the out parameter and bound to OleDbCon1, so
+                    // The adapter is returned through the ref parameter and bound to OleDbCon1, so
                     // Update must run before the using block disposes the connection.
-                    System.Data.DataTable objTable = objDatabase.GetAddUpdateDataTable(strSql, out OleDbAdapter, OleDbCon1);
+                    System.Data.DataTable objTable = objDatabase.GetAddUpdateDataTable(strSql, ref OleDbAdapter, OleDbCon1);
                     System.Data.DataRow objRow;
                     bool bAdd = false;
                     // No row for this ID means insert. IDs that do not exist, such as an unsaved
@@ -286,7 +286,7 @@ namespace KBaseCommonCodes
                     // The ID is converted to a number before it is put into the query, so it is
                     // not quoted.
                     string strSql = "Select * from tblTypes where TypeID = " + Convert.ToInt64(objTypes.TypeID);
-                    System.Data.DataTable objTable = objDatabase.GetAddUpdateDataTable(strSql, out OleDbAdapter, OleDbCon1);
+                    System.Data.DataTable objTable = objDatabase.GetAddUpdateDataTable(strSql, ref OleDbAdapter, OleDbCon1);
                     System.Data.DataRow objRow;
                     bool bAdd = false;
                     if (objTable.Rows.Count == 0)
@@ -345,7 +345,7 @@ namespace KBaseCommonCodes
                     OleDbCon1.ConnectionString = _connectionString;
                     System.Data.OleDb.OleDbDataAdapter OleDbAdapter = null;
                     string strSql = "Select * from tblCategories where CategoryID = " + Convert.ToInt64(objCategory.CategoryID);
-                    System.Data.DataTable objTable = objDatabase.GetAddUpdateDataTable(strSql, out OleDbAdapter, OleDbCon1);
+                    System.Data.DataTable objTable = objDatabase.GetAddUpdateDataTable(strSql, ref OleDbAdapter, OleDbCon1);
                     System.Data.DataRow objRow;
                     bool bAdd = false;
                     if (objTable.Rows.Count == 0)

@@ -1,6 +1,5 @@
 using System;
 using System.Web.Script.Serialization;
-using SyvaNia.SP2010;
 
 namespace SyvaNia
 {
