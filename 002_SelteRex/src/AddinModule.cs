@@ -4094,6 +4094,7 @@ namespace SelteRex
             {
                 if (ValidateKanbanView())
                 {
+                    SyvaNia.RENTERAStatic.setLangObject();
                     if (objHTMLView == null)
                     {
                         objHTMLView = new Forms.frmHTMLViews(this);

@@ -1,5 +1,3 @@
-using Extensibility;
-using RENTERAOutLookCommonCode;
 using Microsoft.Win32;
 using System;
 using System.Runtime.InteropServices;

@@ -109,7 +109,7 @@ namespace SelteRex
             if (!cCommonFunctions.LogAndCheck("GetTaskJsonFromJS", "SelteRex.frmKanbanView")) return false;
             try
             {
-                cCommonFunctions.RegStatus RS = RENTERAStatic.objRENTERASettings.RegS;
+                cCommonFunctions.RegStatus RS = RENTERAStatic.objRENTERASettings.RegOLS;
                 // Only these two statuses count as expired. Any other status, or an error while
                 // reading it, counts as not expired.
                 if (RS == cCommonFunctions.RegStatus.RegExpiredorNotValid || RS == cCommonFunctions.RegStatus.ExperationPeriodended)

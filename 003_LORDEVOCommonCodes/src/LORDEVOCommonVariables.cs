@@ -37,7 +37,7 @@ namespace LORDEVOCommonCodes
             try
             {
                 //Call the method to go and get the FAQ values from the LORDEVO database.
-                cDataLayer.GetAllFAQ();
+                cCommonVariables.objDataLayer.GetAllFAQ();
                 // FromDatabase reorders the shared settings instance's list, not this instance's
                 // DicList, so it has effect only when called on that shared object or when
                 // GetAllFAQ fills it.

@@ -317,6 +317,16 @@ namespace LORDEVOCommonCodes
             ShowWeb = 3,
             ReloadTicket = 4,
             ReloadSettings = 5,
+            // Other names the parts use for the same callbacks.
+            HideButton = 0,
+            ShowButton = 1,
+            DisableOnlineTicketButton = 2,
+            RegistrationUpdateNotNeeded = 2,
+            EnableOnlineTicketButton = 3,
+            RegistrationUpdateNeeded = 3,
+            RefereshReadingPane = 4,
+            ReloadLoadSettings = 5,
+            cfcSelectedItem = 6,
         }
         public static void CreateLORDEVOClientCallBack(LORDEVOClientCallBack ClientCommand, string strEntryID = "")
         {
@@ -631,7 +641,14 @@ namespace LORDEVOCommonCodes
             STATUS = 1,
             CALLERCATEGORY = 2,
             RESPONSIBLE = 3,
-            OpenTicket = 4
+            OpenTicket = 4,
+            // Other names the parts use for the same messages.
+            IncidentType = 0,
+            TicketCloseConfirmation = 1,
+            Category = 2,
+            AssignResponsibility = 3,
+            TicketOpenConfirmation = 4,
+            NewFreshDeskPlus = 4
         }
 
         /// <summary>
@@ -1343,7 +1360,7 @@ namespace LORDEVOCommonCodes
         /// queued, and false only when the item's ID cannot be read or an exception occurs.
         /// </summary>
         public static bool CreateTicketSyncSaveCallBack(LORDEVOSynchSendMessage Action, ref Outlook._PostItem ObjPost
-            , bool blnNewTicket, bool isKanbanBoardUpdate = false)
+            , bool blnNewTicket = false, bool isKanbanBoardUpdate = false)
         {
             if (!cCommonFunctions.LogAndCheck("CreateTicketSyncSaveCallBack", "LORDEVOCommonCodes.cCommonVariables")) return false;
             try
@@ -1428,7 +1445,61 @@ namespace LORDEVOCommonCodes
             ShowRegistration = 137,
             CreateTicket = 138,
             OpenTicket = 139,
-            StopLORDEVOSync = 140            
+            StopLORDEVOSync = 140,
+            // Other names the add-in, the settings program and the sync program use for the same
+            // messages (the number is what travels between them).
+            ShowConfiguration = 110,
+            LORDEVOSettings = 110,
+            ShowStatisitics = 111,
+            CallExcelReport = 111,
+            ShowSearchClosedTickesScreen = 112,
+            SearchClosedTickets = 112,
+            delete = 113,
+            DeleteLORDEVOTicketOutlookItem = 113,
+            CopySelectedTicket = 114,
+            ShowPrintMutipleTicketForm = 115,
+            PrintMultiplieTickets = 115,
+            ShowGetOnlineTicketForm = 116,
+            GetOnlineTickets = 116,
+            ShowMassEmailForm = 117,
+            ShowSearchTicketForm = 119,
+            GetOpenTickets = 119,
+            SAVE = 120,
+            save = 120,
+            SaveTicketFromRENTERABoard = 120,
+            LORDEVOSynchCloseTicket = 122,
+            LORDEVOSaveJSOnSettings = 124,
+            StartCompareFilesintoLORDEVORoot = 124,
+            GetKbaseFolder = 125,
+            GetRecipientEmailAddress = 126,
+            PickLiveMonitorFolders = 127,
+            SynchSendMessageClient = 127,
+            ShowMaintenance = 128,
+            Maintenance = 128,
+            UpdateChangedSettings = 129,
+            ChangedSetting = 129,
+            ReturnGetKBaseFolderPath = 130,
+            LORDEVOSynchSENDMAILCALLER = 131,
+            LORDEVOSynchSENDMAILRESPONSIBLE = 132,
+            LORDEVOSynchFAQREPLY = 133,
+            LORDEVOSynchFORWARD = 134,
+            LORDEVOSynchPRINTTICKET = 135,
+            Registration = 136,
+            SettingsLoad = 136,
+            RegistrationShareForm = 137,
+            SettingsLoad_True = 137,
+            CreateTicketFromSelected = 138,
+            SaveOpenTicketsAndClose = 140,
+            // Messages of their own.
+            SAVECLOSE = 141,
+            LORDEVOMoveItemBackandForth = 142,
+            SearchTicket = 143,
+            ReturnSearchTicket = 144,
+            ParkTicket = 145,
+            ReminderMessageDissmissed = 146,
+            ReminderMessageNew = 147,
+            ReminderMessageParked = 148,
+            ReminderMessageReminder = 149
         }
 
         public enum PropertyDataType
@@ -1436,7 +1507,26 @@ namespace LORDEVOCommonCodes
             dtString = 0,
             dtInteger = 1,
             dtBoolean = 2,
-            dtDate = 3
+            dtDate = 3,
+            // Other names the parts use for the same types (pdtText: its callers read whole
+            // numbers through it; EncryptedBinary: its caller reads the ticket template text).
+            String = 0,
+            Str = 0,
+            StringType = 0,
+            Text = 0,
+            pdtString = 0,
+            EncryptedBinary = 0,
+            Integer = 1,
+            Int = 1,
+            IntType = 1,
+            IntegerType = 1,
+            Number = 1,
+            Num = 1,
+            pdtInteger = 1,
+            pdtText = 1,
+            Boolean = 2,
+            pdtBoolean = 2,
+            DateTime = 3
         }
 
         public static bool MakeTicketUnRead = false;
@@ -2119,7 +2209,12 @@ namespace LORDEVOCommonCodes
             smtIncoming = 0,
             smtUserAdded = 1,
             smtOriginalMessage = 2,
-            smtOutgoing = 3
+            smtOutgoing = 3,
+            // Other names the sync program uses for the same types.
+            incomingMail = 0,
+            ReceivedFromCustomer = 0,
+            OriginalEmail = 2,
+            SentToCustomer = 3
         }
         public enum AttachmentType
         {

@@ -146,7 +146,7 @@ namespace LORDEVOCommonCodes
     /// gives a default: template HTML or null for strings, false, 0, or the current time. The
     /// result is null when the check fails or an error occurs.
     /// </summary>
-    public object GetValue(string PropName, cCommonVariables.PropertyDataType DataType)
+    public dynamic GetValue(string PropName, cCommonVariables.PropertyDataType DataType = cCommonVariables.PropertyDataType.dtBoolean)
     {
 
       string sTemp = null;

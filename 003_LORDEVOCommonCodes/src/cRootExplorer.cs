@@ -8,7 +8,7 @@ namespace LORDEVOCommonCodes
     using System.IO;
     using System.Runtime.CompilerServices;
 
-    public class cRootExplorer
+    public partial class cRootExplorer
     {
         private Items oisLORDEVOSentItems;
         private Items oisSharedSentFolder;

@@ -884,7 +884,7 @@ namespace LORDEVOCommonCodes
             }
         }
 
-        public string ToHTML(cCommonVariables.enOutput OutputOption, String strAdditionalContent)
+        public string ToHTML(cCommonVariables.enOutput OutputOption, String strAdditionalContent = "")
         {
             if (!cCommonFunctions.LogAndCheck("ToHTML", "FHDcommonCodes.cticket", "" , "")) return "";
             try

@@ -24,7 +24,7 @@ namespace LORDEVOCommonCodes
         /// is set even when no upgrade is needed. Every failure is logged and swallowed, leaving
         /// IsUpgrade false.
         /// </summary>
-        public void CheckUpgrade(out bool IsUpgrade, out string CurrentUpdateVersion)
+        public void CheckUpgrade(ref bool IsUpgrade, ref string CurrentUpdateVersion)
         {
             IsUpgrade = false;
             CurrentUpdateVersion = "";

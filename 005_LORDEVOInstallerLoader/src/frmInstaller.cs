@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Windows.Forms;
 using LORDEVOCommonCodes;
 using ralvatix = bs365;
+using bs365;
 using Microsoft.Win32;
 using System.Reflection;
 

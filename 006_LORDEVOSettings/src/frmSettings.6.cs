@@ -147,7 +147,7 @@ namespace LORDEVOSettings
 			if (!cCommonFunctions.LogAndCheck("btnReset_Click", "LORDEVOSettings.frmSettings", "", "")) return;
 			try
 			{
-				
+				ResetKBaseFolder();
 			}
 			catch (Exception exc)
 			{
@@ -198,7 +198,7 @@ namespace LORDEVOSettings
 			if (!cCommonFunctions.LogAndCheck("btnbrowse_Click", "LORDEVOSettings.frmSettings", "", "")) return;
 			try
 			{
-				
+				PickKBaseFolder();
 			
 			}
 			catch (Exception exc)

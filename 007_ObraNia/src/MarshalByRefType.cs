@@ -9,7 +9,6 @@ using System.Threading;
 using System.Security.Cryptography;
 using ObraNia.Properties;
 using System.Security.Cryptography.X509Certificates;
-using LORDEVO_UP.DBOperation;
 using System.Web.Script.Serialization;
 using LORDEVOCommonCodes;
 

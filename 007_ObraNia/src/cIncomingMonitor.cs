@@ -10,7 +10,7 @@ namespace ObraNia
     /// <summary>
     /// Monitors incoming E-mails for particular folder
     /// </summary>
-    public class cIncomingMonitor
+    public partial class cIncomingMonitor
     {
         private Items ouiItems;
         private cCreateTicket objTickerCreator;

@@ -58,6 +58,7 @@ namespace SyvaNia
             Home,
             ExampleData,
             Welcome,
+            index = Home,
         }
 
         public enum SyncType

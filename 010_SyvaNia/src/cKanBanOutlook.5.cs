@@ -39,7 +39,7 @@ namespace SyvaNia
                 objTaskProperty.Createdby = RENTERAStatic.GetCurrentUser();
                 objTaskProperty.DateCompleted = objOLTask.DateCompleted;
                 objTaskProperty.IsDeleted = false;
-                objTaskProperty.Priority = RENTERAStatic.GetKTMHTMLPeriortyID((int)objOLTask.Importance);
+                objTaskProperty.Priority = RENTERAStatic.GetKTMHTMLPeriortyID(objOLTask.Importance);
                 objTaskProperty.StartDate = objOLTask.StartDate;
                 objTaskProperty.DueDate = objOLTask.DueDate;
                 string aSubject = objOLTask.Subject;

@@ -124,19 +124,15 @@ namespace bs365
 
         /// <summary>
         /// Adds a column to the table begun. intSize is the length of a text column (255 when 0);
-        /// blnAllowNull false makes the column required (a Yes/No column never holds null);
+        /// blnAllowZeroLength is Access's "allow zero length" of a text column: the callers write
+        /// empty values into columns created either way, so no column is made required;
         /// blnMemo makes a text column a memo.
         /// </summary>
-        public void CreateColumn(string strColumnName, string strCaption, cCommonFunctions.MSAccessDatabaseType objType, int intSize, bool blnAllowNull, bool blnMemo = false)
+        public void CreateColumn(string strColumnName, string strCaption, cCommonFunctions.MSAccessDatabaseType objType, int intSize, bool blnAllowZeroLength, bool blnMemo = false)
         {
             if (!cCommonFunctions.LogAndCheck("CreateColumn", "bs365.cCreateAccessDataBase", "", strColumnName)) return;
 
-            string strDefinition = "[" + strColumnName + "] " + cCommonFunctions.GetAccessColumnType(objType, intSize, blnMemo);
-            if (!blnAllowNull && objType != cCommonFunctions.MSAccessDatabaseType.dbBoolean)
-            {
-                strDefinition += " NOT NULL";
-            }
-            AddDefinition(strDefinition);
+            AddDefinition("[" + strColumnName + "] " + cCommonFunctions.GetAccessColumnType(objType, intSize, blnMemo));
         }
 
         /// <summary>

@@ -50,6 +50,7 @@ namespace bs365.SharingOptions
             this.txtUserName = new System.Windows.Forms.TextBox();
             this.lblPassword = new System.Windows.Forms.Label();
             this.txtPassword = new System.Windows.Forms.TextBox();
+            this.chkLoadExampleData = new System.Windows.Forms.CheckBox();
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             ((System.ComponentModel.ISupportInitialize)(this.picLogo)).BeginInit();
@@ -253,13 +254,22 @@ namespace bs365.SharingOptions
             this.txtPassword.Size = new System.Drawing.Size(386, 20);
             this.txtPassword.TabIndex = 21;
             // 
+            // chkLoadExampleData
+            // 
+            this.chkLoadExampleData.Location = new System.Drawing.Point(12, 513);
+            this.chkLoadExampleData.Name = "chkLoadExampleData";
+            this.chkLoadExampleData.Size = new System.Drawing.Size(360, 22);
+            this.chkLoadExampleData.TabIndex = 22;
+            this.chkLoadExampleData.Text = "LNGLOADEXAMPLEDATA";
+            this.chkLoadExampleData.UseVisualStyleBackColor = true;
+            // 
             // btnOK
             // 
             this.btnOK.UseVisualStyleBackColor = true;
             this.btnOK.Location = new System.Drawing.Point(386, 512);
             this.btnOK.Name = "btnOK";
             this.btnOK.Size = new System.Drawing.Size(75, 25);
-            this.btnOK.TabIndex = 22;
+            this.btnOK.TabIndex = 23;
             this.btnOK.Text = "LNGOK";
             this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
             // 
@@ -269,7 +279,7 @@ namespace bs365.SharingOptions
             this.btnCancel.Location = new System.Drawing.Point(467, 512);
             this.btnCancel.Name = "btnCancel";
             this.btnCancel.Size = new System.Drawing.Size(75, 25);
-            this.btnCancel.TabIndex = 23;
+            this.btnCancel.TabIndex = 24;
             this.btnCancel.Text = "LNGCANCEL";
             this.btnCancel.Click += new System.EventHandler(this.btnCancel_Click);
             // 
@@ -282,6 +292,7 @@ namespace bs365.SharingOptions
             this.ClientSize = new System.Drawing.Size(554, 549);
             this.Controls.Add(this.btnCancel);
             this.Controls.Add(this.btnOK);
+            this.Controls.Add(this.chkLoadExampleData);
             this.Controls.Add(this.pnlSQL);
             this.Controls.Add(this.rbSQLServer);
             this.Controls.Add(this.pnlAccess);
@@ -329,6 +340,7 @@ namespace bs365.SharingOptions
         private System.Windows.Forms.TextBox txtUserName;
         private System.Windows.Forms.Label lblPassword;
         private System.Windows.Forms.TextBox txtPassword;
+        private System.Windows.Forms.CheckBox chkLoadExampleData;
         private System.Windows.Forms.Button btnOK;
         private System.Windows.Forms.Button btnCancel;
     }

@@ -32,6 +32,9 @@ namespace bs365.SharingOptions
         /// <summary>True when the person may choose another folder for the Access database.</summary>
         public bool IsblnAllowBrowsing = false;
 
+        /// <summary>True when the person asked, with OK, for example data to be loaded into the new database.</summary>
+        public bool IsblnLoadExampleData = false;
+
         #endregion
 
         #region Constructor
@@ -203,6 +206,7 @@ namespace bs365.SharingOptions
                     objInfo.StrConnectionDBPath = GetSQLConnectionString(objInfo.IsNewDataBase);
                 }
                 objCInfo = objInfo;
+                IsblnLoadExampleData = chkLoadExampleData.Checked;
                 this.DialogResult = DialogResult.OK;
                 this.Close();
             }
@@ -219,6 +223,7 @@ namespace bs365.SharingOptions
             try
             {
                 objCInfo = null;
+                IsblnLoadExampleData = false;
                 this.DialogResult = DialogResult.Cancel;
                 this.Close();
             }

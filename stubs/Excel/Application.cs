@@ -49,11 +49,6 @@ namespace Microsoft.Office.Interop.Excel
                 }
             }
         }
-
-        public void Quit()
-        {
-            Workbooks.Clear();
-        }
     }
 
     public class Workbooks : IEnumerable
@@ -66,18 +61,6 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         public Application Application { get; }
-
-        public int Count => lstWorkbooks.Count;
-
-        public Workbook this[object Index]
-        {
-            get
-            {
-                if (Index is string strName)
-                    return lstWorkbooks.Find(w => string.Equals(w.Name, strName, StringComparison.OrdinalIgnoreCase));
-                return lstWorkbooks[Convert.ToInt32(Index) - 1];
-            }
-        }
 
         /// <summary>A new workbook with one empty sheet, as Excel makes it.</summary>
         public Workbook Add(object Template = null)
@@ -99,10 +82,6 @@ namespace Microsoft.Office.Interop.Excel
             lstWorkbooks.Add(objWorkbook);
             return objWorkbook;
         }
-
-        internal void Remove(Workbook objWorkbook) => lstWorkbooks.Remove(objWorkbook);
-
-        internal void Clear() => lstWorkbooks.Clear();
 
         public IEnumerator GetEnumerator() => lstWorkbooks.ToList().GetEnumerator();
     }

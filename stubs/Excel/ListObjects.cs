@@ -16,23 +16,6 @@ namespace Microsoft.Office.Interop.Excel
             objSheet = objWorksheet;
         }
 
-        public int Count => objSheet.Sheet.Tables.Count();
-
-        /// <summary>A table by its name or number (from 1).</summary>
-        public ListObject this[object Index]
-        {
-            get
-            {
-                if (Index is string strName)
-                {
-                    if (!objSheet.Sheet.Tables.TryGetTable(strName, out IXLTable objNamed))
-                        throw new ArgumentException("There is no table named '" + strName + "'.");
-                    return new ListObject(objSheet, objNamed);
-                }
-                return new ListObject(objSheet, objSheet.Sheet.Tables.ElementAt(Convert.ToInt32(Index) - 1));
-            }
-        }
-
         /// <summary>Makes a table of a range; its first row holds the headers (xlYes or xlGuess).</summary>
         public ListObject Add(XlListObjectSourceType SourceType = XlListObjectSourceType.xlSrcRange, object Source = null,
                               object LinkSource = null, XlYesNoGuess XlListObjectHasHeaders = XlYesNoGuess.xlGuess, object Destination = null)
@@ -65,13 +48,8 @@ namespace Microsoft.Office.Interop.Excel
             set => Table.Name = value;
         }
 
-        /// <summary>The table with its header row.</summary>
-        public Range Range => new Range(objSheet, Table.AsRange());
-
         /// <summary>The rows under the header row.</summary>
         public Range DataBodyRange => new Range(objSheet, Table.DataRange.AsRange());
-
-        public Range HeaderRowRange => new Range(objSheet, Table.HeadersRow().AsRange());
 
         public object TableStyle
         {
@@ -83,13 +61,6 @@ namespace Microsoft.Office.Interop.Excel
         public void Resize(Range Range)
         {
             Table.Resize(Range.XLRange);
-        }
-
-        public void Delete()
-        {
-            IXLRange objArea = Table.AsRange();
-            objSheet.Sheet.Tables.Remove(Table.Name);
-            objArea.Clear();
         }
     }
 }

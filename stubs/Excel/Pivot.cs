@@ -7,12 +7,11 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Text.RegularExpressions;
 using ClosedXML.Excel;
 
 namespace Microsoft.Office.Interop.Excel
 {
-    public class PivotCaches : IEnumerable
+    public class PivotCaches
     {
         private readonly Workbook objWorkbook;
         private readonly Dictionary<string, PivotCache> dicCaches = new Dictionary<string, PivotCache>(StringComparer.OrdinalIgnoreCase);
@@ -21,8 +20,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             objWorkbook = objBook;
         }
-
-        public int Count => dicCaches.Count;
 
         /// <summary>A cache over a table (by its name), a range address or a Range; one cache per source.</summary>
         public PivotCache Create(XlPivotTableSourceType SourceType, object SourceData = null, object Version = null)
@@ -46,7 +43,7 @@ namespace Microsoft.Office.Interop.Excel
             }
             if (!dicCaches.TryGetValue(strKey, out PivotCache objCache))
             {
-                objCache = new PivotCache(objWorkbook, objWorkbook.Book.PivotCaches.Add(objSource), objSource);
+                objCache = new PivotCache(objWorkbook.Book.PivotCaches.Add(objSource), objSource);
                 dicCaches[strKey] = objCache;
             }
             return objCache;
@@ -63,16 +60,12 @@ namespace Microsoft.Office.Interop.Excel
 
         internal PivotCache Find(IXLPivotCache objCache) => dicCaches.Values.FirstOrDefault(c => c.Cache == objCache);
 
-        public IEnumerator GetEnumerator() => dicCaches.Values.ToList().GetEnumerator();
     }
 
     public class PivotCache
     {
-        private readonly Workbook objWorkbook;
-
-        internal PivotCache(Workbook objBook, IXLPivotCache objCache, IXLRange objSource)
+        internal PivotCache(IXLPivotCache objCache, IXLRange objSource)
         {
-            objWorkbook = objBook;
             Cache = objCache;
             Source = objSource;
             Cache.SetRefreshDataOnOpen(true);
@@ -83,29 +76,13 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>The source range, when the cache was made in this session.</summary>
         internal IXLRange Source { get; }
 
-        /// <summary>Makes a pivot table at a cell (a Range, or an address such as "'T1'!A3" or "T1!R3C1").</summary>
+        /// <summary>Makes a pivot table at the first cell of the destination range.</summary>
         public PivotTable CreatePivotTable(object TableDestination, object TableName = null, object ReadData = null, object DefaultVersion = null)
         {
-            Worksheet objSheet;
-            IXLCell objCell;
-            if (TableDestination is Range objRange)
-            {
-                objSheet = objRange.Worksheet;
-                objCell = objRange.XLRange.FirstCell();
-            }
-            else
-            {
-                string strDestination = Convert.ToString(TableDestination);
-                int intBang = strDestination.LastIndexOf('!');
-                if (intBang <= 0) throw new ArgumentException("The destination '" + strDestination + "' names no sheet.");
-                string strSheet = strDestination.Substring(0, intBang).Trim('\'');
-                string strAddress = strDestination.Substring(intBang + 1).Replace("$", "");
-                objSheet = (Worksheet)objWorkbook.Worksheets[strSheet];
-                Match objR1C1 = Regex.Match(strAddress, @"^R(\d+)C(\d+)$", RegexOptions.IgnoreCase);
-                objCell = objR1C1.Success
-                    ? objSheet.Sheet.Cell(int.Parse(objR1C1.Groups[1].Value), int.Parse(objR1C1.Groups[2].Value))
-                    : objSheet.Sheet.Cell(strAddress);
-            }
+            var objRange = TableDestination as Range;
+            if (objRange == null) throw new ArgumentException("The destination of a pivot table must be a range.");
+            Worksheet objSheet = objRange.Worksheet;
+            IXLCell objCell = objRange.XLRange.FirstCell();
             string strName = TableName == null || TableName == Type.Missing ? null : Convert.ToString(TableName);
             if (string.IsNullOrEmpty(strName))
             {

@@ -26,18 +26,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public string Address => XLRange.RangeAddress.ToStringFixed();
 
-        /// <summary>A cell counted from the range's first cell (1, 1).</summary>
-        public Range this[object RowIndex, object ColumnIndex = null]
-        {
-            get
-            {
-                int intRow = Convert.ToInt32(RowIndex);
-                int intColumn = ColumnIndex == null || ColumnIndex == Type.Missing ? 1 : Convert.ToInt32(ColumnIndex);
-                IXLCell objCell = Worksheet.Sheet.Cell(Row + intRow - 1, Column + intColumn - 1);
-                return new Range(Worksheet, objCell.AsRange());
-            }
-        }
-
         /// <summary>The block of the given size that starts at this range's first cell.</summary>
         public Range get_Resize(object RowSize = null, object ColumnSize = null)
         {
@@ -48,8 +36,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public Range EntireColumn =>
             new Range(Worksheet, Worksheet.Sheet.Range(1, Column, XLHelper.MaxRowNumber, XLRange.RangeAddress.LastAddress.ColumnNumber));
-
-        public Range Columns => this;
 
         /// <summary>
         /// One value for one cell; an array [rows, columns] for several. Setting an array fills the
@@ -84,12 +70,6 @@ namespace Microsoft.Office.Interop.Excel
                     XLRange.Value = ToCellValue(value);
                 }
             }
-        }
-
-        public object Value
-        {
-            get => Value2;
-            set => Value2 = value;
         }
 
         public object NumberFormat

@@ -37,8 +37,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public Sheets Worksheets { get; }
 
-        public Sheets Sheets => Worksheets;
-
         public PivotCaches PivotCaches() => objPivotCaches;
 
         public void SaveAs(object Filename)
@@ -53,27 +51,6 @@ namespace Microsoft.Office.Interop.Excel
         {
             if (Path == null) throw new InvalidOperationException("The workbook has no file yet: use SaveAs.");
             Book.Save();
-        }
-
-        /// <summary>Refreshes every pivot table from its source.</summary>
-        public void RefreshAll()
-        {
-            foreach (Worksheet objSheet in Worksheets)
-            {
-                foreach (PivotTable objPivot in (PivotTables)objSheet.PivotTables())
-                {
-                    objPivot.RefreshTable();
-                }
-            }
-        }
-
-        public void Close(object SaveChanges = null, object Filename = null)
-        {
-            if (SaveChanges is bool blnSave && blnSave)
-            {
-                if (Filename != null) SaveAs(Filename); else Save();
-            }
-            Application.Workbooks.Remove(this);
         }
 
         internal Worksheet Wrap(IXLWorksheet objSheet)
@@ -125,8 +102,6 @@ namespace Microsoft.Office.Interop.Excel
                 return objWorkbook.Wrap(objWorkbook.Book.Worksheet(intIndex));
             }
         }
-
-        public object Item(object Index) => this[Index];
 
         /// <summary>Adds a sheet before or after the sheet given (before the first when none is).</summary>
         public object Add(object Before = null, object After = null, object Count = null, object Type = null)

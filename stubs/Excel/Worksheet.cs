@@ -40,11 +40,6 @@ namespace Microsoft.Office.Interop.Excel
 
         public Shapes Shapes { get; }
 
-        /// <summary>Every cell of the sheet; Cells[row, column] is one cell.</summary>
-        public Range Cells => new Range(this, Sheet.Range(1, 1, XLHelper.MaxRowNumber, XLHelper.MaxColumnNumber));
-
-        public Range Columns => Cells;
-
         /// <summary>A range by address ("A1", "B2:D5", "I:I"), or the block between two cells or addresses.</summary>
         public Range get_Range(object Cell1, object Cell2 = null)
         {

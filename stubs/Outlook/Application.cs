@@ -69,9 +69,6 @@ namespace Microsoft.Office.Interop.Outlook
         public dynamic Parent { get { return null; } }
         public string Name { get { return "Outlook"; } }
         public string Version { get { return "16.0.0.0"; } }
-        public string ProductCode { get { return "{00000000-0000-0000-0000-000000000000}"; } }
-        public string DefaultProfileName { get { return "Outlook"; } }
-        public bool IsTrusted { get { return true; } }
         public Explorers Explorers { get { return Explorers.Instance; } }
         public Inspectors Inspectors { get { return Inspectors.Instance; } }
 
@@ -86,19 +83,6 @@ namespace Microsoft.Office.Interop.Outlook
 
         /// <summary>A new unsaved item; it is saved in the default folder of its kind.</summary>
         public dynamic CreateItem(OlItemType ItemType) { return OlItemBase.CreateForType(ItemType); }
-
-        public dynamic CreateItemFromTemplate(string TemplatePath, object InFolder = null)
-        {
-            OlItemBase obj = OlItemBase.Load(TemplatePath);
-            if (obj == null) obj = OlItemBase.CreateForType(OlItemType.olMailItem);
-            obj.strFile = null;
-            obj.blnSaved = false;
-            MAPIFolder objFolder = InFolder as MAPIFolder;
-            if (objFolder != null) obj.strFolderDir = objFolder.Dir;
-            return obj;
-        }
-
-        public dynamic CreateObject(string ObjectName) { return Activator.CreateInstance(System.Type.GetTypeFromProgID(ObjectName)); }
 
         /// <summary>Ends Outlook: open item windows close, Quit fires here and, through the store
         /// (.session/quit.txt), in every other process that handles Quit.</summary>
@@ -184,9 +168,6 @@ namespace Microsoft.Office.Interop.Outlook
         event ApplicationEvents_11_MAPILogonCompleteEventHandler ApplicationEvents_11_Event.MAPILogonComplete { add { evtLogon += value; } remove { evtLogon -= value; } }
         event ApplicationEvents_11_ReminderEventHandler ApplicationEvents_11_Event.Reminder { add { evtReminder += value; } remove { evtReminder -= value; } }
 
-        public event ApplicationEvents_11_ItemSendEventHandler ItemSend { add { evtItemSend += value; } remove { evtItemSend -= value; } }
-        public event ApplicationEvents_11_NewMailEventHandler NewMail { add { evtNewMail += value; } remove { evtNewMail -= value; } }
-        public event ApplicationEvents_11_NewMailExEventHandler NewMailEx { add { evtNewMailEx += value; } remove { evtNewMailEx -= value; } }
         public event ApplicationEvents_11_StartupEventHandler Startup { add { evtStartup += value; } remove { evtStartup -= value; } }
     }
 
@@ -199,8 +180,6 @@ namespace Microsoft.Office.Interop.Outlook
         public NameSpace Session { get { return (NameSpace)this; } }
         public dynamic Parent { get { return Application.Current; } }
         public string Type { get { return "MAPI"; } }
-        public string CurrentProfileName { get { return "Outlook"; } }
-        public bool Offline { get { return false; } }
 
         /// <summary>The user: name and address from the default store's data file (UserName, UserAddress), else the login name.</summary>
         public Recipient CurrentUser
@@ -219,7 +198,6 @@ namespace Microsoft.Office.Interop.Outlook
         /// <summary>The root folders of the stores.</summary>
         public Folders Folders { get { return new Folders(null); } }
         public Stores Stores { get { return new Stores(); } }
-        public Store DefaultStore { get { return new Store(StoreFs.DefaultStoreDir()); } }
 
         public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType)
         {
@@ -242,13 +220,6 @@ namespace Microsoft.Office.Interop.Outlook
             return obj;
         }
 
-        public Store GetStoreFromID(string ID)
-        {
-            string strDir = StoreFs.StoreDirFromId(ID);
-            if (strDir == null) throw new System.Runtime.InteropServices.COMException("The operation failed. An object could not be found.");
-            return new Store(strDir);
-        }
-
         /// <summary>Shows the list of the store's folders; null when cancelled.</summary>
         public MAPIFolder PickFolder()
         {
@@ -263,50 +234,6 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         public void Logoff() { }
-
-        /// <summary>Opens (or creates) a data file as a store: a store folder named after the file.</summary>
-        public void AddStore(object Store)
-        {
-            string strPath = Convert.ToString(Store);
-            string strName = Path.GetFileNameWithoutExtension(strPath);
-            string strDir = Path.Combine(StoreFs.RootPath, StoreFs.EscapeName(strName));
-            bool blnNew = !Directory.Exists(strDir);
-            StoreFs.EnsureStore(strDir, strName, false);
-            XElement x = StoreFs.ReadXml(Path.Combine(strDir, StoreFs.StoreMeta));
-            if (x != null && (string)x.Element("FilePath") == null) { x.SetElementValue("FilePath", strPath); StoreFs.WriteXml(Path.Combine(strDir, StoreFs.StoreMeta), x); }
-            StoreFs.FindDefaultFolder(strDir, OlDefaultFolders.olFolderDeletedItems, true);
-        }
-
-        public void AddStoreEx(object Store, OlStoreType Type) { AddStore(Store); }
-
-        /// <summary>Closes a store: it leaves the profile (its folder is kept under the root as .closed-...).</summary>
-        public void RemoveStore(MAPIFolder Folder)
-        {
-            string strStore = StoreFs.StoreDirOf(Folder.Dir);
-            if (strStore == StoreFs.DefaultStoreDir()) throw new System.Runtime.InteropServices.COMException("The default store cannot be removed.");
-            Directory.Move(strStore, Path.Combine(StoreFs.RootPath, ".closed-" + Path.GetFileName(strStore) + "-" + DateTime.Now.Ticks));
-        }
-
-        public Recipient CreateRecipient(string RecipientName) { return new Recipient(null, RecipientName, RecipientName); }
-
-        public bool CompareEntryIDs(string FirstEntryID, string SecondEntryID)
-        {
-            return string.Equals(FirstEntryID, SecondEntryID, StringComparison.OrdinalIgnoreCase);
-        }
-
-        public MAPIFolder GetSharedDefaultFolder(Recipient Recipient, OlDefaultFolders FolderType) { return GetDefaultFolder(FolderType); }
-
-        public dynamic OpenSharedItem(string Path)
-        {
-            OlItemBase obj = OlItemBase.Load(Path);
-            if (obj == null) throw new System.Runtime.InteropServices.COMException("Cannot open file: " + Path);
-            obj.strFile = null;
-            obj.strFolderDir = null;
-            obj.blnSaved = false;
-            return obj;
-        }
-
-        public void SendAndReceive(bool showProgressDialog) { }
     }
 
     public class NameSpace : _NameSpace
@@ -328,12 +255,6 @@ namespace Microsoft.Office.Interop.Outlook
         public string DisplayName { get { return (string)Meta().Element("DisplayName") ?? Path.GetFileName(strDir); } }
         public string StoreID { get { return StoreFs.StoreIdOf(strDir); } }
         public string FilePath { get { return (string)Meta().Element("FilePath") ?? strDir; } }
-        public bool IsDataFileStore { get { return true; } }
-        public bool IsCachedExchange { get { return false; } }
-        public bool IsOpen { get { return true; } }
-        public bool IsInstantSearchEnabled { get { return false; } }
-        public OlExchangeStoreType ExchangeStoreType { get { return OlExchangeStoreType.olNotExchange; } }
-        public MAPIFolder GetRootFolder() { return MAPIFolder.FromDir(strDir); }
         public MAPIFolder GetDefaultFolder(OlDefaultFolders FolderType) { return MAPIFolder.FromDir(StoreFs.FindDefaultFolder(strDir, FolderType, true)); }
     }
 

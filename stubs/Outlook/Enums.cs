@@ -70,17 +70,9 @@ namespace Microsoft.Office.Interop.Outlook
 
     public enum OlAttachmentType { olByValue = 1, olByReference = 4, olEmbeddeditem = 5, olOLE = 6 }
 
-    public enum OlMailRecipientType { olOriginator = 0, olTo = 1, olCC = 2, olBCC = 3 }
 
-    public enum OlFolderDisplayMode { olFolderDisplayNormal = 0, olFolderDisplayFolderOnly = 1, olFolderDisplayNoNavigation = 2 }
 
-    public enum OlStoreType { olStoreDefault = 1, olStoreUnicode = 2, olStoreANSI = 3 }
 
-    public enum OlExchangeStoreType
-    {
-        olPrimaryExchangeMailbox = 0, olExchangeMailbox = 1, olExchangePublicFolder = 2, olNotExchange = 3,
-        olExchangeAdditionalMailbox = 4
-    }
 
     public enum OlSaveAsType
     {
@@ -90,7 +82,4 @@ namespace Microsoft.Office.Interop.Outlook
 
     public enum OlWindowState { olMaximized = 0, olMinimized = 1, olNormalWindow = 2 }
 
-    public enum OlBusyStatus { olFree = 0, olTentative = 1, olBusy = 2, olOutOfOffice = 3, olWorkingElsewhere = 4 }
-
-    public enum OlMeetingStatus { olNonMeeting = 0, olMeeting = 1, olMeetingReceived = 3, olMeetingCanceled = 5 }
 }

@@ -17,8 +17,6 @@ namespace Microsoft.Office.Interop.Outlook
     public delegate void ExplorerEvents_10_DeactivateEventHandler();
     public delegate void ExplorerEvents_10_FolderSwitchEventHandler();
     public delegate void ExplorerEvents_10_BeforeFolderSwitchEventHandler(object NewFolder, ref bool Cancel);
-    public delegate void ExplorerEvents_10_ViewSwitchEventHandler();
-    public delegate void ExplorerEvents_10_BeforeViewSwitchEventHandler(object NewView, ref bool Cancel);
     public delegate void ExplorerEvents_10_SelectionChangeEventHandler();
     public delegate void ExplorerEvents_10_CloseEventHandler();
 
@@ -28,8 +26,6 @@ namespace Microsoft.Office.Interop.Outlook
         event ExplorerEvents_10_DeactivateEventHandler Deactivate;
         event ExplorerEvents_10_FolderSwitchEventHandler FolderSwitch;
         event ExplorerEvents_10_BeforeFolderSwitchEventHandler BeforeFolderSwitch;
-        event ExplorerEvents_10_ViewSwitchEventHandler ViewSwitch;
-        event ExplorerEvents_10_BeforeViewSwitchEventHandler BeforeViewSwitch;
         event ExplorerEvents_10_SelectionChangeEventHandler SelectionChange;
         event ExplorerEvents_10_CloseEventHandler Close;
     }
@@ -152,15 +148,13 @@ namespace Microsoft.Office.Interop.Outlook
             {
                 View v = value as View;
                 if (v == null && value is string) v = CurrentFolder.Views[(string)value];
-                if (v != null) { v.Apply(); ((Explorer)this).RaiseViewSwitch(); }
+                if (v != null) v.Apply();
             }
         }
 
         public Selection Selection { get { Load(); return new Selection(this, lstSelection.ToList()); } }
 
         public void SelectFolder(MAPIFolder Folder) { CurrentFolder = Folder; }
-        public bool IsFolderSelected(MAPIFolder Folder) { return Folder != null && Folder.EntryID == CurrentFolder.EntryID; }
-        public void DeselectFolder(MAPIFolder Folder) { }
 
         /// <summary>Selects an item of the current folder (raises SelectionChange).</summary>
         public void AddToSelection(object Item)
@@ -201,12 +195,6 @@ namespace Microsoft.Office.Interop.Outlook
             ((Explorer)this).RaiseSelectionChange();
         }
 
-        public bool IsItemSelectableInView(object Item)
-        {
-            OlItemBase obj = Item as OlItemBase;
-            return obj != null && obj.strFile != null && OlItemBase.IsUnder(Path.GetDirectoryName(obj.strFile), CurrentFolder.Dir) && Path.GetDirectoryName(obj.strFile) == CurrentFolder.Dir;
-        }
-
         public void Activate()
         {
             Explorers.Instance.objActive = (Explorer)this;
@@ -221,9 +209,6 @@ namespace Microsoft.Office.Interop.Outlook
             ((Explorer)this).RaiseClose();
             if (!blnMain) { blnClosed = true; Explorers.Instance.Remove((Explorer)this); }
         }
-
-        public void ShowPane(object Pane, bool Visible) { }
-        public bool IsPaneVisible(object Pane) { return true; }
     }
 
     public class Explorer : _Explorer, ExplorerEvents_10_Event
@@ -235,8 +220,6 @@ namespace Microsoft.Office.Interop.Outlook
         private ExplorerEvents_10_DeactivateEventHandler evtDeactivate;
         private ExplorerEvents_10_FolderSwitchEventHandler evtFolderSwitch;
         private ExplorerEvents_10_BeforeFolderSwitchEventHandler evtBeforeFolderSwitch;
-        private ExplorerEvents_10_ViewSwitchEventHandler evtViewSwitch;
-        private ExplorerEvents_10_BeforeViewSwitchEventHandler evtBeforeViewSwitch;
         private ExplorerEvents_10_SelectionChangeEventHandler evtSelectionChange;
         private ExplorerEvents_10_CloseEventHandler evtClose;
         internal SynchronizationContext objContext;
@@ -252,14 +235,11 @@ namespace Microsoft.Office.Interop.Outlook
         event ExplorerEvents_10_CloseEventHandler ExplorerEvents_10_Event.Close { add { evtClose += value; } remove { evtClose -= value; } }
         public event ExplorerEvents_10_FolderSwitchEventHandler FolderSwitch { add { evtFolderSwitch += value; Subscribed(); } remove { evtFolderSwitch -= value; } }
         public event ExplorerEvents_10_BeforeFolderSwitchEventHandler BeforeFolderSwitch { add { evtBeforeFolderSwitch += value; } remove { evtBeforeFolderSwitch -= value; } }
-        public event ExplorerEvents_10_ViewSwitchEventHandler ViewSwitch { add { evtViewSwitch += value; } remove { evtViewSwitch -= value; } }
-        public event ExplorerEvents_10_BeforeViewSwitchEventHandler BeforeViewSwitch { add { evtBeforeViewSwitch += value; } remove { evtBeforeViewSwitch -= value; } }
         public event ExplorerEvents_10_SelectionChangeEventHandler SelectionChange { add { evtSelectionChange += value; Subscribed(); } remove { evtSelectionChange -= value; } }
 
         internal void RaiseActivate() { ExplorerEvents_10_ActivateEventHandler h = evtActivate; if (h != null) h(); }
         internal void RaiseDeactivate() { ExplorerEvents_10_DeactivateEventHandler h = evtDeactivate; if (h != null) h(); }
         internal void RaiseFolderSwitch() { ExplorerEvents_10_FolderSwitchEventHandler h = evtFolderSwitch; if (h != null) h(); }
-        internal void RaiseViewSwitch() { ExplorerEvents_10_ViewSwitchEventHandler h = evtViewSwitch; if (h != null) h(); }
         internal void RaiseSelectionChange() { ExplorerEvents_10_SelectionChangeEventHandler h = evtSelectionChange; if (h != null) h(); }
         internal void RaiseClose() { ExplorerEvents_10_CloseEventHandler h = evtClose; if (h != null) h(); }
 

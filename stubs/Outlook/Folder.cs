@@ -9,28 +9,6 @@ using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Outlook
 {
-    #region Folder events
-    public delegate void MAPIFolderEvents_12_BeforeFolderMoveEventHandler(MAPIFolder MoveTo, ref bool Cancel);
-    public delegate void MAPIFolderEvents_12_BeforeItemMoveEventHandler(object Item, MAPIFolder MoveTo, ref bool Cancel);
-
-    public interface MAPIFolderEvents_12_Event
-    {
-        event MAPIFolderEvents_12_BeforeFolderMoveEventHandler BeforeFolderMove;
-        event MAPIFolderEvents_12_BeforeItemMoveEventHandler BeforeItemMove;
-    }
-
-    public delegate void FoldersEvents_FolderAddEventHandler(MAPIFolder Folder);
-    public delegate void FoldersEvents_FolderChangeEventHandler(MAPIFolder Folder);
-    public delegate void FoldersEvents_FolderRemoveEventHandler();
-
-    public interface FoldersEvents_Event
-    {
-        event FoldersEvents_FolderAddEventHandler FolderAdd;
-        event FoldersEvents_FolderChangeEventHandler FolderChange;
-        event FoldersEvents_FolderRemoveEventHandler FolderRemove;
-    }
-    #endregion
-
     /// <summary>A folder of the store: a directory.</summary>
     public class MAPIFolder
     {
@@ -150,23 +128,14 @@ namespace Microsoft.Office.Interop.Outlook
             }
         }
 
-        public string FullFolderPath { get { return FolderPath; } }
         public Folders Folders { get { return new Folders(this); } }
         public Items Items { get { return new Items(this); } }
         public Views Views { get { return new Views(this); } }
         public View CurrentView { get { return Views.Current(); } }
         public UserDefinedProperties UserDefinedProperties { get { return new UserDefinedProperties(this); } }
-        public int UnReadItemCount { get { return StoreFs.ItemFiles(Dir).Select(f => StoreFs.ReadXml(f)).Count(x => x != null && StoreFs.ParseBool((string)x.Element("UnRead"))); } }
         public bool WebViewOn { get { return StoreFs.ParseBool(MetaValue("WebViewOn")); } set { SetMetaValue("WebViewOn", value); } }
         public string WebViewURL { get { return MetaValue("WebViewURL") ?? ""; } set { SetMetaValue("WebViewURL", value); } }
         public string WebViewUrl { get { return WebViewURL; } set { WebViewURL = value; } }
-        public int ShowItemCount { get { return (int)StoreFs.ParseDouble(MetaValue("ShowItemCount")); } set { SetMetaValue("ShowItemCount", value); } }
-        public bool ShowAsOutlookAB { get { return StoreFs.ParseBool(MetaValue("ShowAsOutlookAB")); } set { SetMetaValue("ShowAsOutlookAB", value); } }
-        public string AddressBookName { get { return MetaValue("AddressBookName") ?? ""; } set { SetMetaValue("AddressBookName", value); } }
-        public bool AddToPFFavorites { get { return false; } set { } }
-        public bool InAppFolderSyncObject { get { return StoreFs.ParseBool(MetaValue("InAppFolderSyncObject")); } set { SetMetaValue("InAppFolderSyncObject", value); } }
-        public bool CustomViewsOnly { get { return StoreFs.ParseBool(MetaValue("CustomViewsOnly")); } set { SetMetaValue("CustomViewsOnly", value); } }
-        public bool IsSharePointFolder { get { return false; } }
         #endregion
 
         #region Methods
@@ -210,25 +179,16 @@ namespace Microsoft.Office.Interop.Outlook
             Application.Current.ActiveExplorer().SelectFolder(this);
         }
 
-        public Explorer GetExplorer(object DisplayMode = null)
-        {
-            return Application.Current.Explorers.Add(this, DisplayMode);
-        }
-
-        public void AddToFavorites(object fNoUI = null, object Name = null) { }
         #endregion
     }
 
-    public class Folder : MAPIFolder, MAPIFolderEvents_12_Event
+    public class Folder : MAPIFolder
     {
         internal Folder(string strDir) : base(strDir) { }
-
-        public event MAPIFolderEvents_12_BeforeFolderMoveEventHandler BeforeFolderMove;
-        public event MAPIFolderEvents_12_BeforeItemMoveEventHandler BeforeItemMove;
     }
 
     /// <summary>The sub folders of a folder (or the root folders of the stores).</summary>
-    public class Folders : IEnumerable, FoldersEvents_Event
+    public class Folders : IEnumerable
     {
         private readonly MAPIFolder objParent;
         private int intCursor;
@@ -286,11 +246,6 @@ namespace Microsoft.Office.Interop.Outlook
 
         public void Remove(int Index) { this[Index].Delete(); }
 
-        public MAPIFolder GetFirst() { intCursor = 1; return At(intCursor); }
-        public MAPIFolder GetNext() { intCursor++; return At(intCursor); }
-        public MAPIFolder GetLast() { intCursor = Count; return At(intCursor); }
-        public MAPIFolder GetPrevious() { intCursor--; return At(intCursor); }
-
         private MAPIFolder At(int i)
         {
             List<MAPIFolder> lst = List();
@@ -298,10 +253,6 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         public IEnumerator GetEnumerator() { return List().GetEnumerator(); }
-
-        public event FoldersEvents_FolderAddEventHandler FolderAdd;
-        public event FoldersEvents_FolderChangeEventHandler FolderChange;
-        public event FoldersEvents_FolderRemoveEventHandler FolderRemove;
     }
 
     #region Folder fields
@@ -316,7 +267,6 @@ namespace Microsoft.Office.Interop.Outlook
         public string Name { get; private set; }
         public OlUserPropertyType Type { get; private set; }
         public string Formula { get; private set; }
-        public int DisplayFormat { get { return 1; } }
         public dynamic Parent { get { return objFolder; } }
 
         public void Delete()
@@ -418,12 +368,10 @@ namespace Microsoft.Office.Interop.Outlook
         public dynamic Parent { get { return objFolder; } }
         public string Name { get { return strName; } set { Set("Name", value); strName = value; } }
         public OlViewType ViewType { get { return StoreFs.ParseEnum(Get("ViewType"), OlViewType.olTableView); } }
-        public OlViewSaveOption SaveOption { get { return StoreFs.ParseEnum(Get("SaveOption"), OlViewSaveOption.olViewSaveOptionThisFolderEveryone); } }
         public bool Standard { get { return StoreFs.ParseBool(Get("Standard")); } }
         public string XML { get { return Get("XML") ?? ""; } set { Set("XML", value); } }
         public string Filter { get { return Get("Filter") ?? ""; } set { Set("Filter", value); } }
         public string Language { get { return Get("Language") ?? ""; } set { Set("Language", value); } }
-        public bool LockUserChanges { get { return StoreFs.ParseBool(Get("LockUserChanges")); } set { Set("LockUserChanges", value ? "true" : "false"); } }
 
         /// <summary>Makes this the folder's current view.</summary>
         public void Apply() { objFolder.SetMetaValue("CurrentView", strName); }
@@ -449,8 +397,6 @@ namespace Microsoft.Office.Interop.Outlook
             if (string.Equals((string)x.Element("CurrentView"), strName, StringComparison.OrdinalIgnoreCase)) x.Element("CurrentView").Remove();
             objFolder.SaveMeta(x);
         }
-
-        public void GoToDate(DateTime Date) { }
     }
 
     public class Views : IEnumerable

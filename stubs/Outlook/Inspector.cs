@@ -46,10 +46,6 @@ namespace Microsoft.Office.Interop.Outlook
         public int Top { get; set; }
         public int Width { get; set; }
         public int Height { get; set; }
-        public int EditorType { get { return objItem.BodyFormat == OlBodyFormat.olFormatHTML ? 2 : 1; } }
-        public dynamic WordEditor { get { return null; } }
-        public dynamic HTMLEditor { get { return null; } }
-        public bool IsWordMail() { return false; }
 
         /// <summary>Shows the item in a plain window (modal when Modal is true); raises the item's Open and NewInspector.</summary>
         public void Display(object Modal = null)
@@ -71,10 +67,6 @@ namespace Microsoft.Office.Interop.Outlook
             Inspectors.Instance.objActive = (Inspector)this;
             ((Inspector)this).RaiseActivate();
         }
-
-        public void ShowFormPage(string PageName) { }
-        public void HideFormPage(string PageName) { }
-        public void SetCurrentFormPage(string PageName) { }
 
         /// <summary>Closes the window (after the item's Close event) and leaves the Inspectors.</summary>
         internal void CloseWindow()

@@ -233,8 +233,7 @@ namespace Microsoft.Office.Interop.Outlook
         {
             get
             {
-                string strDir = CurrentDir();
-                return strDir == null ? null : MAPIFolder.FromDir(strDir);
+                return MAPIFolder.FromDir(CurrentDir() ?? DefaultDirForNew());
             }
         }
 
@@ -290,30 +289,17 @@ namespace Microsoft.Office.Interop.Outlook
         public bool UnRead { get { return GetB("UnRead"); } set { SetB("UnRead", value); } }
         public bool Saved { get { return blnSaved && strFile != null; } }
         public int Size { get { try { return strFile != null && File.Exists(strFile) ? (int)new FileInfo(strFile).Length : 0; } catch { return 0; } } }
-        public string ConversationTopic { get { return dicProps.ContainsKey("ConversationTopic") ? GetS("ConversationTopic") : Subject; } }
-        public string ConversationIndex { get { return GetS("ConversationIndex"); } }
         public string BillingInformation { get { return GetS("BillingInformation"); } set { SetS("BillingInformation", value); } }
-        public string Companies { get { return GetS("Companies"); } set { SetS("Companies", value); } }
-        public string Mileage { get { return GetS("Mileage"); } set { SetS("Mileage", value); } }
-        public bool NoAging { get { return GetB("NoAging"); } set { SetB("NoAging", value); } }
         public OlFlagStatus FlagStatus { get { return GetE("FlagStatus", OlFlagStatus.olNoFlag); } set { SetE("FlagStatus", value); } }
         public string FlagRequest { get { return GetS("FlagRequest"); } set { SetS("FlagRequest", value); } }
-        public DateTime FlagDueBy { get { return GetD("FlagDueBy"); } set { SetD("FlagDueBy", value); } }
-        public bool IsMarkedAsTask { get { return GetB("IsMarkedAsTask"); } }
         public string SenderName { get { return dicProps.ContainsKey("SenderName") ? GetS("SenderName") : GetS("From"); } set { SetS("SenderName", value); } }
         public string SenderEmailAddress { get { return GetS("SenderEmailAddress"); } set { SetS("SenderEmailAddress", value); } }
         public string SenderEmailType { get { return dicProps.ContainsKey("SenderEmailType") ? GetS("SenderEmailType") : "SMTP"; } }
         public DateTime ReceivedTime { get { return dicProps.ContainsKey("ReceivedTime") ? GetD("ReceivedTime") : CreationTime; } set { SetD("ReceivedTime", value); } }
         public DateTime SentOn { get { return dicProps.ContainsKey("SentOn") ? GetD("SentOn") : StoreFs.NoDate; } set { SetD("SentOn", value); } }
-        public DateTime ExpiryTime { get { return GetD("ExpiryTime"); } set { SetD("ExpiryTime", value); } }
-        public int InternetCodepage { get { return dicProps.ContainsKey("InternetCodepage") ? GetI("InternetCodepage") : 65001; } set { SetI("InternetCodepage", value); } }
-        public int OutlookInternalVersion { get { return 154000; } }
         public string OutlookVersion { get { return "16.0"; } }
 
-        public string TaskSubject { get { return dicProps.ContainsKey("TaskSubject") ? GetS("TaskSubject") : Subject; } set { SetS("TaskSubject", value); } }
-        public DateTime TaskDueDate { get { return GetD("TaskDueDate"); } set { SetD("TaskDueDate", value); } }
         public DateTime TaskStartDate { get { return GetD("TaskStartDate"); } set { SetD("TaskStartDate", value); } }
-        public DateTime TaskCompletedDate { get { return GetD("TaskCompletedDate"); } set { SetD("TaskCompletedDate", value); } }
 
         /// <summary>The body as RTF (bytes); setting it also sets the plain text body.</summary>
         public dynamic RTFBody
@@ -534,7 +520,16 @@ namespace Microsoft.Office.Interop.Outlook
             }
         }
 
-        public void PrintOut() { }
+        /// <summary>Prints the item: no printer here, so the printed page (header lines and body text)
+        /// is written to a text file in the store's "Printed" folder (&lt;root&gt;/.printed).</summary>
+        public void PrintOut()
+        {
+            string strDir = System.IO.Path.Combine(StoreFs.RootPath, ".printed");
+            Directory.CreateDirectory(strDir);
+            string strText = "Subject: " + Subject + Environment.NewLine + "From: " + SenderName + Environment.NewLine +
+                (dicProps.ContainsKey("To") ? "To: " + GetS("To") + Environment.NewLine : "") + Environment.NewLine + Body;
+            File.WriteAllText(System.IO.Path.Combine(strDir, DateTime.Now.ToString("yyyyMMdd-HHmmss-fff") + ".txt"), strText);
+        }
 
         public void SaveAs(string Path, object Type = null)
         {
@@ -546,19 +541,12 @@ namespace Microsoft.Office.Interop.Outlook
                 File.WriteAllText(Path, ToXml().ToString());
         }
 
-        public void ShowCategoriesDialog() { }
-
         public void MarkAsTask(OlMarkInterval MarkInterval)
         {
             SetB("IsMarkedAsTask", true);
             FlagStatus = MarkInterval == OlMarkInterval.olMarkComplete ? OlFlagStatus.olFlagComplete : OlFlagStatus.olFlagMarked;
         }
 
-        public void ClearTaskFlag()
-        {
-            SetB("IsMarkedAsTask", false);
-            FlagStatus = OlFlagStatus.olNoFlag;
-        }
         #endregion
 
         #region Events

@@ -15,16 +15,8 @@ namespace Microsoft.Office.Interop.Outlook
         public string BCC { get { return GetS("BCC"); } set { SetRecipientLine("BCC", 3, value); } }
         public Recipients Recipients { get { return new Recipients(this); } }
         public bool Sent { get { return GetB("Sent"); } }
-        public bool Submitted { get { return GetB("Submitted"); } }
-        public bool ReadReceiptRequested { get { return GetB("ReadReceiptRequested"); } set { SetB("ReadReceiptRequested", value); } }
-        public bool OriginatorDeliveryReportRequested { get { return GetB("OriginatorDeliveryReportRequested"); } set { SetB("OriginatorDeliveryReportRequested", value); } }
-        public DateTime DeferredDeliveryTime { get { return GetD("DeferredDeliveryTime"); } set { SetD("DeferredDeliveryTime", value); } }
-        public bool DeleteAfterSubmit { get { return GetB("DeleteAfterSubmit"); } set { SetB("DeleteAfterSubmit", value); } }
-        public string ReplyRecipientNames { get { return GetS("ReplyRecipientNames"); } }
         public string SentOnBehalfOfName { get { return GetS("SentOnBehalfOfName"); } set { SetS("SentOnBehalfOfName", value); } }
-        public string ReceivedByName { get { return GetS("ReceivedByName"); } }
-        public bool ReminderSet { get { return GetB("ReminderSet"); } set { SetB("ReminderSet", value); } }
-        public DateTime ReminderTime { get { return GetD("ReminderTime"); } set { SetD("ReminderTime", value); } }
+        public bool ReadReceiptRequested { get { return GetB("ReadReceiptRequested"); } set { SetB("ReadReceiptRequested", value); } }
 
         private MAPIFolder objSaveSentMessageFolder;
         public MAPIFolder SaveSentMessageFolder
@@ -45,74 +37,14 @@ namespace Microsoft.Office.Interop.Outlook
             if (!dicProps.ContainsKey("SenderName") || GetS("SenderName") == "") dicProps["SenderName"] = objUser.Name;
             if (!dicProps.ContainsKey("SenderEmailAddress") || GetS("SenderEmailAddress") == "") dicProps["SenderEmailAddress"] = objUser.Address;
             dicProps["Sent"] = "true";
-            dicProps["Submitted"] = "true";
             dicProps["SentOn"] = StoreFs.FormatValue(DateTime.Now);
             dicProps["ReceivedTime"] = StoreFs.FormatValue(DateTime.Now);
             dicProps["UnRead"] = "false";
-            if (DeleteAfterSubmit)
-            {
-                if (strFile != null && File.Exists(strFile)) File.Delete(strFile);
-                return;
-            }
             MAPIFolder objSent = SaveSentMessageFolder;
             if (strFile == null) strFolderDir = objSent.Dir;
             Save();
             Move(objSent);
         }
-
-        internal MailItem MakeResponse(string strPrefix, bool blnAll, bool blnForward)
-        {
-            MailItem objNew = (MailItem)New(new MailItem(), "IPM.Note");
-            string strSubject = Subject ?? "";
-            objNew.dicProps["Subject"] = strSubject.StartsWith(strPrefix, StringComparison.OrdinalIgnoreCase) ? strSubject : strPrefix + strSubject;
-            string strHeader = "\r\n\r\n-----Original Message-----\r\nFrom: " + SenderName + "\r\nSent: " + SentOn + "\r\nTo: " + GetS("To") + "\r\nSubject: " + strSubject + "\r\n\r\n";
-            objNew.dicProps["Body"] = strHeader + Body;
-            if (BodyFormat == OlBodyFormat.olFormatHTML) objNew.dicProps["HTMLBody"] = StoreFs.TextToHtml(strHeader) + HTMLBody;
-            if (!blnForward)
-            {
-                string strTo = string.IsNullOrEmpty(SenderEmailAddress) ? SenderName : SenderEmailAddress;
-                if (blnAll)
-                {
-                    string strUser = Application.Current.Session.CurrentUser.Address;
-                    foreach (Recipient r in RecipientList().Where(r => r.intType == 1 || r.intType == 2))
-                        if (!string.Equals(r.strAddress, strUser, StringComparison.OrdinalIgnoreCase)) strTo += "; " + r.strAddress;
-                }
-                objNew.To = strTo;
-            }
-            else
-            {
-                foreach (Attachment at in lstAttachments) objNew.lstAttachments.Add(at.CloneFor(objNew));
-            }
-            objNew.dicProps["ConversationTopic"] = ConversationTopic;
-            objNew.strFolderDir = null;
-            return objNew;
-        }
-
-        public MailItem Reply()
-        {
-            MailItem objNew = MakeResponse("RE: ", false, false);
-            bool blnCancel = false;
-            if (evtReply != null) evtReply(objNew, ref blnCancel);
-            return blnCancel ? null : objNew;
-        }
-
-        public MailItem ReplyAll()
-        {
-            MailItem objNew = MakeResponse("RE: ", true, false);
-            bool blnCancel = false;
-            if (evtReplyAll != null) evtReplyAll(objNew, ref blnCancel);
-            return blnCancel ? null : objNew;
-        }
-
-        public MailItem Forward()
-        {
-            MailItem objNew = MakeResponse("FW: ", false, true);
-            bool blnCancel = false;
-            if (evtForward != null) evtForward(objNew, ref blnCancel);
-            return blnCancel ? null : objNew;
-        }
-
-        public void ClearConversationIndex() { dicProps.Remove("ConversationIndex"); }
     }
 
     public class MailItem : _MailItem
@@ -140,27 +72,6 @@ namespace Microsoft.Office.Interop.Outlook
             dicProps["ReceivedTime"] = StoreFs.FormatValue(DateTime.Now);
             Save();
         }
-
-        public MailItem Reply()
-        {
-            MailItem objNew = (MailItem)New(new MailItem(), "IPM.Note");
-            objNew.dicProps["Subject"] = "RE: " + Subject;
-            objNew.To = string.IsNullOrEmpty(SenderEmailAddress) ? SenderName : SenderEmailAddress;
-            objNew.dicProps["Body"] = "\r\n\r\n" + Body;
-            return objNew;
-        }
-
-        public MailItem Forward()
-        {
-            MailItem objNew = (MailItem)New(new MailItem(), "IPM.Note");
-            objNew.dicProps["Subject"] = "FW: " + Subject;
-            objNew.dicProps["Body"] = "\r\n\r\n" + Body;
-            if (dicProps.ContainsKey("HTMLBody")) objNew.dicProps["HTMLBody"] = HTMLBody;
-            foreach (Attachment at in lstAttachments) objNew.lstAttachments.Add(at.CloneFor(objNew));
-            return objNew;
-        }
-
-        public void ClearConversationIndex() { dicProps.Remove("ConversationIndex"); }
     }
 
     public class PostItem : _PostItem
@@ -189,20 +100,9 @@ namespace Microsoft.Office.Interop.Outlook
             set { SetB("Complete", value); if (value) { Status = OlTaskStatus.olTaskComplete; PercentComplete = 100; } }
         }
         public string Owner { get { return GetS("Owner"); } set { SetS("Owner", value); } }
-        public string Delegator { get { return GetS("Delegator"); } }
-        public string ContactNames { get { return GetS("ContactNames"); } set { SetS("ContactNames", value); } }
-        public string Role { get { return GetS("Role"); } set { SetS("Role", value); } }
         public int TotalWork { get { return GetI("TotalWork"); } set { SetI("TotalWork", value); } }
         public int ActualWork { get { return GetI("ActualWork"); } set { SetI("ActualWork", value); } }
-        public bool ReminderSet { get { return GetB("ReminderSet"); } set { SetB("ReminderSet", value); } }
-        public DateTime ReminderTime { get { return GetD("ReminderTime"); } set { SetD("ReminderTime", value); } }
-        public bool IsRecurring { get { return false; } }
-        public bool TeamTask { get { return GetB("TeamTask"); } set { SetB("TeamTask", value); } }
         public Recipients Recipients { get { return new Recipients(this); } }
-
-        public void MarkComplete() { Complete = true; DateCompleted = DateTime.Now; Save(); }
-
-        public TaskItem Assign() { return (TaskItem)this; }
 
         /// <summary>Sends the task to its recipients: saved, and a copy put into Sent Items.</summary>
         public void Send()
@@ -238,17 +138,8 @@ namespace Microsoft.Office.Interop.Outlook
             get { return dicProps.ContainsKey("End") ? GetD("End") : Start.AddMinutes(30); }
             set { SetD("End", value); }
         }
-        public int Duration { get { return (int)(End - Start).TotalMinutes; } set { End = Start.AddMinutes(value); } }
         public string Location { get { return GetS("Location"); } set { SetS("Location", value); } }
-        public bool AllDayEvent { get { return GetB("AllDayEvent"); } set { SetB("AllDayEvent", value); } }
-        public OlBusyStatus BusyStatus { get { return GetE("BusyStatus", OlBusyStatus.olBusy); } set { SetE("BusyStatus", value); } }
         public string Organizer { get { return GetS("Organizer"); } }
-        public string RequiredAttendees { get { return GetS("RequiredAttendees"); } set { SetS("RequiredAttendees", value); } }
-        public string OptionalAttendees { get { return GetS("OptionalAttendees"); } set { SetS("OptionalAttendees", value); } }
-        public bool ReminderSet { get { return GetB("ReminderSet"); } set { SetB("ReminderSet", value); } }
-        public int ReminderMinutesBeforeStart { get { return GetI("ReminderMinutesBeforeStart"); } set { SetI("ReminderMinutesBeforeStart", value); } }
-        public OlMeetingStatus MeetingStatus { get { return GetE("MeetingStatus", OlMeetingStatus.olNonMeeting); } set { SetE("MeetingStatus", value); } }
-        public bool IsRecurring { get { return false; } }
         public Recipients Recipients { get { return new Recipients(this); } }
 
         public void Send()
@@ -268,17 +159,6 @@ namespace Microsoft.Office.Interop.Outlook
     {
         public override OlObjectClass Class { get { return OlObjectClass.olMeetingRequest; } }
         public Recipients Recipients { get { return new Recipients(this); } }
-
-        public AppointmentItem GetAssociatedAppointment(bool AddToCalendar)
-        {
-            AppointmentItem objApp = (AppointmentItem)New(new AppointmentItem(), "IPM.Appointment");
-            objApp.dicProps["Subject"] = Subject;
-            objApp.dicProps["Body"] = Body;
-            if (dicProps.ContainsKey("Start")) objApp.dicProps["Start"] = GetS("Start");
-            if (dicProps.ContainsKey("End")) objApp.dicProps["End"] = GetS("End");
-            if (AddToCalendar) objApp.Save();
-            return objApp;
-        }
     }
 
     public class MeetingItem : _MeetingItem
@@ -306,12 +186,8 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         public string FullName { get { return GetS("FullName"); } set { SetS("FullName", value); } }
-        public string FirstName { get { return GetS("FirstName"); } set { SetS("FirstName", value); } }
-        public string LastName { get { return GetS("LastName"); } set { SetS("LastName", value); } }
-        public string CompanyName { get { return GetS("CompanyName"); } set { SetS("CompanyName", value); } }
         public string Email1Address { get { return GetS("Email1Address"); } set { SetS("Email1Address", value); } }
         public string BusinessTelephoneNumber { get { return GetS("BusinessTelephoneNumber"); } set { SetS("BusinessTelephoneNumber", value); } }
-        public string MobileTelephoneNumber { get { return GetS("MobileTelephoneNumber"); } set { SetS("MobileTelephoneNumber", value); } }
     }
 
     public class ContactItem : _ContactItem

@@ -22,21 +22,19 @@ namespace Microsoft.Office.Interop.Outlook
         event ItemsEvents_ItemRemoveEventHandler ItemRemove;
     }
 
-    public class Items : IEnumerable, ItemsEvents_Event
+    /// <summary>The items' members (the real library's _Items).</summary>
+    public abstract class _Items : IEnumerable
     {
-        private readonly MAPIFolder objFolder;
-        private readonly string strRestrict;
+        internal readonly MAPIFolder objFolder;
+        internal readonly string strRestrict;
         private string strSortProperty;
         private bool blnSortDescending;
-        private int intCursor;
         private string strFindFilter;
         private int intFindPosition;
         private List<string> lstCache;
         private string strCacheKey;
 
-        internal Items(MAPIFolder objFolder) : this(objFolder, null) { }
-
-        internal Items(MAPIFolder objFolder, string strRestrict)
+        internal _Items(MAPIFolder objFolder, string strRestrict)
         {
             this.objFolder = objFolder;
             this.strRestrict = strRestrict;
@@ -81,7 +79,6 @@ namespace Microsoft.Office.Interop.Outlook
         public OlObjectClass Class { get { return OlObjectClass.olItems; } }
         public dynamic Parent { get { return objFolder; } }
         public int Count { get { return Files().Count; } }
-        public bool IncludeRecurrences { get; set; }
 
         /// <summary>By 1-based index, or by subject.</summary>
         [System.Runtime.CompilerServices.IndexerName("ItemIndex")]
@@ -165,25 +162,24 @@ namespace Microsoft.Office.Interop.Outlook
             lstCache = null;
         }
 
-        public void SetColumns(string Columns) { }
-        public void ResetColumns() { }
-
         public void Remove(int Index)
         {
             OlItemBase obj = At(Index);
             if (obj != null) obj.Delete();
         }
 
-        public dynamic GetFirst() { intCursor = 1; return At(intCursor); }
-        public dynamic GetNext() { intCursor++; return At(intCursor); }
-        public dynamic GetLast() { intCursor = Count; return At(intCursor); }
-        public dynamic GetPrevious() { intCursor--; return At(intCursor); }
-
         public IEnumerator GetEnumerator()
         {
             return Files().Select(OlItemBase.Load).Where(i => i != null).ToList().GetEnumerator();
         }
         #endregion
+    }
+
+    public class Items : _Items, ItemsEvents_Event
+    {
+        internal Items(MAPIFolder objFolder) : base(objFolder, null) { }
+
+        internal Items(MAPIFolder objFolder, string strRestrict) : base(objFolder, strRestrict) { }
 
         #region Events
         private ItemsEvents_ItemAddEventHandler evtItemAdd;

@@ -31,10 +31,6 @@ namespace Microsoft.Office.Interop.Outlook
         public dynamic Parent { get { return objItem; } }
         public string Name { get { return strName; } }
         public OlUserPropertyType Type { get { return enmType; } }
-        public string Formula { get; set; }
-        public string ValidationFormula { get; set; }
-        public string ValidationText { get; set; }
-        public bool IsUserProperty { get { return true; } }
 
         public dynamic Value
         {
@@ -146,12 +142,6 @@ namespace Microsoft.Office.Interop.Outlook
             objItem.dicMapiProps[SchemaName] = StoreFs.FormatValue(Value);
             objItem.blnSaved = false;
         }
-
-        public void DeleteProperty(string SchemaName)
-        {
-            objItem.dicMapiProps.Remove(SchemaName);
-            objItem.blnSaved = false;
-        }
     }
     #endregion
 
@@ -166,18 +156,12 @@ namespace Microsoft.Office.Interop.Outlook
 
         internal Attachment(OlItemBase objItem) { this.objItem = objItem; }
 
-        internal Attachment CloneFor(OlItemBase objOther)
-        {
-            return new Attachment(objOther) { strFileName = strFileName, strDisplayName = strDisplayName, enmType = enmType, arrData = arrData };
-        }
-
         public Application Application { get { return Application.Current; } }
         public NameSpace Session { get { return Application.Current.Session; } }
         public OlObjectClass Class { get { return OlObjectClass.olAttachment; } }
         public dynamic Parent { get { return objItem; } }
         public string FileName { get { return strFileName; } }
         public string DisplayName { get { return strDisplayName; } set { strDisplayName = value; objItem.blnSaved = false; } }
-        public string PathName { get { return ""; } }
         public OlAttachmentType Type { get { return enmType; } }
         public int Size { get { return arrData == null ? 0 : arrData.Length; } }
         public int Index { get { return objItem.lstAttachments.IndexOf(this) + 1; } }
@@ -287,7 +271,6 @@ namespace Microsoft.Office.Interop.Outlook
         public string EntryID { get { return strAddress; } }
         public int Type { get { return intType; } set { intType = value; if (objItem != null) { objItem.SyncRecipientLines(); objItem.blnSaved = false; } } }
         public bool Resolved { get { return !string.IsNullOrEmpty(strAddress); } }
-        public bool Resolve() { return Resolved; }
         public int Index { get { return objItem == null ? 0 : objItem.RecipientList().IndexOf(this) + 1; } }
 
         public void Delete()
@@ -343,8 +326,6 @@ namespace Microsoft.Office.Interop.Outlook
             objItem.SyncRecipientLines();
             objItem.blnSaved = false;
         }
-
-        public bool ResolveAll() { return objItem.RecipientList().All(r => r.Resolved); }
 
         public IEnumerator GetEnumerator() { return objItem.RecipientList().ToList().GetEnumerator(); }
     }

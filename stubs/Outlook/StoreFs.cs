@@ -93,10 +93,15 @@ namespace Microsoft.Office.Interop.Outlook
         }
 
         /// <summary>Makes sure a store directory has its store and root folder data (and, for the default store, the default folders).</summary>
+        private static readonly HashSet<string> hsEnsured = new HashSet<string>(StringComparer.Ordinal);
+
         internal static string EnsureStore(string strDir, string strDisplayName, bool blnDefault)
         {
             lock (objLock)
             {
+                string strKey = strDir + "|" + blnDefault;
+                if (hsEnsured.Contains(strKey) && File.Exists(Path.Combine(strDir, StoreMeta))) return strDir;
+                hsEnsured.Add(strKey);
                 if (!Directory.Exists(strDir)) Directory.CreateDirectory(strDir);
                 string strMeta = Path.Combine(strDir, StoreMeta);
                 XElement x = ReadXml(strMeta);

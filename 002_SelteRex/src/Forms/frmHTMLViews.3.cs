@@ -102,7 +102,7 @@ namespace SelteRex.Forms
 
             try
             {
-                cCommonFunctions.RegStatus RegS = RENTERAStatic.objRENTERASettings.RegS;
+                cCommonFunctions.RegStatus RegS = RENTERAStatic.objRENTERASettings.RegOLS;
 
                 // Evaluation and NotAuthenticated both count as expired. The board then receives
                 // an empty list and its changes are not written.

@@ -17,7 +17,6 @@ namespace SelteRex.Forms
   using AddinExpress.OL;
   using AddinExpress.OL.SilentFolder;
 
-  using SelteRex.EventsObjects;
   using SyvaNia;
 
   //HTML View Page as RENTERA enhancement

@@ -18,6 +18,7 @@ using LORDEVOCommonCodes;
 using System.Web.Script.Serialization;
 using Microsoft.Win32;
 using System.IO;
+using Exception = System.Exception;
 
 namespace SelteRex.Forms
 {
@@ -291,7 +292,7 @@ namespace SelteRex.Forms
                 foreach(cCaller objCaller   in cCommonVariables.objCommonSettings.Callers.DicList.Values)
                 {
                     cExtraFieldPropertiesSP objExtraProp = new cExtraFieldPropertiesSP();
-                    objExtraProp.ID = objCaller.ID;
+                    objExtraProp.ID = (int)objCaller.ID;
                     objExtraProp.Name = objCaller.FullName;
                     lstExtraValue.Add(objExtraProp);
                 }

@@ -1,0 +1,1 @@
+<%@ Page Language="VB" AutoEventWireup="false" CodeFile="LORDEVOSetCategories.aspx.vb" Inherits="LORDEVOSetCategories" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="VB" AutoEventWireup="false" CodeFile="removeMasterXML.aspx.vb" Inherits="removeMasterXML" %>

@@ -1,0 +1,1 @@
+<%@ Page Language="VB" AutoEventWireup="false" CodeFile="setMonitoringFlag.aspx.vb" Inherits="setMonitoringFlag" %>
