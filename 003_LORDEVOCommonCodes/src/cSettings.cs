@@ -929,7 +929,7 @@ namespace LORDEVOCommonCodes
                 // empty dictionary is returned.
                 if (intend > intstart)
                 {
-                    strCallers = strSettings.Substring(intstart, intend);
+                    strCallers = strSettings.Substring(intstart, intend - intstart + 1);
                     _Callers = BuildCallers(strCallers);
                 }
                 // The block is replaced with "Callers":null, so that the remaining JSON still

@@ -32,9 +32,9 @@ namespace bs365
 
         /// <summary>
         /// Name under which a product keeps its registration (trial start) on this machine; the
-        /// programs set it before they check the registration.
+        /// programs set it before they check the registration. Empty: the product name is used.
         /// </summary>
-        public static string strProductRegistryName = "FolderHelpDesk";
+        public static string strProductRegistryName = "";
 
         /// <summary>
         /// Turns the status text (as GetRegStatus returns it or as RegStatus.ToString() wrote it)

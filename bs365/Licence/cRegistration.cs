@@ -147,6 +147,10 @@ namespace bs365
         private string GetRecordKeyPath()
         {
             string strProduct = string.IsNullOrEmpty(strProductForRegistration) ? cCommonFunctions.strProductRegistryName : strProductForRegistration;
+            if (string.IsNullOrEmpty(strProduct))
+            {
+                strProduct = cCommonFunctions.ProductName.Replace(" ", "");
+            }
             return cCommonFunctions.strMakerRegistryPath + "\\" + strProduct;
         }
 
