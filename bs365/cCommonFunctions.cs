@@ -821,11 +821,14 @@ namespace bs365
             return dteDefault;
         }
 
-        /// <summary>A date for a database field: DBNull for an unset date (before 1753), else the date.</summary>
+        /// <summary>
+        /// A date for a database field: an unset date (before 1753, which SQL Server can't hold)
+        /// becomes Outlook's "none" date 4501-01-01, which the callers read back as unset.
+        /// </summary>
         public static object GetValidDate(DateTime dteValue)
         {
-            if (!LogAndCheck("GetValidDate", "bs365.cCommonFunctions")) return DBNull.Value;
-            if (dteValue.Year < 1753) return DBNull.Value;
+            if (!LogAndCheck("GetValidDate", "bs365.cCommonFunctions")) return dteValue;
+            if (dteValue.Year < 1753) return new DateTime(4501, 1, 1);
             return dteValue;
         }
 

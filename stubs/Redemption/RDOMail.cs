@@ -26,6 +26,12 @@ namespace Redemption
             { "{00062003-0000-0000-C000-000000000046}/81020005", new KeyValuePair<string, double>("PercentComplete", 0.01) },
         };
 
+        /// <summary>The MAPI property tags the code reads by number, with the item property behind each.</summary>
+        private static readonly Dictionary<int, string> dicTags = new Dictionary<int, string>
+        {
+            { (int)MAPITags.PR_CREATION_TIME, "CreationTime" },
+        };
+
         internal static string CleanName(string strName)
         {
             string str = (strName ?? "").Trim();
@@ -39,6 +45,8 @@ namespace Redemption
         {
             string str = CleanName(strName);
             string strRaw;
+            int intTag;
+            if (int.TryParse(str, out intTag) && dicTags.ContainsKey(intTag)) str = dicTags[intTag];
             if (str.StartsWith("http://", StringComparison.OrdinalIgnoreCase) && objItem.dicMapiProps.TryGetValue(str, out strRaw)) return strRaw;
             if (str.StartsWith(PSPublicStrings, StringComparison.OrdinalIgnoreCase))
             {
@@ -103,6 +111,12 @@ namespace Redemption
             if (obj is DateTime && ((DateTime)obj).Year >= 4501) return DBNull.Value;
             return obj;
         }
+    }
+
+    /// <summary>MAPI property tags (Fields[tag]).</summary>
+    public enum MAPITags
+    {
+        PR_CREATION_TIME = 0x30070040
     }
 
     /// <summary>The named fields of a message or a safe item (Fields[name]); null when the item does not have it.</summary>
