@@ -190,7 +190,7 @@ namespace SelteRex
                             // Index 9 is Problem Type, and it is used as the project name.
                             if (!Convert.IsDBNull(((dynamic)itmsLORDEVO).fields(9).Value))
                             {
-                                objTaskProp.Project = SyvaNia.RENTERAStatic.GetProjectByName(Convert.ToString(((dynamic)itmsLORDEVO).fields(9).Value));
+                                objTaskProp.Project = Convert.ToString(((dynamic)itmsLORDEVO).fields(9).Value);
                             }
                             else
                             {
@@ -209,7 +209,7 @@ namespace SelteRex
                             // Index 11 is Caller name, and it feeds the extra value.
                             if (!Convert.IsDBNull(((dynamic)itmsLORDEVO).fields(11).Value))
                             {
-                                objTaskProp.ExtraValue = SyvaNia.RENTERAStatic.GetExtraValue(Convert.ToString(((dynamic)itmsLORDEVO).fields(11).Value));
+                                objTaskProp.ExtraValue = SyvaNia.RENTERAStatic.GetExtraValue(SyvaNia.RENTERAStatic.GetExtraValueIDByName(Convert.ToString(((dynamic)itmsLORDEVO).fields(11).Value)));
                             }
                             objTaskProp.IsDeleted = false;
                             // Later items with the same ticket ID overwrite earlier ones. Because

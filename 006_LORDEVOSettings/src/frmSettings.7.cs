@@ -22,7 +22,7 @@ namespace LORDEVOSettings
             if (!cCommonFunctions.LogAndCheck("LoadKanbanViewSettings", "LORDEVOSettings.frmSettings", "", "")) return;
             try
             {
-                string strColorAssociation = Convert.ToString(cCommonVariables.objCommonSettings.OtherSettings.GetValue("Color Association", cCommonVariables.PropertyDataType.String));
+                string strColorAssociation = cCommonVariables.objCommonSettings.OtherSettings.GetValue("Color Association", cCommonVariables.PropertyDataType.String);
                 if (strColorAssociation == "Responsible")
                 {
                     rbRENTERAColorResponsible.Checked = true;
@@ -34,11 +34,15 @@ namespace LORDEVOSettings
 
                 // The tab is loaded again each time it is opened, so a lane field picked in this
                 // visit is kept while it is still one of the custom fields.
-                string strLaneField = cmdLaneCustomFields.SelectedIndex >= 0 ? cmdLaneCustomFields.Text :
-                    Convert.ToString(cCommonVariables.objCommonSettings.OtherSettings.GetValue("Kanban Lane Field Name", cCommonVariables.PropertyDataType.String));
+                string strLaneField = cCommonVariables.objCommonSettings.OtherSettings.GetValue("Kanban Lane Field Name", cCommonVariables.PropertyDataType.String);
+                if (cmdLaneCustomFields.SelectedIndex >= 0)
+                {
+                    strLaneField = cmdLaneCustomFields.Text;
+                }
 
+                string strCustomFieldsStringSet = cCommonVariables.objCommonSettings.OtherSettings.GetValue("CustomFieldsStringSet", cCommonVariables.PropertyDataType.String);
                 cStringSet stsListCustomFields = new cStringSet();
-                stsListCustomFields.FromString(Convert.ToString(cCommonVariables.objCommonSettings.OtherSettings.GetValue("CustomFieldsStringSet", cCommonVariables.PropertyDataType.String)));
+                stsListCustomFields.FromString(strCustomFieldsStringSet);
 
                 cMain objhelper = new cMain();
                 string[] arrCustomFields = stsListCustomFields.Values();
@@ -175,8 +179,11 @@ namespace LORDEVOSettings
             try
             {
                 cStringSet stsListInit = new cStringSet();
-                string strCustomFieldsStringSet = Convert.ToString(cCommonVariables.objCommonSettings.OtherSettings.GetValue("CustomFieldsStringSet", cCommonVariables.PropertyDataType.pdtString));
-                stsListInit.FromString(strCustomFieldsStringSet.ToLower());
+                string strCustomFieldsStringSet = cCommonVariables.objCommonSettings.OtherSettings.GetValue("CustomFieldsStringSet", cCommonVariables.PropertyDataType.pdtString);
+                if (!String.IsNullOrEmpty(strCustomFieldsStringSet))
+                {
+                    stsListInit.FromString(strCustomFieldsStringSet.ToLower());
+                }
 
                 bool blnChanged = false;
                 foreach (ListViewItem objItem in listcustomfileldsList.Items)

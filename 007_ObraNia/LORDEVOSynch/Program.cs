@@ -14,7 +14,12 @@ namespace LORDEVOSynch
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new ObraNia.frmMain(string.Join(" ", args)));
+            ObraNia.frmMain objMain = new ObraNia.frmMain(string.Join(" ", args));
+            // The form hides itself from the taskbar in its Load. Under Mono that change recreates
+            // the window and raises Load a second time (a second start-up on fresh settings), so
+            // the same value is set before the form is shown.
+            objMain.ShowInTaskbar = false;
+            Application.Run(objMain);
             // Releases the folder monitors before the program ends.
             ObraNia.cMain.RemoveMonitoringFalg();
         }

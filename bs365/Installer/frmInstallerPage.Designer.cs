@@ -108,8 +108,7 @@ namespace bs365.Installer
             // frmInstallerPage
             // 
             this.AcceptButton = this.btnNext;
-            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
-            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.None;
             this.BackColor = System.Drawing.Color.White;
             this.ClientSize = new System.Drawing.Size(500, 360);
             this.Controls.Add(this.btnCancel);
