@@ -504,7 +504,7 @@ namespace SelteRex
 
                 if (LORDEVOCommonCodes.cCommonVariables.objCommonSettings.OtherSettings != null)
                 {
-                    if (LORDEVOCommonCodes.cCommonVariables.objCommonSettings.OtherSettings.GetValue("EmailSubFolders", LORDEVOCommonCodes.cCommonVariables.PropertyDataType.String) == 1)
+                    if (LORDEVOCommonCodes.cCommonVariables.objCommonSettings.OtherSettings.GetValue("EmailSubFolders", LORDEVOCommonCodes.cCommonVariables.PropertyDataType.Integer) == 1)
                     {
                         blnAddEmailFolders = false;
                     }
