@@ -150,7 +150,8 @@ namespace bs365
 
         private void SetControlCaption(Control objControl)
         {
-            objControl.Text = Translate(objControl.Text);
+            // A browser control has no caption: its Text cannot be set.
+            if (!(objControl is WebBrowserBase)) objControl.Text = Translate(objControl.Text);
             ToolStrip objStrip = objControl as ToolStrip;
             if (objStrip != null)
             {
