@@ -412,7 +412,7 @@ namespace ObraNia
             this.MaximizeBox = false;
             this.MinimizeBox = false;
             this.Name = "frmChoiseFilter";
-            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "LNGCHOOSEFILTER";
             this.Load += new System.EventHandler(this.frmChoiseFilter_Load);
             this.ResumeLayout(false);
