@@ -11,6 +11,7 @@ using Microsoft.Win32;
 using Outlook = Microsoft.Office.Interop.Outlook;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("OutlookHost")]
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("LORDEVO.Tests")]
 
 namespace AddinExpress.MSO
 {
