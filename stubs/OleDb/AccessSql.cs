@@ -49,8 +49,9 @@ namespace System.Data.OleDb
 
             strText = Regex.Replace(strText, @"\bTRUE\b", "-1", enmIgnoreCase);
             strText = Regex.Replace(strText, @"\bFALSE\b", "0", enmIgnoreCase);
-            // In a condition Jet reads 'True'/'False' compared with a Yes/No column as the booleans.
-            Match objWhere = Regex.Match(strText, @"\bWHERE\b", enmIgnoreCase);
+            // In a condition, and in an UPDATE's SET, Jet reads 'True'/'False' set to or compared
+            // with a Yes/No column as the booleans.
+            Match objWhere = Regex.Match(strText, @"\b(SET|WHERE)\b", enmIgnoreCase);
             if (objWhere.Success)
             {
                 strText = strText.Substring(0, objWhere.Index) + Regex.Replace(strText.Substring(objWhere.Index), "(=|<>)(\\s*)\u0001(\\d+)\u0001", m =>

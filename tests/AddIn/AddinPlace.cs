@@ -70,6 +70,9 @@ namespace LORDEVO.Tests.AddIn
         public AddinModule Start()
         {
             foreach (string strOld in new[] { cCommonVariables.LORDEVOClientCallBackFile, cCommonVariables.ClientMovetoConverted, cCommonVariables.LORDEVOSyncCallBack }) File.Delete(AppFile(strOld));
+            // A new Outlook process: nothing of the help desk is loaded yet.
+            cCommonVariables.objCommonSettings = null;
+            cCommonVariables.oufRoot = null;
             SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
             objModule = new AddinModule();
             objModule.Connect(objApp);
@@ -124,7 +127,7 @@ namespace LORDEVO.Tests.AddIn
                 objModule.BeginShutdown();
                 objModule.GetContainer().Dispose();
             }
-            foreach (Form frmOpen in Application.OpenForms.Cast<Form>().Except(lstOpenBefore).ToList()) frmOpen.Dispose();
+            foreach (Form frmOpen in Application.OpenForms.Cast<Form>().Except(lstOpenBefore).ToList()) frmOpen.Close();
             objExplorer.CurrentFolder = objApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
             SynchronizationContext.SetSynchronizationContext(objOldContext);
         }

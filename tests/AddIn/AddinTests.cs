@@ -12,7 +12,10 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace LORDEVO.Tests.AddIn
 {
-    /// <summary>A1-A10: the add-in (SelteRex.AddinModule) driven as the host example drives it (issue 18).</summary>
+    /// <summary>
+    /// A1-A10: the add-in (SelteRex.AddinModule) driven as the host example drives it (issue 18).
+    /// A6 has no test: each of its paths asks for a confirmation in a modal message box first.
+    /// </summary>
     [Collection("Outlook")]
     public class AddinTests
     {
@@ -47,7 +50,6 @@ namespace LORDEVO.Tests.AddIn
             ouiMail.Save();
             objPlace.objExplorer.CurrentFolder = oufInbox;
             objPlace.objExplorer.AddToSelection(ouiMail);
-            AddinPlace.Pump(() => false, 200);
             return ouiMail;
         }
 
@@ -93,7 +95,7 @@ namespace LORDEVO.Tests.AddIn
                 objPlace.Start();
                 cTicket objTicket = Ticket17();
                 SelectedMail(objPlace, "Printer broken", "17");
-                Assert.True(objPlace.Control<ADXRibbonButton>("btnPFHD12MailOpenTicket").Visible);
+                Assert.True(AddinPlace.Pump(() => objPlace.Control<ADXRibbonButton>("btnPFHD12MailOpenTicket").Visible));
 
                 objPlace.Click("btnPFHD12MailOpenTicket");
                 Assert.Equal(objPlace.oufHelpDesk.EntryID, objPlace.objExplorer.CurrentFolder.EntryID);
@@ -165,6 +167,7 @@ namespace LORDEVO.Tests.AddIn
             using (AddinPlace objPlace = new AddinPlace())
             {
                 objPlace.Start();
+                // A person opens ticket 17 (a double click in the host); its pane starts.
                 Ticket17().GetPostItem().Display();
                 frmFHDHTML frmPane = (frmFHDHTML)objPlace.objModule.frmCustomProperties.GetForm(objPlace.objApp.ActiveInspector());
                 ToolStrip tbTicket = (ToolStrip)frmPane.Controls.Find("tbLORDEVOTicket", true).Single();
