@@ -194,6 +194,7 @@ namespace LORDEVOCommonCodes
                                                     if (!string.IsNullOrEmpty(ouiNode.InnerText))
                                                     {
                                                         objTicket.AttachmentURL = ouiNode.InnerText;
+                                                        lstAttachment.Add(ouiNode.InnerText);
                                                         // The attachment node holds only a file name, which
                                                         // is resolved under the host's uploads folder before
                                                         // download; on failure the URL is cleared, which
@@ -679,10 +680,7 @@ namespace LORDEVOCommonCodes
                         }
                         else
                         {
-                            // Each later entry replaces the list instead of being appended, so
-                            // only the first and last survive in the sense that the result is "*"
-                            // plus the last entry.
-                            strList = "*" + strTemp;  
+                            strList = strList + "*" + strTemp;
                         }
                     }
                 }
