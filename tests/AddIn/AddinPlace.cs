@@ -67,7 +67,7 @@ namespace LORDEVO.Tests.AddIn
         }
 
         /// <summary>Outlook loads the add-in, has started, and shows its main window; the add-in's start-up timer runs.</summary>
-        public AddinModule Start()
+        public void Start()
         {
             foreach (string strOld in new[] { cCommonVariables.LORDEVOClientCallBackFile, cCommonVariables.ClientMovetoConverted, cCommonVariables.LORDEVOSyncCallBack }) File.Delete(AppFile(strOld));
             // A new Outlook process: nothing of the help desk is loaded yet.
@@ -79,7 +79,6 @@ namespace LORDEVO.Tests.AddIn
             objModule.StartupComplete();
             objExplorer.Activate();
             Assert.True(Pump(() => Starts().Count > 0, 15000));
-            return objModule;
         }
 
         /// <summary>The command lines LORDEVOSynch.exe was started with so far.</summary>
@@ -121,15 +120,21 @@ namespace LORDEVO.Tests.AddIn
         /// <summary>Outlook closes: item windows, then the add-in; the add-in's timers stop and its windows close.</summary>
         public void Dispose()
         {
-            foreach (Outlook.Inspector objInspector in objApp.Inspectors) objInspector.Close(Outlook.OlInspectorClose.olDiscard);
-            if (objModule != null)
+            try
             {
-                objModule.BeginShutdown();
-                objModule.GetContainer().Dispose();
+                foreach (Outlook.Inspector objInspector in objApp.Inspectors) objInspector.Close(Outlook.OlInspectorClose.olDiscard);
             }
-            foreach (Form frmOpen in Application.OpenForms.Cast<Form>().Except(lstOpenBefore).ToList()) frmOpen.Close();
-            objExplorer.CurrentFolder = objApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
-            SynchronizationContext.SetSynchronizationContext(objOldContext);
+            finally
+            {
+                if (objModule != null)
+                {
+                    objModule.BeginShutdown();
+                    objModule.GetContainer().Dispose();
+                }
+                foreach (Form frmOpen in Application.OpenForms.Cast<Form>().Except(lstOpenBefore).ToList()) frmOpen.Close();
+                objExplorer.CurrentFolder = objApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
+                SynchronizationContext.SetSynchronizationContext(objOldContext);
+            }
         }
     }
 }
