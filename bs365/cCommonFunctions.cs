@@ -645,6 +645,9 @@ namespace bs365
             try
             {
                 if (objImage == null) return false;
+                // The image is written by the graphics library, which takes the path as it is:
+                // give it this system's separators.
+                strFolderPath = strFolderPath.Replace('\\', Path.DirectorySeparatorChar);
                 string strFilePath = Path.Combine(strFolderPath, strFileName);
                 if (File.Exists(strFilePath))
                 {
