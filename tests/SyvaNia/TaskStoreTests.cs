@@ -100,6 +100,44 @@ namespace LORDEVO.Tests.SyvaNiaTests
         }
 
         [Fact]
+        public void ATaskIsAddedAndReadBackOnSharePointLists()
+        {
+            // The lists' settings as the Kanban settings keep them after the lists are made.
+            Environment.SetEnvironmentVariable("SHAREPOINT_STUB_ROOT", TestPlace.NewFolder());
+            UseBoardSettings();
+            RENTERAStatic.objOLSettings = new cOutlookSettings();
+            RENTERAStatic.objOLSettings.objConnectionInfo = new cConnectionInfo { ConnectionType = cConnectionInfo.DBConnectionType.SharePoint, StrConnectionDBPath = "http://localhost/sites/kanban" };
+            cRENTERASettings objSettings = RENTERAStatic.objRENTERASettings;
+            objSettings.ProjectPros = new RENTERAFieldPros { Name = RENTERAStatic.objLang.LNGPROJECT, InternalName = RENTERAStatic.objLang.LNGPROJECT };
+            objSettings.LanePros = new RENTERAFieldPros { Name = RENTERAStatic.objLang.LNGLANE, InternalName = RENTERAStatic.objLang.LNGLANE };
+            cDataLayer objStore = new cDataLayer(null);
+            RENTERAStatic.ObjDataLayer = objStore;
+            Assert.True(objStore.Connect());
+            bool blnNew;
+            Assert.True(objStore.CreateSPList(true, out blnNew, false));
+            cOutlookSettings objOLSettings = RENTERAStatic.objOLSettings;
+            objOLSettings.objDicInternalTaskName = objStore.FillTaskFiledsInterNameDictionaries();
+            objOLSettings.objDicInternalRegistrationName = objStore.FillSettingsFiledsInterNameDictionaries();
+            objOLSettings.objDicPriorityChoices = objStore.GetSPPriorityFieldChoices();
+            objOLSettings.objDicStatusChoices = objStore.GetSPStatusFieldChoices();
+            objSettings.ProjectPros = new RENTERAFieldPros { Name = RENTERAStatic.objLang.LNGPROJECT, InternalName = objOLSettings.objDicInternalTaskName[RENTERAStatic.objLang.LNGPROJECT] };
+            objSettings.LanePros = new RENTERAFieldPros { Name = RENTERAStatic.objLang.LNGLANE, InternalName = objOLSettings.objDicInternalTaskName[RENTERAStatic.objLang.LNGLANE] };
+            RENTERAStatic.LoadDefaultStatus();
+
+            cTaskProperties objTask = NewTask(0);
+            objTask.PhaseId = objSettings.Phases[0].ID;
+            cTaskProperties objAdded = objStore.AddEditTask(objTask, "");
+            Assert.True(objAdded.TaskId > 0);
+
+            cDataLayer objNextStart = new cDataLayer(null);
+            Assert.True(objNextStart.Connect());
+            cTaskProperties objRead = objNextStart.GetLatestTasks(DateTime.MinValue, true)[objAdded.TaskId];
+            Assert.Equal("Replace toner", objRead.Task_Name);
+            Assert.Equal("Alpha", objRead.Project);
+            Assert.Equal(40, objRead.CompletedInpercent);
+        }
+
+        [Fact]
         public void LanesPhasesAndProjectsAreFoundByNameAndId()
         {
             UseBoardSettings();
