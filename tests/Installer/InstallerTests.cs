@@ -62,7 +62,7 @@ namespace LORDEVO.Tests.Installer
         }
 
         [Fact]
-        public void I1_KopiaAValasztottMappaba()
+        public void InstallCopiesTheProgramIntoTheChosenFolder()
         {
             string strPath = TestPlace.NewFolder();
             cInstaller.strSelectedNetworkFolderPath = strPath;
@@ -89,7 +89,7 @@ namespace LORDEVO.Tests.Installer
         }
 
         [Fact]
-        public void I2_FrissitesMeglevoTelepitesre()
+        public void UpgradeRunsOverAnExistingInstallation()
         {
             // An installation of an older version: its old program, its old settings file, an
             // older copy of the sync program, and its help-desk folder in Outlook.
@@ -116,7 +116,7 @@ namespace LORDEVO.Tests.Installer
         }
 
         [Fact]
-        public void MappaUtvonalTobbMint200BetuElutasitva()
+        public void AFolderPathOver200LettersIsRefused()
         {
             string strPath = TestPlace.NewFolder();
             string strLong = Path.Combine(strPath, new string('a', 201 - strPath.Length));

@@ -13,7 +13,7 @@ namespace LORDEVO.Tests.Installer
     public class SetupTests
     {
         [Fact]
-        public void P1_KeretrendszerEsTelepitoKicsomagolasa()
+        public void SetupFindsTheFrameworkAndUnpacksTheInstaller()
         {
             string strPath = TestPlace.NewFolder();
             frmSetup frmForm = new frmSetup();
