@@ -515,6 +515,27 @@ namespace LORDEVOInstallerLoader
                 strFileNameWithPath = strFolderPath + "\\Ionic.Zip.dll";
                 WriteFile(dllArray, strFileNameWithPath, true);
 
+                // The programs' pictures and icons are read through these (see the README).
+                dllArray = LORDEVOInstallerLoader.Properties.Resources.System_Resources_Extensions;
+                strFileNameWithPath = strFolderPath + "\\System.Resources.Extensions.dll";
+                WriteFile(dllArray, strFileNameWithPath, true);
+
+                dllArray = LORDEVOInstallerLoader.Properties.Resources.System_Memory;
+                strFileNameWithPath = strFolderPath + "\\System.Memory.dll";
+                WriteFile(dllArray, strFileNameWithPath, true);
+
+                dllArray = LORDEVOInstallerLoader.Properties.Resources.System_Buffers;
+                strFileNameWithPath = strFolderPath + "\\System.Buffers.dll";
+                WriteFile(dllArray, strFileNameWithPath, true);
+
+                dllArray = LORDEVOInstallerLoader.Properties.Resources.System_Numerics_Vectors;
+                strFileNameWithPath = strFolderPath + "\\System.Numerics.Vectors.dll";
+                WriteFile(dllArray, strFileNameWithPath, true);
+
+                dllArray = LORDEVOInstallerLoader.Properties.Resources.System_Runtime_CompilerServices_Unsafe;
+                strFileNameWithPath = strFolderPath + "\\System.Runtime.CompilerServices.Unsafe.dll";
+                WriteFile(dllArray, strFileNameWithPath, true);
+
                 #endregion
             }
             catch

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -86,6 +87,14 @@ namespace LORDEVO.Tests.Installer
             // the Kanban pages unzipped, the zip removed
             Assert.True(File.Exists(Path.Combine(strPath, "KTMHTMLPages", "html", "KanbanBoard.html")));
             Assert.False(File.Exists(Path.Combine(strPath, "KTMHTMLPages.zip")));
+            // an installed program reads its pictures and runs from the folder by itself
+            ProcessStartInfo objStart = new ProcessStartInfo("mono", "\"" + Path.Combine(strPath, "LORDEVOSettings.exe") + "\" CheckClienttoolVersion");
+            objStart.UseShellExecute = false;
+            using (Process objRun = Process.Start(objStart))
+            {
+                Assert.True(objRun.WaitForExit(60000));
+                Assert.Equal(0, objRun.ExitCode);
+            }
         }
 
         [Fact]

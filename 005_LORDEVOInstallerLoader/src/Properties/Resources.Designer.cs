@@ -285,6 +285,51 @@ namespace LORDEVOInstallerLoader.Properties
             }
         }
 
+        internal static byte[] System_Resources_Extensions
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("System_Resources_Extensions", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+
+        internal static byte[] System_Memory
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("System_Memory", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+
+        internal static byte[] System_Buffers
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("System_Buffers", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+
+        internal static byte[] System_Numerics_Vectors
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("System_Numerics_Vectors", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+
+        internal static byte[] System_Runtime_CompilerServices_Unsafe
+        {
+            get
+            {
+                object obj = ResourceManager.GetObject("System_Runtime_CompilerServices_Unsafe", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+
         internal static byte[] KBaseCommonCodes
         {
             get
