@@ -14,7 +14,7 @@ namespace LORDEVO.Tests.AddIn
 {
     /// <summary>
     /// A1-A10: the add-in (SelteRex.AddinModule) driven as the host example drives it (issue 18).
-    /// A6 has no test: each of its paths asks for a confirmation in a modal message box first.
+    /// A6 is in DeleteTicketTests.
     /// </summary>
     [Collection("Outlook")]
     public class AddinTests

@@ -21,8 +21,8 @@ namespace LORDEVO.Tests.Sync
 {
     /// <summary>
     /// The sync program's jobs (issue 19) through its own classes, as frmMain joins them. Not here:
-    /// S3 (frmMain.StartUP joins a cRootExplorer that ends the process), S6, S10 and S11 (they end in
-    /// a message box waiting for a person); S13 and S15 are in tests/Excel and tests/Licence.
+    /// S3 (frmMain.StartUP joins a cRootExplorer that ends the process); S6 and S10 are in
+    /// CopyAndSubfolderTests, S11 in OnlineTicketsTests, S13 and S15 in tests/Excel and tests/Licence.
     /// </summary>
     [Collection("Outlook")]
     public class SyncTests : IDisposable
