@@ -29,9 +29,7 @@ namespace LORDEVOSetup
                 }
                 else if (IsFramworkAvailable)
                 {
-                    // Path.GetTempPath already ends with a separator, so this path contains a
-                    // doubled backslash, which Windows path handling accepts.
-                    string FolderPath = Path.GetTempPath() + @"\LORDEVOSetupTemp";
+                    string FolderPath = Path.Combine(Path.GetTempPath(), "LORDEVOSetupTemp");
                     if (!Directory.Exists(FolderPath))
                     {
                         Directory.CreateDirectory(FolderPath);
@@ -46,11 +44,11 @@ namespace LORDEVOSetup
                     {
                         // The installer receives the folder this setup was started from, and setup
                         // does not wait for it to finish.
-                        Process.Start(FolderPath + @"\LORDEVOInstaller.exe", Application.StartupPath);                    
+                        Process.Start(Path.Combine(FolderPath, "LORDEVOInstaller.exe"), Application.StartupPath);                    
                     }
                     else
                     {
-                        Process.Start(FolderPath + @"\LORDEVOInstaller64.exe", Application.StartupPath);  
+                        Process.Start(Path.Combine(FolderPath, "LORDEVOInstaller64.exe"), Application.StartupPath);  
                     }
 
                     //Exit the setup

@@ -1,5 +1,7 @@
+using System;
 using System.IO;
 using System.Reflection;
+using LORDEVO.Tests.Common;
 using LORDEVOSetup;
 using Microsoft.Win32;
 using Xunit;
@@ -8,7 +10,7 @@ namespace LORDEVO.Tests.Installer
 {
     /// <summary>
     /// P1 (issue 24): frmSetup's check for .NET and the unpacking of the installer, through its own
-    /// methods. The start of the unpacked installer (Process.Start in its load) is not run here.
+    /// methods, and the whole run from the program's start to the installer's first page.
     /// </summary>
     public class SetupTests
     {
@@ -30,6 +32,28 @@ namespace LORDEVO.Tests.Installer
             foreach (string strPdb in new[] { "LORDEVOInstaller.pdb", "LORDEVOInstaller64.pdb", "LORDEVOInstallerLoader.pdb" })
             {
                 Assert.True(new FileInfo(Path.Combine(strPath, strPdb)).Length > 0, strPdb);
+            }
+        }
+
+        [Fact]
+        public void SetupStartsTheUnpackedInstallerAtItsFirstPage()
+        {
+            string strBin = AppDomain.CurrentDomain.BaseDirectory;
+            string strTemp = TestPlace.NewFolder();
+            // Outlook's library, which Windows keeps in its GAC, is found here through MONO_PATH;
+            // the installer's own files only in the folder it was unpacked to.
+            string strHost = TestPlace.NewFolder();
+            File.Copy(Path.Combine(strBin, "Microsoft.Office.Interop.Outlook.dll"), Path.Combine(strHost, "Microsoft.Office.Interop.Outlook.dll"));
+            using (ProgramRun objSetup = new ProgramRun(Path.Combine(strBin, "LORDEVOSetup.exe"), "", "TMPDIR=" + strTemp, "MONO_PATH=" + strHost))
+            {
+                ProgramRun.Window objPage = objSetup.WaitForWindow("Folder HelpDesk Installer", "Welcome to the Folder HelpDesk Setup");
+                Assert.NotNull(objPage);
+                // The setup ends once the installer is started; the installer runs from the
+                // unpacked folder and writes the libraries it needs beside itself.
+                Assert.True(objSetup.objProcess.WaitForExit(10000));
+                Assert.True(File.Exists(Path.Combine(strTemp, "LORDEVOSetupTemp", "bs365.dll")));
+                ProgramRun.Click(objPage, "Cancel");
+                Assert.True(ProgramRun.WaitUntilGone(objPage));
             }
         }
     }

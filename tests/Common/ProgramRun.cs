@@ -1,0 +1,111 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Threading;
+
+namespace LORDEVO.Tests.Common
+{
+    /// <summary>
+    /// A program of this build started in its own process, as a person starts it. Its windows are
+    /// read from the X server (xwininfo): only those made after the start count, so the test
+    /// runner's own forms are left out. A button is clicked with the pointer (xdotool).
+    /// </summary>
+    sealed class ProgramRun : IDisposable
+    {
+        public readonly Process objProcess;
+        readonly HashSet<string> setOldWindows = new HashSet<string>(Windows().Select(objWindow => objWindow.strID));
+
+        public sealed class Window
+        {
+            public string strID, strName;
+            public int intDepth, intX, intY, intWidth, intHeight;
+            public List<Window> lstChildren = new List<Window>();
+        }
+
+        /// <summary>Starts strExe with mono; arrEnvironment holds "NAME=value" pairs added to this process's own.</summary>
+        public ProgramRun(string strExe, string strArguments, params string[] arrEnvironment)
+        {
+            ProcessStartInfo objStart = new ProcessStartInfo("mono", "\"" + strExe + "\" " + strArguments);
+            objStart.UseShellExecute = false;
+            foreach (string strPair in arrEnvironment)
+            {
+                objStart.EnvironmentVariables[strPair.Substring(0, strPair.IndexOf('='))] = strPair.Substring(strPair.IndexOf('=') + 1);
+            }
+            objProcess = Process.Start(objStart);
+        }
+
+        /// <summary>Every window of the display, each with the windows inside it.</summary>
+        static List<Window> Windows()
+        {
+            ProcessStartInfo objStart = new ProcessStartInfo("xwininfo", "-root -tree") { UseShellExecute = false, RedirectStandardOutput = true };
+            string strTree;
+            using (Process objInfo = Process.Start(objStart))
+            {
+                strTree = objInfo.StandardOutput.ReadToEnd();
+                objInfo.WaitForExit();
+            }
+            List<Window> lstAll = new List<Window>();
+            Stack<Window> stkParents = new Stack<Window>();
+            foreach (Match objLine in Regex.Matches(strTree, "(?m)^( *)(0x[0-9a-f]+) (?:\"([^\"]*)\"|\\(has no name\\)): \\([^)]*\\)\\s+(\\d+)x(\\d+)[+-]-?\\d+[+-]-?\\d+\\s+\\+?(-?\\d+)\\+?(-?\\d+)"))
+            {
+                Window objWindow = new Window { strID = objLine.Groups[2].Value, strName = objLine.Groups[3].Value, intDepth = objLine.Groups[1].Length,
+                    intWidth = int.Parse(objLine.Groups[4].Value), intHeight = int.Parse(objLine.Groups[5].Value), intX = int.Parse(objLine.Groups[6].Value), intY = int.Parse(objLine.Groups[7].Value) };
+                while (stkParents.Count > 0 && stkParents.Peek().intDepth >= objWindow.intDepth) stkParents.Pop();
+                if (stkParents.Count > 0) stkParents.Peek().lstChildren.Add(objWindow);
+                stkParents.Push(objWindow);
+                lstAll.Add(objWindow);
+            }
+            return lstAll;
+        }
+
+        static IEnumerable<Window> AllInside(Window objWindow)
+        {
+            return objWindow.lstChildren.Concat(objWindow.lstChildren.SelectMany(AllInside));
+        }
+
+        /// <summary>
+        /// Waits up to 60 s for a new window named strName that holds a control named strControl
+        /// (any window of that name when strControl is null); null when none comes.
+        /// </summary>
+        public Window WaitForWindow(string strName, string strControl = null)
+        {
+            for (DateTime dteEnd = DateTime.Now.AddSeconds(60); DateTime.Now < dteEnd; Thread.Sleep(500))
+            {
+                Window objFound = Windows().FirstOrDefault(objWindow => !setOldWindows.Contains(objWindow.strID) && objWindow.strName == strName
+                    && (strControl == null || AllInside(objWindow).Any(objInside => objInside.strName == strControl)));
+                if (objFound != null) return objFound;
+            }
+            return null;
+        }
+
+        /// <summary>Waits up to 60 s for objWindow to be gone from the display.</summary>
+        public static bool WaitUntilGone(Window objWindow)
+        {
+            for (DateTime dteEnd = DateTime.Now.AddSeconds(60); DateTime.Now < dteEnd; Thread.Sleep(500))
+            {
+                if (!Windows().Any(objOpen => objOpen.strID == objWindow.strID)) return true;
+            }
+            return false;
+        }
+
+        /// <summary>Clicks the middle of the control strControl in objWindow.</summary>
+        public static void Click(Window objWindow, string strControl)
+        {
+            Window objControl = AllInside(objWindow).First(objInside => objInside.strName == strControl);
+            Process.Start(new ProcessStartInfo("xdotool", "mousemove --sync " + (objControl.intX + objControl.intWidth / 2) + " " + (objControl.intY + objControl.intHeight / 2) + " click 1") { UseShellExecute = false }).WaitForExit();
+        }
+
+        public void Dispose()
+        {
+            try
+            {
+                if (!objProcess.HasExited) objProcess.Kill();
+            }
+            catch (InvalidOperationException)
+            {
+            }
+        }
+    }
+}
