@@ -19,7 +19,8 @@ namespace LORDEVO.Tests.Tools
     /// <summary>
     /// E1 (example data, issue 21) and C1 (clean sub folders, issue 23) through their own classes.
     /// The steps behind buttons are called as the buttons call them (OK and the refusal end the
-    /// process with Environment.Exit). Not here: the refusal (it ends in ApplicationEnd's Environment.Exit).
+    /// process with Environment.Exit); the refusal, which ends in ApplicationEnd's Environment.Exit,
+    /// runs in its own process.
     /// </summary>
     [Collection("Outlook")]
     public class ToolsTests : IDisposable
@@ -99,6 +100,35 @@ namespace LORDEVO.Tests.Tools
             Assert.Equal(3, lstOpen.Count);
             List<string> lstPosts = oufRoot.Items.Cast<object>().OfType<Outlook._PostItem>().Select(ouiPost => Convert.ToString((object)ouiPost.UserProperties.Find("Ticket ID").Value)).ToList();
             Assert.Equal(lstOpen.OrderBy(s => s), lstPosts.OrderBy(s => s));
+        }
+
+        [Fact]
+        public void E1_SecondRunIsRefusedWhenDataExist()
+        {
+            // A help desk that has lists already, with its programs in its folder; their libraries come from bin.
+            string strPath = HelpDeskPlace.NewHelpDesk();
+            Outlook.MAPIFolder oufRoot = HelpDeskPlace.NewOutlookFolder();
+            oufRoot.Description = cCommonVariables.LORDEVOFolder + "=" + strPath;
+            using (LORDEVOExampleDataLoader.frmExampledata frmForm = new LORDEVOExampleDataLoader.frmExampledata(false))
+            {
+                Run(frmForm, "LoadExampleData");
+            }
+            cCommonVariables.objCommonSettings.SaveSettings(true);
+            string strBin = AppDomain.CurrentDomain.BaseDirectory;
+            foreach (string strExe in new[] { "LORDEVOExampleData.exe", "LORDEVOSynch.exe" }) File.Copy(Path.Combine(strBin, strExe), Path.Combine(strPath, strExe));
+            // Outlook shows the help-desk folder.
+            cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder = oufRoot;
+            int intTickets = cCommonVariables.objDataLayer.objDatabase.objDatabase.GetDataTable(cCommonVariables.objDataLayer.objDatabase.SelectTicketCommand(false, false)).Rows.Count;
+
+            using (ProgramRun objRun = new ProgramRun(Path.Combine(strPath, "LORDEVOExampleData.exe"), "", "MONO_PATH=" + strBin))
+            {
+                ProgramRun.Window objBox = objRun.WaitForWindow("Folder HelpDesk", "OK");
+                Assert.NotNull(objBox);
+                ProgramRun.Click(objBox, "OK");
+                Assert.True(objRun.objProcess.WaitForExit(60000));
+            }
+            Assert.Equal(intTickets, cCommonVariables.objDataLayer.objDatabase.objDatabase.GetDataTable(cCommonVariables.objDataLayer.objDatabase.SelectTicketCommand(false, false)).Rows.Count);
+            Assert.Empty(oufRoot.Items.Cast<object>().OfType<Outlook._PostItem>());
         }
 
         #endregion
