@@ -20,8 +20,9 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 namespace LORDEVO.Tests.Sync
 {
     /// <summary>
-    /// The sync program's jobs (issue 19) through its own classes, as frmMain joins them. Not here:
-    /// S3 (frmMain.StartUP joins a cRootExplorer that ends the process); S6 and S10 are in
+    /// The sync program's jobs (issue 19) through its own classes, as frmMain joins them; S3 from the
+    /// program's start in its own process (frmMain.StartUP joins a cRootExplorer that ends the
+    /// process). S6 and S10 are in
     /// CopyAndSubfolderTests, S11 in OnlineTicketsTests, S13 and S15 in tests/Excel and tests/Licence.
     /// </summary>
     [Collection("Outlook")]
@@ -416,6 +417,29 @@ namespace LORDEVO.Tests.Sync
 
             Click(frmForm, "btnFixReadOnly_Click");
             Assert.False(File.Exists(strLock));
+        }
+
+        /// <summary>S3: started with "OpenTicket id", the sync program shows the ticket's post.</summary>
+        [Fact]
+        public void S3_OpenTicketFromTheCommandLineShowsTheTicket()
+        {
+            cTicket objTicket = OpenTicket("Scanner does not start " + Guid.NewGuid().ToString("N"));
+            string strSubject = objTicket.GetPostItem().Subject;
+            // The add-in has found the help-desk folder and recorded it; Outlook shows the Inbox.
+            string strNetworkPath = objSettings.objLORDEVOOutlookFolder.NetworkPath;
+            string strBin = AppDomain.CurrentDomain.BaseDirectory;
+            File.Copy(Path.Combine(strBin, "LORDEVOSynch.exe"), Path.Combine(strNetworkPath, "LORDEVOSynch.exe"));
+            oufRoot.Description = cCommonVariables.LORDEVOFolder + "=" + strNetworkPath;
+            cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder = oufRoot;
+            objSettings.SetLORDEVOOutlookFolder(false);
+            objSettings.objLORDEVOOutlookFolder.NetworkPath = strNetworkPath;
+            cCommonVariables.SaveRegSettings();
+            cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder = cCommonFunctions.OutlookApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
+
+            using (ProgramRun objRun = new ProgramRun(Path.Combine(strNetworkPath, "LORDEVOSynch.exe"), "OpenTicket " + objTicket.TicketID, "MONO_PATH=" + strBin))
+            {
+                Assert.NotNull(objRun.WaitForWindow(strSubject + " - Post", strSubject));
+            }
         }
 
         /// <summary>S12: a single request of the add-in.</summary>
