@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -65,29 +66,43 @@ namespace LORDEVO.Tests.Common
             return objWindow.lstChildren.Concat(objWindow.lstChildren.SelectMany(AllInside));
         }
 
+        /// <summary>Checks fncDone every half second for up to 60 s; true once it holds.</summary>
+        static bool Poll(Func<bool> fncDone)
+        {
+            for (DateTime dteEnd = DateTime.Now.AddSeconds(60); DateTime.Now < dteEnd; Thread.Sleep(500))
+            {
+                if (fncDone()) return true;
+            }
+            return false;
+        }
+
         /// <summary>
         /// Waits up to 60 s for a new window named strName that holds a control named strControl
         /// (any window of that name when strControl is null); null when none comes.
         /// </summary>
         public Window WaitForWindow(string strName, string strControl = null)
         {
-            for (DateTime dteEnd = DateTime.Now.AddSeconds(60); DateTime.Now < dteEnd; Thread.Sleep(500))
-            {
-                Window objFound = Windows().FirstOrDefault(objWindow => !setOldWindows.Contains(objWindow.strID) && objWindow.strName == strName
-                    && (strControl == null || AllInside(objWindow).Any(objInside => objInside.strName == strControl)));
-                if (objFound != null) return objFound;
-            }
-            return null;
+            Window objFound = null;
+            Poll(() => (objFound = Windows().FirstOrDefault(objWindow => !setOldWindows.Contains(objWindow.strID) && objWindow.strName == strName
+                && (strControl == null || AllInside(objWindow).Any(objInside => objInside.strName == strControl)))) != null);
+            return objFound;
         }
 
         /// <summary>Waits up to 60 s for objWindow to be gone from the display.</summary>
         public static bool WaitUntilGone(Window objWindow)
         {
-            for (DateTime dteEnd = DateTime.Now.AddSeconds(60); DateTime.Now < dteEnd; Thread.Sleep(500))
-            {
-                if (!Windows().Any(objOpen => objOpen.strID == objWindow.strID)) return true;
-            }
-            return false;
+            return Poll(() => !Windows().Any(objOpen => objOpen.strID == objWindow.strID));
+        }
+
+        /// <summary>
+        /// A folder holding only Outlook's library (the stand-in), for MONO_PATH: where a program
+        /// run outside bin finds it, as Windows finds Outlook's in its GAC.
+        /// </summary>
+        public static string OutlookLibraryFolder()
+        {
+            string strFolder = TestPlace.NewFolder();
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Microsoft.Office.Interop.Outlook.dll"), Path.Combine(strFolder, "Microsoft.Office.Interop.Outlook.dll"));
+            return strFolder;
         }
 
         /// <summary>Clicks the middle of the control strControl in objWindow.</summary>

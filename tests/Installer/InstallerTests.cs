@@ -89,12 +89,10 @@ namespace LORDEVO.Tests.Installer
             Assert.False(File.Exists(Path.Combine(strPath, "KTMHTMLPages.zip")));
             // an installed program reads its pictures and runs from the folder by itself, with
             // Outlook's library from where the host keeps it (MONO_PATH here, the GAC on Windows)
-            string strHost = TestPlace.NewFolder();
-            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Microsoft.Office.Interop.Outlook.dll"), Path.Combine(strHost, "Microsoft.Office.Interop.Outlook.dll"));
             ProcessStartInfo objStart = new ProcessStartInfo("mono", "\"" + Path.Combine(strPath, "LORDEVOSettings.exe") + "\" CheckClienttoolVersion");
             objStart.UseShellExecute = false;
             objStart.RedirectStandardError = true;
-            objStart.EnvironmentVariables["MONO_PATH"] = strHost;
+            objStart.EnvironmentVariables["MONO_PATH"] = ProgramRun.OutlookLibraryFolder();
             using (Process objRun = Process.Start(objStart))
             {
                 string strErrors = objRun.StandardError.ReadToEnd();

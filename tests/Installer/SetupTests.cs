@@ -42,9 +42,7 @@ namespace LORDEVO.Tests.Installer
             string strTemp = TestPlace.NewFolder();
             // Outlook's library, which Windows keeps in its GAC, is found here through MONO_PATH;
             // the installer's own files only in the folder it was unpacked to.
-            string strHost = TestPlace.NewFolder();
-            File.Copy(Path.Combine(strBin, "Microsoft.Office.Interop.Outlook.dll"), Path.Combine(strHost, "Microsoft.Office.Interop.Outlook.dll"));
-            using (ProgramRun objSetup = new ProgramRun(Path.Combine(strBin, "LORDEVOSetup.exe"), "", "TMPDIR=" + strTemp, "MONO_PATH=" + strHost))
+            using (ProgramRun objSetup = new ProgramRun(Path.Combine(strBin, "LORDEVOSetup.exe"), "", "TMPDIR=" + strTemp, "MONO_PATH=" + ProgramRun.OutlookLibraryFolder()))
             {
                 ProgramRun.Window objPage = objSetup.WaitForWindow("Folder HelpDesk Installer", "Welcome to the Folder HelpDesk Setup");
                 Assert.NotNull(objPage);

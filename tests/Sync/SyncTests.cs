@@ -432,8 +432,6 @@ namespace LORDEVO.Tests.Sync
             oufRoot.Description = cCommonVariables.LORDEVOFolder + "=" + strNetworkPath;
             cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder = oufRoot;
             objSettings.SetLORDEVOOutlookFolder(false);
-            objSettings.objLORDEVOOutlookFolder.NetworkPath = strNetworkPath;
-            cCommonVariables.SaveRegSettings();
             cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder = cCommonFunctions.OutlookApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
 
             using (ProgramRun objRun = new ProgramRun(Path.Combine(strNetworkPath, "LORDEVOSynch.exe"), "OpenTicket " + objTicket.TicketID, "MONO_PATH=" + strBin))

@@ -61,6 +61,12 @@ namespace LORDEVO.Tests.Tools
 
         #region E1
 
+        /// <summary>The help desk's ticket rows, open and closed.</summary>
+        static DataTable Tickets()
+        {
+            return cCommonVariables.objDataLayer.objDatabase.objDatabase.GetDataTable(cCommonVariables.objDataLayer.objDatabase.SelectTicketCommand(false, false));
+        }
+
         [Fact]
         public void E1_ExampleDataFillsListsOutlookAndDatabase()
         {
@@ -94,7 +100,7 @@ namespace LORDEVO.Tests.Tools
             Assert.Contains("Jonas Falk", objSettings.Responsibles.DicList.Keys);
             Assert.Equal(3, objSettings.objFAQs.DicList.Count);
 
-            DataTable dtTickets = cCommonVariables.objDataLayer.objDatabase.objDatabase.GetDataTable(cCommonVariables.objDataLayer.objDatabase.SelectTicketCommand(false, false));
+            DataTable dtTickets = Tickets();
             Assert.Equal(4, dtTickets.Rows.Cast<DataRow>().Count(drRow => Convert.ToBoolean(drRow["blnClosed"])));
             List<string> lstOpen = dtTickets.Rows.Cast<DataRow>().Where(drRow => !Convert.ToBoolean(drRow["blnClosed"])).Select(drRow => Convert.ToString(drRow["intTicketID"])).ToList();
             Assert.Equal(3, lstOpen.Count);
@@ -118,7 +124,7 @@ namespace LORDEVO.Tests.Tools
             foreach (string strExe in new[] { "LORDEVOExampleData.exe", "LORDEVOSynch.exe" }) File.Copy(Path.Combine(strBin, strExe), Path.Combine(strPath, strExe));
             // Outlook shows the help-desk folder.
             cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder = oufRoot;
-            int intTickets = cCommonVariables.objDataLayer.objDatabase.objDatabase.GetDataTable(cCommonVariables.objDataLayer.objDatabase.SelectTicketCommand(false, false)).Rows.Count;
+            int intTickets = Tickets().Rows.Count;
 
             using (ProgramRun objRun = new ProgramRun(Path.Combine(strPath, "LORDEVOExampleData.exe"), "", "MONO_PATH=" + strBin))
             {
@@ -127,7 +133,7 @@ namespace LORDEVO.Tests.Tools
                 ProgramRun.Click(objBox, "OK");
                 Assert.True(objRun.objProcess.WaitForExit(60000));
             }
-            Assert.Equal(intTickets, cCommonVariables.objDataLayer.objDatabase.objDatabase.GetDataTable(cCommonVariables.objDataLayer.objDatabase.SelectTicketCommand(false, false)).Rows.Count);
+            Assert.Equal(intTickets, Tickets().Rows.Count);
             Assert.Empty(oufRoot.Items.Cast<object>().OfType<Outlook._PostItem>());
         }
 
