@@ -327,7 +327,10 @@ namespace LORDEVOInstallerLoader
                             }
                             else
                             {
-                                objSelectFolder.ShowDialog();
+                                // A refused path asks for the folder again, and that answer is
+                                // handled as the first one.
+                                ShowSelectFolderDialog(strSelectedNetworkFolderPath);
+                                return;
                             }
                         }
                     }

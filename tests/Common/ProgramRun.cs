@@ -78,13 +78,16 @@ namespace LORDEVO.Tests.Common
 
         /// <summary>
         /// Waits up to 60 s for a new window named strName that holds a control named strControl
-        /// (any window of that name when strControl is null); null when none comes.
+        /// (any window of that name when strControl is null), then a second for it to settle; null
+        /// when none comes.
         /// </summary>
         public Window WaitForWindow(string strName, string strControl = null)
         {
             Window objFound = null;
             Poll(() => (objFound = Windows().FirstOrDefault(objWindow => !setOldWindows.Contains(objWindow.strID) && objWindow.strName == strName
                 && (strControl == null || AllInside(objWindow).Any(objInside => objInside.strName == strControl)))) != null);
+            // a window just made takes a moment before it answers the pointer
+            Thread.Sleep(1000);
             return objFound;
         }
 
@@ -110,6 +113,15 @@ namespace LORDEVO.Tests.Common
         {
             Window objControl = AllInside(objWindow).First(objInside => objInside.strName == strControl);
             Process.Start(new ProcessStartInfo("xdotool", "mousemove --sync " + (objControl.intX + objControl.intWidth / 2) + " " + (objControl.intY + objControl.intHeight / 2) + " click 1") { UseShellExecute = false }).WaitForExit();
+            // the program answers the click before the next one comes
+            Thread.Sleep(500);
+        }
+
+        /// <summary>Types strText over the text of the control strControl in objWindow.</summary>
+        public static void Type(Window objWindow, string strControl, string strText)
+        {
+            Click(objWindow, strControl);
+            Process.Start(new ProcessStartInfo("xdotool", "key ctrl+a type \"" + strText + "\"") { UseShellExecute = false }).WaitForExit();
         }
 
         public void Dispose()

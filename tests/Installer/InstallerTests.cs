@@ -16,7 +16,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 namespace LORDEVO.Tests.Installer
 {
     /// <summary>
-    /// I1, I2 and the refused folder path (issue 22) through the installer's own classes: the copy
+    /// I1, I2 and the refused folder path (issues 22 and 33) through the installer's own classes: the copy
     /// and the upgrade run from their wizard pages' Next, with the cMain jobs the wizard hands them.
     /// The pages are never shown (ShowDialog would wait for a person); the Outlook folder picker,
     /// which is modal, is not opened: the upgrade starts with the help-desk folder already picked.
@@ -127,6 +127,36 @@ namespace LORDEVO.Tests.Installer
             Assert.False(File.Exists(Path.Combine(strPath, "PFHelpDesk.exe")));
             Assert.Equal("old program", File.ReadAllText(Path.Combine(strPath, "Old Files", "PFHelpDesk.exe")));
             Assert.Equal("old settings", File.ReadAllText(Path.Combine(strPath, cCommonVariables.LANGUAGEFILE)));
+        }
+
+        [Fact]
+        public void AfterARefusedFolderPathACorrectedOneGoesOnToTheLanguage()
+        {
+            string strBin = AppDomain.CurrentDomain.BaseDirectory;
+            string strGood = TestPlace.NewFolder();
+            const string strTitle = "Folder HelpDesk Installer";
+            using (ProgramRun objSetup = new ProgramRun(Path.Combine(strBin, "LORDEVOSetup.exe"), "", "TMPDIR=" + TestPlace.NewFolder(), "MONO_PATH=" + ProgramRun.OutlookLibraryFolder()))
+            {
+                ProgramRun.Click(objSetup.WaitForWindow(strTitle, "Welcome to the Folder HelpDesk Setup"), "Next >");
+                ProgramRun.Window objPage = objSetup.WaitForWindow(strTitle, "I accept the agreement");
+                ProgramRun.Click(objPage, "I accept the agreement");
+                ProgramRun.Click(objPage, "Next >");
+                objPage = objSetup.WaitForWindow(strTitle, "New installation");
+                ProgramRun.Click(objPage, "New installation");
+                ProgramRun.Click(objPage, "Next >");
+                // The offered path, the setup's folder in Windows form, is refused here: the page comes again.
+                string strOffered = strBin.TrimEnd('/') + "\\Folder HelpDesk";
+                objPage = objSetup.WaitForWindow(strTitle, strOffered);
+                ProgramRun.Click(objPage, "Next >");
+                Assert.True(ProgramRun.WaitUntilGone(objPage));
+                objPage = objSetup.WaitForWindow(strTitle, strOffered);
+                ProgramRun.Type(objPage, strOffered, strGood);
+                ProgramRun.Click(objPage, "Next >");
+                objPage = objSetup.WaitForWindow(strTitle, "Choose the language");
+                Assert.NotNull(objPage);
+                ProgramRun.Click(objPage, "Cancel");
+                Assert.True(ProgramRun.WaitUntilGone(objPage));
+            }
         }
 
         [Fact]
