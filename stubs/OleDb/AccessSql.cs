@@ -1,9 +1,9 @@
 // Stand-in for the Access database engine's SQL dialect: turns the Access SQL the parts send into
 // SQL that SQLite runs the same way. The text stays as written except for what SQLite cannot parse
-// or would read differently: TOP n, #date# literals, @@IDENTITY, @name parameters, IIF, DateValue,
-// Now(), True/False (Access stores -1/0), [table.column], integer division, and in DDL the Access
-// column types, COUNTER/AUTOINCREMENT, Yes/No columns (never Null in Access) and text columns
-// (compared without case in Access).
+// or would read differently: TOP n, #date# literals, @@IDENTITY, @name parameters, IIF, DateValue
+// (a Date, as in Jet), Now(), True/False (Access stores -1/0), [table.column], integer division,
+// and in DDL the Access column types, COUNTER/AUTOINCREMENT, Yes/No columns (never Null in Access)
+// and text columns (compared without case in Access).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -44,7 +44,7 @@ namespace System.Data.OleDb
                 strText = objTop.Groups[1].Value + strText.Substring(objTop.Length).TrimEnd().TrimEnd(';') + " LIMIT " + objTop.Groups[2].Value;
 
             strText = ReplaceCall(strText, "IIF", 2, a => "(CASE WHEN " + a[0] + " THEN " + a[1] + " ELSE " + (a.Count > 2 ? a[2] : "NULL") + " END)");
-            strText = ReplaceCall(strText, "DateValue", 1, a => "datetime(date(" + a[0] + "))");
+            strText = DateValueTypes(strText) + ReplaceCall(strText, "DateValue", 1, a => "datetime(date(" + a[0] + "))");
             strText = Regex.Replace(strText, @"\bNow\s*\(\s*\)", "datetime('now','localtime')", enmIgnoreCase);
 
             strText = Regex.Replace(strText, @"\bTRUE\b", "-1", enmIgnoreCase);
@@ -143,6 +143,20 @@ namespace System.Data.OleDb
                 intFrom = objCall.Index + strNew.Length;
             }
             return strText;
+        }
+
+        /// <summary>
+        /// Jet gives a select list's DateValue(...) as a Date; SQLite types no expression, so such
+        /// columns are named to its reader as DATETIME with a leading "TYPES ...;" statement.
+        /// </summary>
+        private static string DateValueTypes(string strText)
+        {
+            Match objSelect = Regex.Match(strText, @"^\s*SELECT\s+(?:DISTINCT\s+)?", enmIgnoreCase);
+            Match objFrom = Regex.Match(strText, @"\bFROM\b", enmIgnoreCase);
+            if (!objSelect.Success || !objFrom.Success || objFrom.Index < objSelect.Length) return "";
+            List<string> colItems = SplitTopLevel(strText.Substring(objSelect.Length, objFrom.Index - objSelect.Length) + ")", 0, out int intEnd);
+            if (!colItems.Exists(i => Regex.IsMatch(i, @"^\s*DateValue\s*\(", enmIgnoreCase))) return "";
+            return "TYPES " + String.Join(", ", colItems.ConvertAll(i => Regex.IsMatch(i, @"^\s*DateValue\s*\(", enmIgnoreCase) ? "DATETIME" : "")) + "; ";
         }
 
         /// <summary>Splits at top-level commas from intStart up to the ) that closes the list (its index in intEnd, -1 if none).</summary>

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace LORDEVO.Tests.Excel
 {
-    /// <summary>S13: the Excel report written as a workbook (issue 9).</summary>
+    /// <summary>S13: the Excel report written as a workbook (issues 9 and 30).</summary>
     [Collection("Outlook")]
     public class ExcelReportTests
     {
@@ -44,6 +44,9 @@ namespace LORDEVO.Tests.Excel
                     Assert.Equal("Ann Caller", fncCell(cCommonVariables.objLang.LNGCALLERNAME).GetString());
                     Assert.Equal(objTicket.DateCreated, fncCell(cCommonVariables.objLang.LNGCREATEDDATE).GetDateTime());
                     Assert.Equal("dd-mm-yyyy hh:mm", fncCell(cCommonVariables.objLang.LNGCREATEDDATE).Style.NumberFormat.Format);
+                    // DateValue gives the due date as a date, so the column's short date format holds
+                    Assert.Equal(XLDataType.DateTime, fncCell(cCommonVariables.objLang.LNGDUEDATE).DataType);
+                    Assert.Equal(objTicket.DueDate, fncCell(cCommonVariables.objLang.LNGDUEDATE).GetDateTime());
                     Assert.True(objSheet.Row(3).IsEmpty());
                     Assert.True(objBook.Worksheets.Contains(cCommonVariables.objLang.LNGHOME));
                     Assert.True(objBook.Worksheets.Contains("T16"));
