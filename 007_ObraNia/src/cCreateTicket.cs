@@ -431,6 +431,11 @@ namespace ObraNia
                                     objIncomingEmail = MoveMailAfterTicket(objIncomingEmail, objIncomingFolder);
                                 }
                             }
+                            else
+                            {
+                                // A mail converted by hand is the client's to move, into "Converted" of its folder.
+                                LORDEVOCommonCodes.cCommonVariables.LORDEVOClientMoveemailtoConverted(objIncomingEmail.EntryID, objIncomingEmail.Parent);
+                            }
 
                             //*******
                             #endregion

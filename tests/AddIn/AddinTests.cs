@@ -76,14 +76,33 @@ namespace LORDEVO.Tests.AddIn
             {
                 objPlace.Start();
                 Outlook.MailItem ouiMail = SelectedMail(objPlace, "Printer broken " + Guid.NewGuid().ToString("N"));
+                ouiMail.SenderName = "Ann Caller";
+                ouiMail.SenderEmailAddress = "ann@example.org";
+                ouiMail.Save();
                 objPlace.Click("btnPFHD12MailConvertEmail");
                 Assert.True(AddinPlace.Pump(() => objPlace.Starts().Contains("Ticket")));
 
-                // The sync program made the ticket and asks the add-in to move the mail.
-                cCommonVariables.LORDEVOClientMoveemailtoConverted(ouiMail.EntryID, objPlace.oufHelpDesk);
-                Func<Outlook.MAPIFolder> fnConverted = () => objPlace.oufHelpDesk.Folders.Cast<Outlook.MAPIFolder>().FirstOrDefault(oufSub => oufSub.Name == "Converted");
-                Assert.True(AddinPlace.Pump(() => fnConverted() != null && fnConverted().Items.Count == 1));
-                Assert.Equal(ouiMail.Subject, ((Outlook.MailItem)fnConverted().Items[1]).Subject);
+                // The sync program makes the ticket from the selected mail and asks the add-in to
+                // move the mail into "Converted" of the mail's folder.
+                object objSelected = new cOutlookCode().GetCurrentItem();
+                using (Timer timAnswer = new Timer { Interval = 300 })
+                {
+                    // Asked whether the mail makes a new ticket or joins one, the person takes a new one.
+                    timAnswer.Tick += (objSender, objArgs) =>
+                    {
+                        foreach (ObraNia.frmEmailAttach frmAsk in Application.OpenForms.OfType<ObraNia.frmEmailAttach>().ToList())
+                        {
+                            ((RadioButton)typeof(ObraNia.frmEmailAttach).GetField("rbNewTicket", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frmAsk)).Checked = true;
+                            typeof(ObraNia.frmEmailAttach).GetMethod("btnOK_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frmAsk, new object[] { null, EventArgs.Empty });
+                        }
+                    };
+                    timAnswer.Start();
+                    Assert.NotEmpty(new ObraNia.cCreateTicket().ProcessSingleIncomingEmail(objSelected, new cRedemption().GetSafeItem(objSelected), true).strTicketID);
+                }
+                Outlook.MAPIFolder oufInbox = objPlace.objApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
+                Func<Outlook.MAPIFolder> fnConverted = () => oufInbox.Folders.Cast<Outlook.MAPIFolder>().FirstOrDefault(oufSub => oufSub.Name == "Converted");
+                Assert.True(AddinPlace.Pump(() => fnConverted() != null && fnConverted().Items.OfType<Outlook.MailItem>().Any(ouiMoved => ouiMoved.Subject == ouiMail.Subject)));
+                Assert.DoesNotContain(oufInbox.Items.OfType<Outlook.MailItem>(), ouiLeft => ouiLeft.Subject == ouiMail.Subject);
             }
         }
 
