@@ -453,6 +453,43 @@ namespace bs365
             }
         }
 
+        /// <summary>
+        /// The processes of this name (no ".exe"), as Process.GetProcessesByName; on Unix also a
+        /// mono process whose command line runs "&lt;name&gt;.exe" (there its name is mono's).
+        /// </summary>
+        public static Process[] GetProcessesByName(string strProcessName)
+        {
+            if (!LogAndCheck("GetProcessesByName", "bs365.cCommonFunctions", "", strProcessName)) return new Process[0];
+            try
+            {
+                List<Process> lstProcesses = new List<Process>(Process.GetProcessesByName(strProcessName));
+                if (Environment.OSVersion.Platform != PlatformID.Unix && Environment.OSVersion.Platform != PlatformID.MacOSX) return lstProcesses.ToArray();
+                foreach (string strFolder in Directory.GetDirectories("/proc"))
+                {
+                    int intId;
+                    if (!int.TryParse(Path.GetFileName(strFolder), out intId) || lstProcesses.Any(objFound => objFound.Id == intId)) continue;
+                    try
+                    {
+                        // mono [options] <program>.exe [arguments]
+                        string strProgram = File.ReadAllText(strFolder + "/cmdline").Split('\0').Skip(1).FirstOrDefault(strWord => !strWord.StartsWith("-", StringComparison.Ordinal)) ?? "";
+                        if (!string.Equals(Path.GetFileName(strProgram), strProcessName + ".exe", StringComparison.OrdinalIgnoreCase)) continue;
+                        Process objProcess = Process.GetProcessById(intId);
+                        if (objProcess.ProcessName.StartsWith("mono", StringComparison.Ordinal)) lstProcesses.Add(objProcess);
+                    }
+                    catch
+                    {
+                        // A process that ended meanwhile is skipped.
+                    }
+                }
+                return lstProcesses.ToArray();
+            }
+            catch (Exception ex)
+            {
+                new cErrorHandling(new StackTrace(1, true), ex, false);
+                return new Process[0];
+            }
+        }
+
         /// <summary>Real user id of a process from /proc/&lt;id&gt;/status; "" when unknown.</summary>
         private static string GetUnixProcessUid(string strProcess)
         {

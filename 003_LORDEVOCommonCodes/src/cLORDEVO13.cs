@@ -202,7 +202,7 @@ namespace LORDEVOCommonCodes
                 {
                     // The process name has no ".exe" and must match the exe chosen above, because
                     // GetProcessesByName compares names without the extension.
-                    Process[] pname = Process.GetProcessesByName(LORDEVOSynchProcessname);
+                    Process[] pname = cCommonFunctions.GetProcessesByName(LORDEVOSynchProcessname);
 
                     if (pname.Length != 0)
                     {
@@ -224,7 +224,7 @@ namespace LORDEVOCommonCodes
                 // still started if none of them belongs to this user.
                 if (commands == "Ticket")
                 {
-                    Process[] pname = Process.GetProcessesByName(LORDEVOSynchProcessname);
+                    Process[] pname = cCommonFunctions.GetProcessesByName(LORDEVOSynchProcessname);
 
                     if (pname.Length != 0)
                     {

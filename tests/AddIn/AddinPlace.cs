@@ -22,7 +22,8 @@ namespace LORDEVO.Tests.AddIn
     /// sets one up: a network folder with its database, settings file, LORDEVOSynch.exe and
     /// LORDEVOSettings.exe, and a help-desk folder in the Outlook stand-in's store whose
     /// description points at it. The LORDEVOSynch.exe here only records the words it was started
-    /// with (started.txt) and ends, so a test sees the start request and leaves no process.
+    /// with (started.txt) and ends, so a test sees the start request and leaves no process;
+    /// started with "Stay" it runs on for a minute, as a running sync program.
     /// </summary>
     sealed class AddinPlace : IDisposable
     {
@@ -60,7 +61,7 @@ namespace LORDEVO.Tests.AddIn
             string strExe = Path.Combine(TestPlace.NewFolder(), "Recorder.exe");
             CompilerResults objResults = new CSharpCodeProvider().CompileAssemblyFromSource(
                 new CompilerParameters { GenerateExecutable = true, OutputAssembly = strExe },
-                "class Recorder { static void Main(string[] a) { System.IO.File.AppendAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, \"started.txt\"), string.Join(\" \", a) + \"\\n\"); } }");
+                "class Recorder { static void Main(string[] a) { System.IO.File.AppendAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, \"started.txt\"), string.Join(\" \", a) + \"\\n\"); if (a.Length > 0 && a[0] == \"Stay\") System.Threading.Thread.Sleep(60000); } }");
             Assert.False(objResults.Errors.HasErrors);
             strRecorder = strExe;
             return strRecorder;

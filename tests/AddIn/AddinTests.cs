@@ -5,6 +5,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using AddinExpress.MSO;
 using bs365;
+using LORDEVO.Tests.Common;
 using LORDEVOCommonCodes;
 using SelteRex;
 using Xunit;
@@ -36,6 +37,22 @@ namespace LORDEVO.Tests.AddIn
                 cCommonVariables.CreateLORDEVOClientCallBack(cCommonVariables.LORDEVOClientCallBack.DisableOnlineTicketButton);
                 Assert.True(AddinPlace.Pump(() => !objPlace.Control<ADXRibbonButton>("btnPFHD12OnlineTickets").Visible));
                 Assert.False(File.Exists(AddinPlace.AppFile(cCommonVariables.LORDEVOClientCallBackFile)));
+            }
+        }
+
+        [Fact]
+        public void ShowingTheHelpDeskFolderAgainStartsNoSecondSyncProgram()
+        {
+            using (AddinPlace objPlace = new AddinPlace())
+            {
+                objPlace.Start();
+                using (new ProgramRun(Path.Combine(objPlace.strNetworkPath, "LORDEVOSynch.exe"), "Stay"))
+                {
+                    Assert.True(AddinPlace.Pump(() => objPlace.Starts().Contains("Stay")));
+                    objPlace.objExplorer.CurrentFolder = objPlace.objApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
+                    objPlace.objExplorer.CurrentFolder = objPlace.oufHelpDesk;
+                    Assert.False(AddinPlace.Pump(() => objPlace.Starts().Count > 2, 5000));
+                }
             }
         }
 
