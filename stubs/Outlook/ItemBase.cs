@@ -1,10 +1,14 @@
 // Stand-in for Outlook's object model (Microsoft.Office.Interop.Outlook), not the real thing:
 // the part every Outlook item shares (properties, user properties, attachments, recipients, save,
-// move, copy, delete, display), kept in one XML file per item in the on-disk store.
+// move, copy, delete, display), kept in one XML file per item in the on-disk store. Through `dynamic`
+// an item answers as over IDispatch: an enum-typed property reads as its number and takes a number.
 using System;
 using System.Collections.Generic;
+using System.Dynamic;
 using System.IO;
 using System.Linq;
+using System.Linq.Expressions;
+using System.Reflection;
 using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Outlook
@@ -45,7 +49,7 @@ namespace Microsoft.Office.Interop.Outlook
     #endregion
 
     /// <summary>Base of every item of the stand-in (not a type of the real object model).</summary>
-    public abstract class OlItemBase : ItemEvents_10_Event
+    public abstract class OlItemBase : ItemEvents_10_Event, IDynamicMetaObjectProvider
     {
         #region Fields
         internal Dictionary<string, string> dicProps = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
@@ -547,6 +551,40 @@ namespace Microsoft.Office.Interop.Outlook
             FlagStatus = MarkInterval == OlMarkInterval.olMarkComplete ? OlFlagStatus.olFlagComplete : OlFlagStatus.olFlagMarked;
         }
 
+        #endregion
+
+        #region Dynamic access
+        DynamicMetaObject IDynamicMetaObjectProvider.GetMetaObject(Expression parameter) { return new DispatchMeta(parameter, this); }
+
+        /// <summary>Binds an enum-typed property as IDispatch does (its number, set from a number); all else binds as usual.</summary>
+        private class DispatchMeta : DynamicMetaObject
+        {
+            internal DispatchMeta(Expression objExpression, OlItemBase objItem) : base(objExpression, BindingRestrictions.Empty, objItem) { }
+
+            private PropertyInfo EnumProperty(string strName)
+            {
+                PropertyInfo pi = LimitType.GetProperty(strName, BindingFlags.Public | BindingFlags.Instance);
+                return pi != null && pi.PropertyType.IsEnum ? pi : null;
+            }
+
+            private Expression Property(PropertyInfo pi) { return Expression.Property(Expression.Convert(Expression, LimitType), pi); }
+
+            public override DynamicMetaObject BindGetMember(GetMemberBinder binder)
+            {
+                PropertyInfo pi = EnumProperty(binder.Name);
+                if (pi == null) return base.BindGetMember(binder);
+                return new DynamicMetaObject(Expression.Convert(Expression.Convert(Property(pi), typeof(int)), binder.ReturnType),
+                    BindingRestrictions.GetTypeRestriction(Expression, LimitType));
+            }
+
+            public override DynamicMetaObject BindSetMember(SetMemberBinder binder, DynamicMetaObject value)
+            {
+                PropertyInfo pi = EnumProperty(binder.Name);
+                if (pi == null || !(value.Value is int)) return base.BindSetMember(binder, value);
+                return new DynamicMetaObject(Expression.Block(Expression.Assign(Property(pi), Expression.Convert(Expression.Convert(value.Expression, typeof(int)), pi.PropertyType)), Expression.Convert(value.Expression, binder.ReturnType)),
+                    BindingRestrictions.GetTypeRestriction(Expression, LimitType).Merge(BindingRestrictions.GetTypeRestriction(value.Expression, typeof(int))));
+            }
+        }
         #endregion
 
         #region Events

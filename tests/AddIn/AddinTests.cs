@@ -40,13 +40,18 @@ namespace LORDEVO.Tests.AddIn
         }
 
         /// <summary>A mail in the Inbox, selected there (the explorer has left the help-desk folder).</summary>
-        static Outlook.MailItem SelectedMail(AddinPlace objPlace, string strSubject, string strTicketID = "")
+        static Outlook.MailItem SelectedMail(AddinPlace objPlace, string strSubject, string strTicketID = "", bool blnFlagOnly = false)
         {
             Outlook.MAPIFolder oufInbox = objPlace.objApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
             Outlook.MailItem ouiMail = (Outlook.MailItem)oufInbox.Items.Add(Outlook.OlItemType.olMailItem);
             ouiMail.Subject = strSubject;
-            // A converted mail carries its ticket's id, as the sync program marks it.
-            if (strTicketID != "") new cOutlookCode().setOutlookItemUserPrperty(ouiMail, "Ticket ID", strTicketID);
+            // A converted mail carries its ticket's id, as the sync program marks it: in a user property, or only in its flag.
+            if (blnFlagOnly)
+            {
+                ouiMail.FlagStatus = Outlook.OlFlagStatus.olFlagMarked;
+                ouiMail.FlagRequest = "Ticket # " + strTicketID + " created at " + DateTime.Now;
+            }
+            else if (strTicketID != "") new cOutlookCode().setOutlookItemUserPrperty(ouiMail, "Ticket ID", strTicketID);
             ouiMail.Save();
             objPlace.objExplorer.CurrentFolder = oufInbox;
             objPlace.objExplorer.AddToSelection(ouiMail);
@@ -94,12 +99,16 @@ namespace LORDEVO.Tests.AddIn
             {
                 objPlace.Start();
                 cTicket objTicket = Ticket17();
-                SelectedMail(objPlace, "Printer broken", "17");
-                Assert.True(AddinPlace.Pump(() => objPlace.Control<ADXRibbonButton>("btnPFHD12MailOpenTicket").Visible));
+                foreach (bool blnFlagOnly in new[] { false, true })
+                {
+                    SelectedMail(objPlace, "Printer broken", "17", blnFlagOnly);
+                    Assert.True(AddinPlace.Pump(() => objPlace.Control<ADXRibbonButton>("btnPFHD12MailOpenTicket").Visible));
 
-                objPlace.Click("btnPFHD12MailOpenTicket");
-                Assert.Equal(objPlace.oufHelpDesk.EntryID, objPlace.objExplorer.CurrentFolder.EntryID);
-                Assert.Equal(objTicket.EntryID, OpenItem(objPlace).EntryID);
+                    objPlace.Click("btnPFHD12MailOpenTicket");
+                    Assert.Equal(objPlace.oufHelpDesk.EntryID, objPlace.objExplorer.CurrentFolder.EntryID);
+                    Assert.Equal(objTicket.EntryID, OpenItem(objPlace).EntryID);
+                    OpenItem(objPlace).Close(Outlook.OlInspectorClose.olDiscard);
+                }
             }
         }
 
