@@ -98,6 +98,8 @@ namespace Redemption
 
     public class SafeMailItem : SafeItem
     {
+        public string To { get { return OlItem.GetS("To"); } }
+
         /// <summary>Sends the mail through Outlook (it goes to Sent Items).</summary>
         public void Send()
         {

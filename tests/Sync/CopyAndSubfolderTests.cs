@@ -143,8 +143,8 @@ namespace LORDEVO.Tests.Sync
                 ouiMail.Subject = strBox + " mail " + Guid.NewGuid().ToString("N");
                 ouiMail.SenderName = "Anna Berg";
                 ouiMail.SenderEmailAddress = "anna@example.com";
-                ouiMail.To = "anna@example.com";
-                ouiMail.Body = strBox + " body: error 41";
+                ouiMail.To = strBox + "@example.com";
+                ouiMail.HTMLBody = "<html><body><p>" + strBox + " body: <b>error 41</b></p></body></html>";
                 ouiMail.Save();
                 ((Outlook._MailItem)ouiMail.Move(oufInbox)).Move(oufTicket.Folders.Add(strBox));
             }
@@ -157,8 +157,10 @@ namespace LORDEVO.Tests.Sync
             Assert.True(frmConvertor.MailsWasDeleted);
             frmConvertor.Close();
 
-            string strStored = Rows("select * from tblTicketMsgs where intTicketID = " + objTicket.TicketID);
+            string strStored = Rows("select strTo, strSubject, strHTMLBody from tblTicketMsgs where intTicketID = " + objTicket.TicketID);
             foreach (string strSubject in strSubjects.Split(',')) Assert.Contains(strSubject, strStored);
+            // Each is stored as it came: its To kept, its HTML still HTML.
+            foreach (string strBox in new[] { "Received", "Sent" }) Assert.Matches(strBox + "@example.com\\|" + strBox + " mail .*<b>error 41</b>", strStored);
             Assert.Equal(new[] { cCommonVariables.objLang.LNGDELETESUBFOLDERSQUESTION }, lstMessages);
             Assert.Equal(0, oufRoot.Folders.Count);
             // The ticket's post stays.

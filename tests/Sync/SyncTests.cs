@@ -138,7 +138,8 @@ namespace LORDEVO.Tests.Sync
             ouiMail.Subject = strSubject;
             ouiMail.SenderName = "Anna Berg";
             ouiMail.SenderEmailAddress = "anna@example.com";
-            ouiMail.Body = "It shows error 41.";
+            ouiMail.To = "helpdesk@example.com";
+            ouiMail.HTMLBody = "<html><body><p>It shows <b>error 41</b>.</p></body></html>";
             ouiMail.Save();
             return (Outlook._MailItem)ouiMail.Move(oufFolder);
         }
@@ -193,7 +194,10 @@ namespace LORDEVO.Tests.Sync
             cTicket objTicket = new cTicket();
             Assert.True(objTicket.LoadByID(strTicketID));
             Assert.Equal("Anna Berg", objTicket.Caller.FullName);
-            Assert.NotEmpty(Rows("select * from tblTicketMsgs where intTicketID = " + strTicketID).Rows);
+            // The mail is stored as it came: its HTML stays HTML, its To is kept.
+            DataRow objStored = Rows("select * from tblTicketMsgs where intTicketID = " + strTicketID).Rows.Cast<DataRow>().Single();
+            Assert.Contains("<b>error 41</b>", objStored["strHTMLBody"].ToString());
+            Assert.Equal("helpdesk@example.com", objStored["strTo"]);
             // The mail went to Converted; the caller got the confirmation.
             Assert.Empty(Items<Outlook._MailItem>(oufSupport));
             Assert.Single(Items<Outlook._MailItem>(oufSupport.Folders["Converted"]));
