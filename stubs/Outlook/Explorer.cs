@@ -88,14 +88,16 @@ namespace Microsoft.Office.Interop.Outlook
             strStateStamp = x.ToString(SaveOptions.DisableFormatting);
         }
 
-        /// <summary>Polled: raises FolderSwitch/SelectionChange here for a switch another process made.</summary>
+        /// <summary>Polled: raises FolderSwitch/SelectionChange here for a switch another process made,
+        /// against the state last raised here (a getter's Load may have taken the new one already).</summary>
         internal void CheckShared()
         {
             if (!blnMain) return;
             string strStamp = ReadStamp();
             if (strStamp == strStateStamp) return;
-            string strOldFolder = strFolderID;
-            List<string> lstOld = lstSelection;
+            XElement xOld = strStateStamp == "" ? new XElement("Explorer") : XElement.Parse(strStateStamp);
+            string strOldFolder = (string)xOld.Element("CurrentFolder");
+            List<string> lstOld = xOld.Elements("Selected").Select(e => e.Value).ToList();
             strStateStamp = strStamp;
             Load();
             if (strOldFolder != strFolderID) ((Explorer)this).RaiseFolderSwitch();

@@ -66,6 +66,18 @@ namespace LORDEVO.Tests.AddIn
             return strRecorder;
         }
 
+        /// <summary>Another process (as the sync program at its start) sets Outlook's current folder.</summary>
+        public static void SwitchFromOtherProcess(Outlook.MAPIFolder oufFolder)
+        {
+            string strFolder = ProgramRun.OutlookLibraryFolder();
+            string strExe = Path.Combine(strFolder, "Switch.exe");
+            CompilerResults objResults = new CSharpCodeProvider().CompileAssemblyFromSource(
+                new CompilerParameters(new[] { Path.Combine(strFolder, "Microsoft.Office.Interop.Outlook.dll") }) { GenerateExecutable = true, OutputAssembly = strExe },
+                "class Switch { static void Main(string[] a) { Microsoft.Office.Interop.Outlook.Application o = new Microsoft.Office.Interop.Outlook.Application(); o.ActiveExplorer().CurrentFolder = o.Session.GetFolderFromID(a[0]); } }");
+            Assert.False(objResults.Errors.HasErrors);
+            using (ProgramRun objRun = new ProgramRun(strExe, oufFolder.EntryID)) Assert.True(objRun.objProcess.WaitForExit(30000));
+        }
+
         /// <summary>Outlook loads the add-in, has started, and shows its main window; the add-in's start-up timer runs.</summary>
         public void Start()
         {

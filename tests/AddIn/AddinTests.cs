@@ -112,6 +112,12 @@ namespace LORDEVO.Tests.AddIn
                 objPlace.objExplorer.CurrentFolder = objPlace.objApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
                 Assert.False(objPlace.Control<ADXRibbonButton>("btnPFHD12NewTicket").Visible);
 
+                // The sync program's switch is shown and raised in Outlook, though read before the poll.
+                AddinPlace.SwitchFromOtherProcess(objPlace.oufHelpDesk);
+                Assert.Equal(objPlace.oufHelpDesk.EntryID, objPlace.objExplorer.CurrentFolder.EntryID);
+                Assert.True(AddinPlace.Pump(() => objPlace.Control<ADXRibbonButton>("btnPFHD12NewTicket").Visible));
+
+                objPlace.objExplorer.CurrentFolder = objPlace.objApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
                 objPlace.Click("btnPFHD12MailShortCut");
                 Assert.Equal(objPlace.oufHelpDesk.EntryID, objPlace.objExplorer.CurrentFolder.EntryID);
                 Assert.True(objPlace.Control<ADXRibbonButton>("btnPFHD12NewTicket").Visible);
