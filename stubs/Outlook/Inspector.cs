@@ -1,5 +1,6 @@
 // Stand-in for Outlook's object model (Microsoft.Office.Interop.Outlook), not the real thing:
-// item windows (inspectors): a plain window showing the item's subject and body text.
+// item windows (inspectors): a plain window showing the item's subject and body text (and a mail's
+// recipients, with Send for an unsent one).
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -390,9 +390,13 @@ namespace LORDEVO.Tests.Sync
             cmbCategory.SelectedIndex = cmbCategory.FindStringExact("Staff");
             Click(frmForm, "btnPopulate_Click");
 
+            // The mail is shown for the person to finish, who sends it.
             Outlook._MailItem ouiMail = cCommonFunctions.OutlookApp.Inspectors.Cast<Outlook._Inspector>().Select(objInspector => objInspector.CurrentItem).OfType<Outlook._MailItem>().Single();
-            Assert.Equal("anna@example.com", ouiMail.To);
-            Assert.Equal("bob@example.com", ouiMail.BCC);
+            Form frmMail = Application.OpenForms.Cast<Form>().Single(frmOpen => frmOpen.Text == "Untitled - Message");
+            frmMail.Controls.OfType<Button>().Single(btnSend => btnSend.Text == "Send").PerformClick();
+            Outlook._MailItem ouiSent = Sent().Single(ouiOne => ouiOne.EntryID == ouiMail.EntryID);
+            Assert.Equal("anna@example.com", ouiSent.To);
+            Assert.Equal("bob@example.com", ouiSent.BCC);
         }
 
         /// <summary>S9: maintenance.</summary>
