@@ -31,8 +31,8 @@ namespace bs365
         private string strOneYearOldMessage = "";
 
         /// <summary>
-        /// The date the status was reckoned from: the date given, or the start of the trial when
-        /// no date was given. The caller stores it when it changed.
+        /// The date the status was reckoned from: the date given, or the start recorded on this
+        /// machine when none was given or that is earlier. The caller stores it when it changed.
         /// </summary>
         public string Clientdatetime = "";
 
@@ -68,9 +68,9 @@ namespace bs365
         /// <summary>
         /// Returns the status text ("licensed", "Trial" or "Expired"). A key and e-mail are sent to
         /// the licence server only when blnCheckKey is set; otherwise, or when the server does
-        /// not accept the key, the status follows the date: strClientDateTime, or when it is empty
-        /// the trial start recorded on this machine, or today when none is recorded (the trial
-        /// starts). Clientdatetime gets the date used.
+        /// not accept the key, the status follows the earliest start known: strClientDateTime or
+        /// the trial start recorded on this machine, or today when neither is there (the trial
+        /// starts); a start after today reads expired. Clientdatetime gets the date used.
         /// </summary>
         public string GetRegStatus(string strKey, string strEmail, string strClientDateTime, bool blnCheckKey)
         {
@@ -89,10 +89,13 @@ namespace bs365
                     }
                 }
 
+                // The earliest start known counts: the date given or the one recorded on this machine.
                 string strStartDate = strClientDateTime;
-                if (string.IsNullOrEmpty(strStartDate))
+                string strRecorded = ReadRecordedDate();
+                DateTime dtGiven, dtRecorded;
+                if (string.IsNullOrEmpty(strStartDate) || (TryParseDate(strStartDate, out dtGiven) && TryParseDate(strRecorded, out dtRecorded) && dtRecorded < dtGiven))
                 {
-                    strStartDate = ReadRecordedDate();
+                    strStartDate = strRecorded;
                 }
                 if (string.IsNullOrEmpty(strStartDate))
                 {
@@ -110,7 +113,8 @@ namespace bs365
                 }
                 RecordDate(dtStart);
 
-                if (DateTime.UtcNow >= dtStart.AddYears(intTrialYears))
+                // A start after today is not a trial.
+                if (dtStart >= DateTime.UtcNow.Date.AddDays(1) || DateTime.UtcNow >= dtStart.AddYears(intTrialYears))
                 {
                     StatusMessage = strOneYearOldMessage;
                     return strStatusExpired;

@@ -63,7 +63,11 @@ namespace LORDEVO.Tests.Licence
                 cCommonVariables.setLangObject();
                 string strElevenMonths = DateTime.UtcNow.AddMonths(-11).ToString(cRegistration.strDateFormat, CultureInfo.InvariantCulture);
                 string strOverAYear = DateTime.UtcNow.AddYears(-1).AddDays(-1).ToString(cRegistration.strDateFormat, CultureInfo.InvariantCulture);
+                // A start after today is not a trial.
                 cRegistration objReg = new cRegistration(cCommonVariables.objLang.LNGONEYEAROLD);
+                Assert.Equal(cCommonFunctions.RegStatus.Expired, cCommonFunctions.RegStatusStringtoObject(objReg.GetRegStatus("", "", "2099-01-01", false)));
+
+                objReg = new cRegistration(cCommonVariables.objLang.LNGONEYEAROLD);
                 Assert.Equal(cCommonFunctions.RegStatus.Trial, cCommonFunctions.RegStatusStringtoObject(objReg.GetRegStatus("", "", strElevenMonths, false)));
 
                 objReg = new cRegistration(cCommonVariables.objLang.LNGONEYEAROLD);
@@ -74,6 +78,11 @@ namespace LORDEVO.Tests.Licence
                 // A cleared hidden item does not start a new trial: this machine kept the first date.
                 objReg = new cRegistration(cCommonVariables.objLang.LNGONEYEAROLD);
                 Assert.Equal(cCommonFunctions.RegStatus.Expired, cCommonFunctions.RegStatusStringtoObject(objReg.GetRegStatus("", "", "", false)));
+
+                // Nor does a later date written into it: the earliest start known is handed back.
+                objReg = new cRegistration(cCommonVariables.objLang.LNGONEYEAROLD);
+                Assert.Equal(cCommonFunctions.RegStatus.Expired, cCommonFunctions.RegStatusStringtoObject(objReg.GetRegStatus("", "", DateTime.UtcNow.ToString(cRegistration.strDateFormat, CultureInfo.InvariantCulture), false)));
+                Assert.Equal(strOverAYear, objReg.Clientdatetime);
 
                 objReg = new cRegistration(cCommonVariables.objLang.LNGONEYEAROLD);
                 Assert.Equal(cCommonFunctions.RegStatus.Expired, cCommonFunctions.RegStatusStringtoObject(objReg.GetRegStatus("", "", "not a date", false)));
