@@ -40,6 +40,9 @@ namespace bs365
         private bool blnEditable = false;
         private object objValueBeforeEdit = null;
 
+        /// <summary>The value the edit commits, as CellValidating hands it over: under Mono a new row's cell does not hold it yet in CellEndEdit.</summary>
+        private object objValueCommitted = null;
+
         /// <summary>The values a stored row had when the grid was built.</summary>
         private class cStoredRow
         {
@@ -117,6 +120,7 @@ namespace bs365
                 AddContextMenu();
 
                 objGrid.CellBeginEdit += new DataGridViewCellCancelEventHandler(objGrid_CellBeginEdit);
+                objGrid.CellValidating += new DataGridViewCellValidatingEventHandler(objGrid_CellValidating);
                 objGrid.CellEndEdit += new DataGridViewCellEventHandler(objGrid_CellEndEdit);
                 objGrid.CellDoubleClick += new DataGridViewCellEventHandler(objGrid_CellDoubleClick);
                 objGrid.CurrentCellDirtyStateChanged += new EventHandler(objGrid_CurrentCellDirtyStateChanged);
@@ -461,9 +465,9 @@ namespace bs365
         }
 
         /// <summary>True when the text is valid for the column; an Integer column's empty cell is filled with 0.</summary>
-        private bool IsValidValue(DataGridViewCell objCell, cGridColumnsProperties objProps)
+        private bool IsValidValue(DataGridViewCell objCell, object objValue, cGridColumnsProperties objProps)
         {
-            string strValue = Convert.ToString(objCell.Value ?? "").Trim();
+            string strValue = Convert.ToString(objValue ?? "").Trim();
             switch (objProps.GridColumnValidation)
             {
                 case cGridColumnsProperties.ColumnValidation.Integer:
@@ -485,9 +489,9 @@ namespace bs365
         }
 
         /// <summary>True when another row already has the value (ignoring case and spaces).</summary>
-        private bool IsDuplicate(DataGridViewCell objCell)
+        private bool IsDuplicate(DataGridViewCell objCell, object objValue)
         {
-            string strValue = Convert.ToString(objCell.Value ?? "").Trim();
+            string strValue = Convert.ToString(objValue ?? "").Trim();
             if (strValue.Length == 0) return false;
             foreach (DataGridViewRow objRow in objGrid.Rows)
             {
@@ -561,6 +565,7 @@ namespace bs365
             try
             {
                 objValueBeforeEdit = objGrid.Rows[e.RowIndex].Cells[e.ColumnIndex].Value;
+                objValueCommitted = objValueBeforeEdit;
             }
             catch (Exception ex)
             {
@@ -568,7 +573,22 @@ namespace bs365
             }
         }
 
-        /// <summary>A value that does not pass its column's check is put back as it was.</summary>
+        /// <summary>Keeps the value the edit commits, for the check in CellEndEdit.</summary>
+        private void objGrid_CellValidating(object sender, DataGridViewCellValidatingEventArgs e)
+        {
+            if (!cCommonFunctions.LogAndCheck("objGrid_CellValidating", "bs365.clsAddGridToForm", "", "")) return;
+
+            try
+            {
+                objValueCommitted = e.FormattedValue;
+            }
+            catch (Exception ex)
+            {
+                new cErrorHandling(new StackTrace(1, true), ex);
+            }
+        }
+
+        /// <summary>A committed value that does not pass its column's check is put back as it was.</summary>
         private void objGrid_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
             if (!cCommonFunctions.LogAndCheck("objGrid_CellEndEdit", "bs365.clsAddGridToForm", "", "")) return;
@@ -582,7 +602,7 @@ namespace bs365
                 DataGridViewCell objCell = objGrid.Rows[e.RowIndex].Cells[e.ColumnIndex];
                 if (objProps.GridColumnType == cGridColumnsProperties.ColumnType.BooleanColumn) return;
 
-                if (!IsValidValue(objCell, objProps) || (!objProps.AllowDuplicate && IsDuplicate(objCell)))
+                if (!IsValidValue(objCell, objValueCommitted, objProps) || (!objProps.AllowDuplicate && IsDuplicate(objCell, objValueCommitted)))
                 {
                     objCell.Value = objValueBeforeEdit ?? "";
                     System.Media.SystemSounds.Beep.Play();
@@ -726,7 +746,7 @@ namespace bs365
                             object objOld = objCell.Value;
                             objCell.Value = strValue;
                             cGridColumnsProperties objProps = objDicColumns[objGrid.Columns[intColumnIndex].Name];
-                            if (!IsValidValue(objCell, objProps) || (!objProps.AllowDuplicate && IsDuplicate(objCell)))
+                            if (!IsValidValue(objCell, objCell.Value, objProps) || (!objProps.AllowDuplicate && IsDuplicate(objCell, objCell.Value)))
                             {
                                 objCell.Value = objOld;
                             }

@@ -47,8 +47,17 @@ namespace LORDEVO.Tests.Forms
             objNew.Cells["ProblemCategory"].Value = "Telephony";
             objGrid.Rows.Add();
             objGrid.Rows[objGrid.Rows.Add()].Cells["DefaultMinutes"].Value = "0";
+            // Typed into the grid's empty last row and committed: a name stored already but for its
+            // case, then letters as minutes; both are put back.
+            foreach (string[] arrTyped in new[] { new[] { "ProblemDescription", "printer" }, new[] { "DefaultMinutes", "abc" } })
+            {
+                objGrid.CurrentCell = objGrid.Rows[objGrid.NewRowIndex].Cells[arrTyped[0]];
+                objGrid.BeginEdit(true);
+                objGrid.EditingControl.Text = arrTyped[1];
+                objGrid.EndEdit();
+            }
 
-            // The changes handed back: edit, delete, the new row; the untouched empty row is left out,
+            // The changes handed back: edit, delete, the new row; the untouched empty rows are left out,
             // the row with only minutes in it comes back and is refused by the settings program.
             JavaScriptSerializer objSerializer = new JavaScriptSerializer();
             List<Dictionary<string, object>> lstChanges = objSerializer.Deserialize<object[]>(objGridClass.GetChangedDataJSON()).Cast<Dictionary<string, object>>().ToList();
