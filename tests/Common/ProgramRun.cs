@@ -108,11 +108,12 @@ namespace LORDEVO.Tests.Common
             return strFolder;
         }
 
-        /// <summary>Clicks the middle of the control strControl in objWindow.</summary>
+        /// <summary>Raises objWindow and clicks the middle of its control strControl.</summary>
         public static void Click(Window objWindow, string strControl)
         {
             Window objControl = AllInside(objWindow).First(objInside => objInside.strName == strControl);
-            Process.Start(new ProcessStartInfo("xdotool", "mousemove --sync " + (objControl.intX + objControl.intWidth / 2) + " " + (objControl.intY + objControl.intHeight / 2) + " click 1") { UseShellExecute = false }).WaitForExit();
+            // raised first: a window of another test may lie over it
+            Process.Start(new ProcessStartInfo("xdotool", "windowraise " + objWindow.strID + " mousemove --sync " + (objControl.intX + objControl.intWidth / 2) + " " + (objControl.intY + objControl.intHeight / 2) + " click 1") { UseShellExecute = false }).WaitForExit();
             // the program answers the click before the next one comes
             Thread.Sleep(500);
         }
