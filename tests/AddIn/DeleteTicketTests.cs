@@ -7,6 +7,7 @@ using System.Web.Script.Serialization;
 using System.Windows.Forms;
 using bs365;
 using LORDEVOCommonCodes;
+using LORDEVO.Tests.Common;
 using Xunit;
 using Outlook = Microsoft.Office.Interop.Outlook;
 
@@ -19,28 +20,11 @@ namespace LORDEVO.Tests.AddIn
     [Collection("Outlook")]
     public class DeleteTicketTests : IDisposable
     {
-        readonly System.Windows.Forms.Timer timMessageBoxes = new System.Windows.Forms.Timer { Interval = 300 };
-        readonly List<string> lstMessages = new List<string>();
-
-        public DeleteTicketTests()
-        {
-            // A message box would wait for a person: its text is kept and it is answered Yes/OK.
-            timMessageBoxes.Tick += (objSender, objArgs) =>
-            {
-                foreach (Form frmBox in Application.OpenForms.Cast<Form>().Where(frmOpen => frmOpen.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    FieldInfo objText = frmBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    lstMessages.Add(objText != null ? Convert.ToString(objText.GetValue(frmBox)) : frmBox.Text);
-                    Button btnYes = frmBox.Controls.OfType<Button>().FirstOrDefault(btn => btn.DialogResult == DialogResult.Yes || btn.Text.Replace("&", "") == "Yes");
-                    if (btnYes != null) btnYes.PerformClick(); else frmBox.Close();
-                }
-            };
-            timMessageBoxes.Start();
-        }
+        readonly MessageBoxes objMessageBoxes = new MessageBoxes(true);
 
         public void Dispose()
         {
-            timMessageBoxes.Dispose();
+            objMessageBoxes.Dispose();
         }
 
         [Fact]
@@ -65,8 +49,8 @@ namespace LORDEVO.Tests.AddIn
                 objPlace.Click("btnPFHD12DeleteTicket");
 
                 // One question (the single ticket's own prompt with its subject), answered Yes.
-                Assert.Single(lstMessages);
-                Assert.Equal(cCommonVariables.objLang.LNGNAGDELETETICKET.Replace("[SUBJECT]", "\"Printer broken\""), lstMessages[0]);
+                Assert.Single(objMessageBoxes.lstTexts);
+                Assert.Equal(cCommonVariables.objLang.LNGNAGDELETETICKET.Replace("[SUBJECT]", "\"Printer broken\""), objMessageBoxes.lstTexts[0]);
                 // The post has left the help-desk folder ...
                 Assert.Empty(objPlace.oufHelpDesk.Items.Cast<object>().OfType<Outlook.PostItem>().Where(ouiPost => ouiPost.EntryID == strEntryID));
                 // ... and the sync program is asked to delete the ticket behind it (by its number:

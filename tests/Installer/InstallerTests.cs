@@ -26,27 +26,11 @@ namespace LORDEVO.Tests.Installer
     {
         readonly Outlook._Application objOutlookBefore = cCommonFunctions.OutlookApp;
         readonly Outlook.MAPIFolder oufRootBefore = cCommonVariables.oufRoot;
-        readonly Timer timMessageBoxes = new Timer { Interval = 300 };
-        readonly List<string> lstMessages = new List<string>();
-
-        public InstallerTests()
-        {
-            // A message box would wait for a person: it is closed and its text kept.
-            timMessageBoxes.Tick += (objSender, objArgs) =>
-            {
-                foreach (Form frmBox in Application.OpenForms.Cast<Form>().Where(frmOpen => frmOpen.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    FieldInfo objText = frmBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    lstMessages.Add(objText != null ? Convert.ToString(objText.GetValue(frmBox)) : frmBox.Text);
-                    frmBox.Close();
-                }
-            };
-            timMessageBoxes.Start();
-        }
+        readonly MessageBoxes objMessageBoxes = new MessageBoxes(false);
 
         public void Dispose()
         {
-            timMessageBoxes.Dispose();
+            objMessageBoxes.Dispose();
             cCommonFunctions.OutlookApp = objOutlookBefore ?? cCommonFunctions.OutlookApp ?? new Outlook.Application();
             cCommonVariables.oufRoot = oufRootBefore;
         }
@@ -73,7 +57,7 @@ namespace LORDEVO.Tests.Installer
             ClickNext(frmCopy);
 
             Assert.Equal(cManageInstallation.FormAction.Next, cManageInstallation.GetSetFormAction);
-            Assert.Empty(lstMessages);
+            Assert.Empty(objMessageBoxes.lstTexts);
             // the program's files, loadable as this build's assemblies
             Assert.Equal("LORDEVOSynch", AssemblyNameOf(Path.Combine(strPath, "LORDEVOSynch.exe")));
             Assert.Equal("LORDEVOSettings", AssemblyNameOf(Path.Combine(strPath, "LORDEVOSettings.exe")));
@@ -119,7 +103,7 @@ namespace LORDEVO.Tests.Installer
             ClickNext(frmPage);
 
             Assert.Equal(cManageInstallation.FormAction.Next, cManageInstallation.GetSetFormAction);
-            Assert.Empty(lstMessages);
+            Assert.Empty(objMessageBoxes.lstTexts);
             string strFolderPath;
             Assert.True(new cLORDEVOOutlookCode().IsLORDEVOOutlookFolder(oufHelpDesk, out strFolderPath, true, false));
             Assert.Equal(strPath, strFolderPath);
@@ -167,7 +151,7 @@ namespace LORDEVO.Tests.Installer
             Directory.CreateDirectory(strLong);
 
             Assert.False(new cMain().IsSelectedPathCorrect(strLong));
-            Assert.Contains("should not be greater than 200 letters", Assert.Single(lstMessages));
+            Assert.Contains("should not be greater than 200 letters", Assert.Single(objMessageBoxes.lstTexts));
         }
     }
 }

@@ -27,8 +27,7 @@ namespace LORDEVO.Tests.Sync
         readonly string strAppFolder = cCommonFunctions.getAppFolderPath("LORDEVO");
         readonly Outlook.MAPIFolder oufRoot;
         readonly cSettings objSettings;
-        readonly System.Windows.Forms.Timer timMessageBoxes = new System.Windows.Forms.Timer { Interval = 300 };
-        readonly List<string> lstMessages = new List<string>();
+        readonly MessageBoxes objMessageBoxes = new MessageBoxes(true);
 
         /// <summary>A new help desk, started behind the licence check as a new installation's trial.</summary>
         public CopyAndSubfolderTests()
@@ -40,23 +39,11 @@ namespace LORDEVO.Tests.Sync
             objSettings.SetupRegistration(false);
             Assert.Equal(cCommonFunctions.RegStatus.Trial, objSettings.RegistgrationStatus);
             CloseItemWindows();
-            // A message box would wait for a person: its text is kept and it is answered Yes/OK.
-            timMessageBoxes.Tick += (objSender, objArgs) =>
-            {
-                foreach (Form frmBox in Application.OpenForms.Cast<Form>().Where(frmOpen => frmOpen.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    FieldInfo objText = frmBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    lstMessages.Add(objText != null ? Convert.ToString(objText.GetValue(frmBox)) : frmBox.Text);
-                    Button btnYes = frmBox.Controls.OfType<Button>().FirstOrDefault(btn => btn.DialogResult == DialogResult.Yes || btn.Text.Replace("&", "") == "Yes");
-                    if (btnYes != null) btnYes.PerformClick(); else frmBox.Close();
-                }
-            };
-            timMessageBoxes.Start();
         }
 
         public void Dispose()
         {
-            timMessageBoxes.Dispose();
+            objMessageBoxes.Dispose();
             CloseItemWindows();
             File.Delete(Path.Combine(strAppFolder, "LORDEVOSyncCallBack.txt"));
             cCommonFunctions.strProductRegistryName = "";
@@ -124,7 +111,7 @@ namespace LORDEVO.Tests.Sync
             Assert.Equal("anna@example.com", objCopy.Caller.Email);
             Assert.False(objCopy.Closed);
             // The person was asked whether to open it, answered Yes, and the copy is shown.
-            Assert.Equal(new[] { cCommonVariables.objLang.LNGTICKETCREATEDOPENNOW.Replace("<BR>", Environment.NewLine) }, lstMessages);
+            Assert.Equal(new[] { cCommonVariables.objLang.LNGTICKETCREATEDOPENNOW.Replace("<BR>", Environment.NewLine) }, objMessageBoxes.lstTexts);
             Assert.Equal(ouiCopy.EntryID, ((Outlook._PostItem)cCommonFunctions.OutlookApp.ActiveInspector().CurrentItem).EntryID);
             Assert.False(File.Exists(Path.Combine(strAppFolder, "LORDEVOSyncCallBack.txt")));
         }
@@ -161,7 +148,7 @@ namespace LORDEVO.Tests.Sync
             foreach (string strSubject in strSubjects.Split(',')) Assert.Contains(strSubject, strStored);
             // Each is stored as it came: its To kept, its HTML still HTML.
             foreach (string strBox in new[] { "Received", "Sent" }) Assert.Matches(strBox + "@example.com\\|" + strBox + " mail .*<b>error 41</b>", strStored);
-            Assert.Equal(new[] { cCommonVariables.objLang.LNGDELETESUBFOLDERSQUESTION }, lstMessages);
+            Assert.Equal(new[] { cCommonVariables.objLang.LNGDELETESUBFOLDERSQUESTION }, objMessageBoxes.lstTexts);
             Assert.Equal(0, oufRoot.Folders.Count);
             // The ticket's post stays.
             Assert.Single(Items<Outlook._PostItem>(oufRoot));

@@ -42,17 +42,7 @@ namespace LORDEVO.Tests.Sync
             objHost.Start(strWeb, intPort);
 
             // A message box (removal refused) would wait for a person: it is closed and fails the test.
-            List<string> lstMessages = new List<string>();
-            Timer timMessageBoxes = new Timer { Interval = 300 };
-            timMessageBoxes.Tick += (objSender, objArgs) =>
-            {
-                foreach (Form frmBox in Application.OpenForms.Cast<Form>().Where(frmOpen => frmOpen.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    lstMessages.Add(frmBox.Text);
-                    frmBox.Close();
-                }
-            };
-            timMessageBoxes.Start();
+            MessageBoxes objMessageBoxes = new MessageBoxes(false);
             try
             {
                 cOtherSettings objOther = cCommonVariables.objCommonSettings.OtherSettings;
@@ -66,7 +56,7 @@ namespace LORDEVO.Tests.Sync
             }
             finally
             {
-                timMessageBoxes.Dispose();
+                objMessageBoxes.Dispose();
                 objHost.Stop();
             }
 
@@ -80,7 +70,7 @@ namespace LORDEVO.Tests.Sync
             // The host's ticket files are gone.
             Assert.False(File.Exists(Path.Combine(strWeb, "masterTicket.xml")));
             Assert.False(File.Exists(Path.Combine(strWeb, "1.xml")));
-            Assert.Empty(lstMessages);
+            Assert.Empty(objMessageBoxes.lstTexts);
         }
     }
 }

@@ -32,8 +32,7 @@ namespace LORDEVO.Tests.Sync
         readonly string strAppFolder = cCommonFunctions.getAppFolderPath("LORDEVO");
         readonly Outlook.MAPIFolder oufRoot;
         readonly cSettings objSettings;
-        readonly System.Windows.Forms.Timer timMessageBoxes = new System.Windows.Forms.Timer { Interval = 300 };
-        readonly List<string> lstMessages = new List<string>();
+        readonly MessageBoxes objMessageBoxes = new MessageBoxes(false);
 
         /// <summary>A new help desk, started behind the licence check as a new installation's trial.</summary>
         public SyncTests()
@@ -45,22 +44,11 @@ namespace LORDEVO.Tests.Sync
             objSettings.SetupRegistration(false);
             Assert.Equal(cCommonFunctions.RegStatus.Trial, objSettings.RegistgrationStatus);
             CloseItemWindows();
-            // A message box would wait for a person: it is closed and fails the test instead.
-            timMessageBoxes.Tick += (objSender, objArgs) =>
-            {
-                foreach (Form frmBox in Application.OpenForms.Cast<Form>().Where(frmOpen => frmOpen.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    FieldInfo objText = frmBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    lstMessages.Add(objText != null ? Convert.ToString(objText.GetValue(frmBox)) : frmBox.Text);
-                    frmBox.Close();
-                }
-            };
-            timMessageBoxes.Start();
         }
 
         public void Dispose()
         {
-            timMessageBoxes.Dispose();
+            objMessageBoxes.Dispose();
             cMain.RemoveMonitoringFalg();
             CloseItemWindows();
             foreach (string strFile in new[] { "LORDEVOSingleRequest.txt", cCommonVariables.LORDEVOClientCallBackFile })
@@ -69,7 +57,7 @@ namespace LORDEVO.Tests.Sync
             }
             cCommonFunctions.strProductRegistryName = "";
             Registry.CurrentUser.DeleteSubKeyTree(cCommonFunctions.strMakerRegistryPath + "\\" + strProduct, false);
-            Assert.Empty(lstMessages);
+            Assert.Empty(objMessageBoxes.lstTexts);
         }
 
         static void CloseItemWindows()

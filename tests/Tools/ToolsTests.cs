@@ -25,28 +25,11 @@ namespace LORDEVO.Tests.Tools
     [Collection("Outlook")]
     public class ToolsTests : IDisposable
     {
-        readonly System.Windows.Forms.Timer timMessageBoxes = new System.Windows.Forms.Timer { Interval = 300 };
-        readonly List<string> lstMessages = new List<string>();
-
-        public ToolsTests()
-        {
-            // A message box would wait for a person: its text is kept and it is answered Yes/OK.
-            timMessageBoxes.Tick += (objSender, objArgs) =>
-            {
-                foreach (Form frmBox in Application.OpenForms.Cast<Form>().Where(frmOpen => frmOpen.GetType().Name == "MessageBoxForm").ToList())
-                {
-                    FieldInfo objText = frmBox.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    lstMessages.Add(objText != null ? Convert.ToString(objText.GetValue(frmBox)) : frmBox.Text);
-                    Button btnYes = frmBox.Controls.OfType<Button>().FirstOrDefault(btn => btn.DialogResult == DialogResult.Yes || btn.Text.Replace("&", "") == "Yes");
-                    if (btnYes != null) btnYes.PerformClick(); else frmBox.Close();
-                }
-            };
-            timMessageBoxes.Start();
-        }
+        readonly MessageBoxes objMessageBoxes = new MessageBoxes(true);
 
         public void Dispose()
         {
-            timMessageBoxes.Dispose();
+            objMessageBoxes.Dispose();
         }
 
         static object Run(object objTarget, string strMethod, params object[] arrArgs)
@@ -85,7 +68,7 @@ namespace LORDEVO.Tests.Tools
                 Run(frmForm, "CreateData");
                 cCommonVariables.objCommonSettings.SaveSettings(true);
             }
-            Assert.Equal(new[] { "Examples created without problems!" + Environment.NewLine + "You should restart MS Outlook now." }, lstMessages);
+            Assert.Equal(new[] { "Examples created without problems!" + Environment.NewLine + "You should restart MS Outlook now." }, objMessageBoxes.lstTexts);
 
             // What a later start reads from the database.
             HelpDeskPlace.NewHelpDesk();
@@ -197,7 +180,7 @@ namespace LORDEVO.Tests.Tools
                     lvFolders.Items.Cast<ListViewItem>().Select(lvi => string.Join("|", lvi.SubItems.Cast<ListViewItem.ListViewSubItem>().Take(4).Select(s => s.Text))).OrderBy(s => s));
                 lvFolders.Items.Cast<ListViewItem>().Single(lvi => lvi.Text == "104").Checked = false;
                 Run(frmForm, "btnDelete_Click", frmForm, EventArgs.Empty);
-                Assert.Single(lstMessages);
+                Assert.Single(objMessageBoxes.lstTexts);
                 Assert.Equal(new[] { "102", "103", "104" }, oufRoot.Folders.Cast<Outlook.MAPIFolder>().Select(f => f.Name).OrderBy(s => s));
                 Assert.Equal(new[] { "104" }, lvFolders.Items.Cast<ListViewItem>().Select(lvi => lvi.Text));
             }
@@ -215,7 +198,7 @@ namespace LORDEVO.Tests.Tools
                 Assert.False(Field<Button>(frmForm, "btnSelect").Enabled);
                 Assert.StartsWith("0 ", Field<Label>(frmForm, "lblResult").Text);
             }
-            Assert.Empty(lstMessages);
+            Assert.Empty(objMessageBoxes.lstTexts);
         }
 
         #endregion
