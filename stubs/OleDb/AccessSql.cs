@@ -155,8 +155,8 @@ namespace System.Data.OleDb
             Match objFrom = Regex.Match(strText, @"\bFROM\b", enmIgnoreCase);
             if (!objSelect.Success || !objFrom.Success || objFrom.Index < objSelect.Length) return "";
             List<string> colItems = SplitTopLevel(strText.Substring(objSelect.Length, objFrom.Index - objSelect.Length) + ")", 0, out int intEnd);
-            if (!colItems.Exists(i => Regex.IsMatch(i, @"^\s*DateValue\s*\(", enmIgnoreCase))) return "";
-            return "TYPES " + String.Join(", ", colItems.ConvertAll(i => Regex.IsMatch(i, @"^\s*DateValue\s*\(", enmIgnoreCase) ? "DATETIME" : "")) + "; ";
+            List<string> colTypes = colItems.ConvertAll(i => Regex.IsMatch(i, @"^\s*DateValue\s*\(", enmIgnoreCase) ? "DATETIME" : "");
+            return colTypes.Contains("DATETIME") ? "TYPES " + String.Join(", ", colTypes) + "; " : "";
         }
 
         /// <summary>Splits at top-level commas from intStart up to the ) that closes the list (its index in intEnd, -1 if none).</summary>
