@@ -1,4 +1,4 @@
-using bs365;
+﻿using bs365;
 using bs365.SharingOptions;
 using System;
 using System.Collections.Generic;
@@ -133,13 +133,13 @@ namespace LORDEVOCommonCodes
             try
             {
                 bool blnAskToReferesh = false; 
-                if (!LoadFromDB)
+                // When not loading from the database, the lists come from the settings file; a
+                // settings file that gives none (GetJSonSettings false, as on a new help desk) has
+                // them read from the database below.
+                if (!LoadFromDB && cCommonVariables.objCommonSettings.GetJSonSettings(ref blnAskToReferesh))
                 {
-                    // When not loading from the database, GetJSonSettings replaces
-                    // cCommonVariables.objCommonSettings, so the EmailFolders below are filled on
-                    // this instance from its own OtherSettings.
-                    cCommonVariables.objCommonSettings.GetJSonSettings(ref blnAskToReferesh);
-
+                    // GetJSonSettings has replaced cCommonVariables.objCommonSettings, so the
+                    // EmailFolders below are filled on this instance from its own OtherSettings.
                     EmailFolders = new cSimpleList();
 
                     string strEmailFolders = Convert.ToString((OtherSettings.GetValue("EmailFolders", cCommonVariables.PropertyDataType.dtString)));

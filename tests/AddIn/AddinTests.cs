@@ -96,16 +96,24 @@ namespace LORDEVO.Tests.AddIn
         {
             using (AddinPlace objPlace = new AddinPlace())
             {
+                // A new help desk: its database, no settings file yet.
+                File.Delete(Path.Combine(objPlace.strNetworkPath, "FolderHelpDeskSettings.txt"));
                 objPlace.Start();
                 Outlook.MailItem ouiMail = SelectedMail(objPlace, "Printer broken " + Guid.NewGuid().ToString("N"));
                 ouiMail.SenderName = "Ann Caller";
                 ouiMail.SenderEmailAddress = "ann@example.org";
+                ouiMail.Body = "It does not print";
                 ouiMail.Save();
                 objPlace.Click("btnPFHD12MailConvertEmail");
                 Assert.True(AddinPlace.Pump(() => objPlace.Starts().Contains("Ticket")));
 
-                // The sync program makes the ticket from the selected mail and asks the add-in to
+                // The sync program, started with "Ticket" in a new process, loads its settings as
+                // frmMain does, makes the ticket from the selected mail and asks the add-in to
                 // move the mail into "Converted" of the mail's folder.
+                cCommonVariables.objCommonSettings = new cSettings();
+                cCommonVariables.objCommonSettings.objLORDEVOOutlookFolder.NetworkPath = objPlace.strNetworkPath;
+                cCommonVariables.objCommonSettings.SetupConnection(false);
+                cCommonVariables.objCommonSettings.GetSettings(true, true, false);
                 object objSelected = new cOutlookCode().GetCurrentItem();
                 using (Timer timAnswer = new Timer { Interval = 300 })
                 {
@@ -119,7 +127,11 @@ namespace LORDEVO.Tests.AddIn
                         }
                     };
                     timAnswer.Start();
-                    Assert.NotEmpty(new ObraNia.cCreateTicket().ProcessSingleIncomingEmail(objSelected, new cRedemption().GetSafeItem(objSelected), true).strTicketID);
+                    cTicket objTicket = new cTicket();
+                    Assert.True(objTicket.LoadByID(new ObraNia.cCreateTicket().ProcessSingleIncomingEmail(objSelected, new cRedemption().GetSafeItem(objSelected), true).strTicketID));
+                    Assert.Equal(ouiMail.Subject, objTicket.Subject);
+                    Assert.Contains("It does not print", objTicket.Description);
+                    Assert.Equal(ouiMail.Subject, objTicket.GetPostItem().Subject);
                 }
                 Outlook.MAPIFolder oufInbox = objPlace.objApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
                 Func<Outlook.MAPIFolder> fnConverted = () => oufInbox.Folders.Cast<Outlook.MAPIFolder>().FirstOrDefault(oufSub => oufSub.Name == "Converted");
