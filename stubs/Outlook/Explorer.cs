@@ -343,10 +343,12 @@ namespace Microsoft.Office.Interop.Outlook
         {
             this.objExplorer = objExplorer;
             lstItems = new List<OlItemBase>();
+            // As in Outlook, only items still in the folder shown are selected: one moved or deleted out of it is not.
+            string strDir = objExplorer.CurrentFolder.Dir;
             foreach (string strId in lstIds)
             {
-                string strFile = StoreFs.ItemFileFromId(strId, null);
-                OlItemBase obj = strFile == null ? null : OlItemBase.Load(strFile);
+                string strFile = Path.Combine(strDir, strId + ".xml");
+                OlItemBase obj = File.Exists(strFile) ? OlItemBase.Load(strFile) : null;
                 if (obj != null) lstItems.Add(obj);
             }
         }
