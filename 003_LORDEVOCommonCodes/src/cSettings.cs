@@ -1,4 +1,4 @@
-﻿using bs365;
+using bs365;
 using bs365.SharingOptions;
 using System;
 using System.Collections.Generic;
