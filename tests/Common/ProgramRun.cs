@@ -98,6 +98,28 @@ namespace LORDEVO.Tests.Common
         }
 
         /// <summary>
+        /// Clicks strControl of objWindow, a control that makes the window go away, and clicks again
+        /// every 5 s while the window is still shown, as a person does when a busy program lost the
+        /// click; true once the window is gone within 60 s. Each click goes where the window stands
+        /// then: a window just made can still move after it was found.
+        /// </summary>
+        public static bool ClickUntilGone(Window objWindow, string strControl)
+        {
+            DateTime dteNextClick = DateTime.MinValue;
+            return Poll(() =>
+            {
+                Window objShown = Windows().FirstOrDefault(objOpen => objOpen.strID == objWindow.strID);
+                if (objShown == null) return true;
+                if (DateTime.Now >= dteNextClick)
+                {
+                    Click(objShown, strControl);
+                    dteNextClick = DateTime.Now.AddSeconds(5);
+                }
+                return false;
+            });
+        }
+
+        /// <summary>
         /// A folder holding only Outlook's library (the stand-in), for MONO_PATH: where a program
         /// run outside bin finds it, as Windows finds Outlook's in its GAC.
         /// </summary>

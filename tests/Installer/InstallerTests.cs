@@ -138,8 +138,7 @@ namespace LORDEVO.Tests.Installer
                 ProgramRun.Click(objPage, "Next >");
                 objPage = objSetup.WaitForWindow(strTitle, "Choose the language");
                 Assert.NotNull(objPage);
-                ProgramRun.Click(objPage, "Cancel");
-                Assert.True(ProgramRun.WaitUntilGone(objPage));
+                Assert.True(ProgramRun.ClickUntilGone(objPage, "Cancel"));
             }
         }
 

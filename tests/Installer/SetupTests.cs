@@ -50,8 +50,7 @@ namespace LORDEVO.Tests.Installer
                 // unpacked folder and writes the libraries it needs beside itself.
                 Assert.True(objSetup.objProcess.WaitForExit(10000));
                 Assert.True(File.Exists(Path.Combine(strTemp, "LORDEVOSetupTemp", "bs365.dll")));
-                ProgramRun.Click(objPage, "Cancel");
-                Assert.True(ProgramRun.WaitUntilGone(objPage));
+                Assert.True(ProgramRun.ClickUntilGone(objPage, "Cancel"));
             }
         }
     }

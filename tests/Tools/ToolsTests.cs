@@ -113,7 +113,7 @@ namespace LORDEVO.Tests.Tools
             {
                 ProgramRun.Window objBox = objRun.WaitForWindow("Folder HelpDesk", "OK");
                 Assert.NotNull(objBox);
-                ProgramRun.Click(objBox, "OK");
+                Assert.True(ProgramRun.ClickUntilGone(objBox, "OK"));
                 Assert.True(objRun.objProcess.WaitForExit(60000));
             }
             Assert.Equal(intTickets, Tickets().Rows.Count);
