@@ -1648,6 +1648,7 @@ namespace SelteRex
                         {
                             cmdLORDEVOMail.FolderName = "qweqwe";
                             cmdLORDEVOMail.Visible = false;
+                            CmdgotoPFHD.Visible = true;
                         }
                     }
                 }
@@ -2121,8 +2122,10 @@ namespace SelteRex
                     {
                         PFHDNetworkBrowse.ShowNewFolderButton = false;
                         PFHDNetworkBrowse.Description = cCommonVariables.objLang.LNGSELECTNETWORKFOLDER.Replace("[APP]", "Folder HelpDesk");
-                        PFHDNetworkBrowse.ShowDialog();
-                        strPath = PFHDNetworkBrowse.SelectedPath;
+                        if (PFHDNetworkBrowse.ShowDialog() == DialogResult.OK)
+                        {
+                            strPath = PFHDNetworkBrowse.SelectedPath;
+                        }
                     }
 
                     if (string.IsNullOrEmpty(strPath))
@@ -2488,7 +2491,10 @@ namespace SelteRex
             {
                 Microsoft.Office.Interop.Outlook.MAPIFolder objFolder = OutlookApp.ActiveExplorer().CurrentFolder;
                 this.RefereshSettingsonFolderSwitch(objFolder, true);
-                System.Runtime.InteropServices.Marshal.ReleaseComObject(objFolder);
+                if (!IsLORDEVOOutlookFolder)
+                {
+                    System.Runtime.InteropServices.Marshal.ReleaseComObject(objFolder);
+                }
                 if (objHTMLView != null && !objHTMLView.IsDisposed)
                 {
                     objHTMLView.LoadSettingsandTasks();
@@ -3187,7 +3193,7 @@ namespace SelteRex
         /// One timer serves two purposes. First, a 2 s delay after startup completes does the full
         /// setup and enables callback polling. After that, each explorer activation re-arms it at
         /// 100 ms for a light refresh without delete re-binding. It disables itself first, so each
-        /// arm runs once.
+        /// arm runs once, except that the startup arm re-arms while no explorer is open.
         /// </summary>
         private void timStartup_Tick(object sender, EventArgs e)
         {
@@ -3200,6 +3206,11 @@ namespace SelteRex
                 }
                 if (this.AfterStartup == false)
                 {
+                    if (OutlookApp.ActiveExplorer() == null)
+                    {
+                        timStartup.Enabled = true;
+                        return;
+                    }
                     this.RefereshSettingsonFolderSwitch(OutlookApp.ActiveExplorer().CurrentFolder, true);
                     setCaption();
                     ShowHideOpenTicketbyCurrentExp();
