@@ -282,5 +282,32 @@ namespace LORDEVO.Tests.AddIn
                 Assert.Equal("[]", frmBoard.GetTaskJsonFromJS());
             }
         }
+
+        /// <summary>A10: a new card on the board opens a ticket with the card's title and the ticket pane.</summary>
+        [Fact]
+        public void ANewCardOnTheKanbanBoardOpensATicketWithItsTitle()
+        {
+            using (AddinPlace objPlace = new AddinPlace())
+            {
+                cDataLayer objData = cCommonVariables.objDataLayer;
+                objData.AddEditStatus(new cStatus { Status = "Open", Sequence = 1 });
+                objData.AddEditProblemType(new cProblemType { ProblemDescription = "Printer", ProblemCategory = "Hardware" });
+                objData.AddEditResponsible(new cResponsible { FullName = "Bob Tech" });
+                cSettings objSettings = cCommonVariables.objCommonSettings;
+                objSettings.GetSettings(false, false, true);
+                objSettings.RegistgrationStatus = cCommonFunctions.RegStatus.Trial;
+                objSettings.SaveJsonSetting();
+                objPlace.Start();
+                objPlace.Click("adxRibbonButton_dae595510c194f119856f38c35859584");
+                SelteRex.Forms.frmHTMLViews frmBoard = Application.OpenForms.OfType<SelteRex.Forms.frmHTMLViews>().Single();
+                ReloadSettings();
+
+                // The page posts the new card without dates.
+                frmBoard.OLPostChanges("{\"ChangeType\":\"New\",\"RENTERATask\":{\"text\":\"Toner empty\",\"_Category1\":\"Printer\",\"LaneID\":0,\"PhaseID\":1,\"_ResponsibleName\":\"Bob Tech\",\"_Sequence\":1,\"_Importance\":1,\"start_date\":null,\"end_date\":null}}");
+                Outlook.PostItem ouiPost = Assert.IsType<Outlook.PostItem>(OpenItem(objPlace));
+                Assert.Equal("Toner empty", ouiPost.Subject);
+                Assert.IsType<frmFHDHTML>(objPlace.objModule.frmCustomProperties.GetForm(objPlace.objApp.ActiveInspector()));
+            }
+        }
     }
 }

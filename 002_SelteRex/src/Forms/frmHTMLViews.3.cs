@@ -397,8 +397,8 @@ namespace SelteRex.Forms
                         }
 
                         // The due date is written only when it is a real date and falls after the
-                        // item's TaskStartDate. Otherwise the stored value stays.
-                        if (Task.DueDate.Year != 4501 && Task.DueDate > PItem.TaskStartDate)
+                        // item's TaskStartDate, or the item has no start date. Otherwise the stored value stays.
+                        if (Task.DueDate.Year != 4501 && (PItem.TaskStartDate.Year == 4501 || Task.DueDate > PItem.TaskStartDate))
                         {
                             //if  its year 4501 dont update the date
                             objOLCode.setOutlookItemUserPrperty(PItem, "Date due", Task.DueDate, OlUserPropertyType.olDateTime);
@@ -413,9 +413,12 @@ namespace SelteRex.Forms
                             }
                         }
                         // The status written to Outlook and the PhaseId kept in the dictionary
-                        // both come from the payload's PhaseID.
-                        objOLCode.setOutlookItemUserPrperty(PItem, "Ticket Status", RENTERAStatic.GetPhaseByID(Convert.ToInt32(objDicActionInfo["PhaseID"])));
-                        Task.PhaseId = Convert.ToInt32(objDicActionInfo["PhaseID"]);
+                        // both come from the payload's PhaseID, unless the percent logic set the phase.
+                        if (!IsPercentChanged)
+                        {
+                            Task.PhaseId = Convert.ToInt32(objDicActionInfo["PhaseID"]);
+                        }
+                        objOLCode.setOutlookItemUserPrperty(PItem, "Ticket Status", RENTERAStatic.GetPhaseByID(Task.PhaseId));
                         // GetSafeDouble parses the sequence text before conversion.
                         Task.Sequence = Convert.ToDouble(cCommonFunctions.GetSafeDouble(objDicActionInfo["_Sequence"].ToString()));
                         Task.LaneID = Convert.ToInt32(objDicActionInfo["LaneID"]);
@@ -627,7 +630,9 @@ namespace SelteRex.Forms
                 }
                string strSubject = cCommonFunctions.IsString(Convert.ToString(objDicActionInfo["text"]));
                NewTicketOutlook(Convert.ToInt32(intPhaseId), intProject, intResponsibleID, intExtraValue, importance,
-                   Convert.ToInt32(intLaneID),  intSeq, responsible, Convert.ToDateTime(startDate), Convert.ToDateTime(dueDate));
+                   Convert.ToInt32(intLaneID),  intSeq, responsible, strSubject,
+                   string.IsNullOrEmpty(startDate) ? new DateTime(4501, 1, 1) : Convert.ToDateTime(startDate),
+                   string.IsNullOrEmpty(dueDate) ? new DateTime(4501, 1, 1) : Convert.ToDateTime(dueDate));
 
                 
             }
@@ -638,7 +643,7 @@ namespace SelteRex.Forms
         }
 
         private void NewTicketOutlook(int phaseID, int IncidentId, int ResponsibleID, int CallerId,
-            OlImportance priority, int LaneID, double intSeq, string responsible,
+            OlImportance priority, int LaneID, double intSeq, string responsible, string strSubject,
             DateTime startDate, DateTime dueDate  )
         {
             if (!cCommonFunctions.LogAndCheck("NewTaskOutlook", "SelteRex.frmHTMLView", "", "")) return;
@@ -702,6 +707,9 @@ namespace SelteRex.Forms
                         objOLCode.setOutlookItemUserPrperty(PItem, "FHDKTMSequence", intSeq, OlUserPropertyType.olNumber);
 
                         ((Microsoft.Office.Interop.Outlook._Inspector)PItem.GetInspector).Display();
+                        // The subject is set once the window shows: the help desk pane is created
+                        // only for a new post whose subject is still empty.
+                        PItem.Subject = strSubject;
                         // Only this reference is released. The open inspector keeps the item
                         // alive.
                         System.Runtime.InteropServices.Marshal.ReleaseComObject(PItem);
