@@ -91,7 +91,7 @@ namespace SelteRex
                                         continue;
                                     }
                                     // Fix for formatted DateTime
-                                    if (strProperty == "Date due")
+                                    if (strProperty == "Date due" && !string.IsNullOrEmpty(strValue))
                                     {
                                         strValue = Convert.ToDateTime(strValue).ToShortDateString();
                                     }
@@ -639,11 +639,11 @@ namespace SelteRex
                         {
                             if (objimgCallreComment == null)
                             {
-                                // Replacing OuterHtml creates a new element, so the image is
-                                // looked up again afterwards. areaCaller itself still refers to
-                                // the element that was replaced.
+                                // Replacing OuterHtml creates a new element, so the image and
+                                // the link are looked up again afterwards.
                                 areaCaller.OuterHtml =
                                     "<a href='' target='_blank' id='atagCallerComment'><img src='images/message.png' alt = '' id = 'imgCallerComment'/></a>";
+                                areaCaller = webProperties.Document.GetElementById("atagCallerComment");
                                 objimgCallreComment = webProperties.Document.GetElementById("imgCallerComment");
                             }
                         }
