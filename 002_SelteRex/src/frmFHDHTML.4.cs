@@ -444,8 +444,8 @@ namespace SelteRex
                     objOL.setOutlookItemUserPrperty(ObjPost, "Minutes worked", objWorkDescs.MinutesTotal(), OlUserPropertyType.olNumber);
                 }
                 // _IgnoreSavetoDB is raised only around Save, which lets the item's own save
-                // handling tell this save apart. If Save throws, the flag stays true and the error
-                // is swallowed.
+                // handling tell this save apart. If Save throws, the flag is cleared and the error
+                // is passed to the outer handler, so the method reports failure.
                 try
                 {
                     _IgnoreSavetoDB = true;
@@ -454,6 +454,8 @@ namespace SelteRex
                 }
                 catch
                 {
+                    _IgnoreSavetoDB = false;
+                    throw;
                     
                 }                
                 // With ignoreDBSave the item is saved but IsChanged stays set, no sync message is
