@@ -47,8 +47,14 @@ namespace SelteRex
                     // Raise the flag only around this Save, so whatever watches for item saves can
                     // tell this save apart from a user save and skip writing to the DB. It is
                     // cleared straight after.
-                    ObjPost.Save();
-                    _IgnoreSavetoDB = false;
+                    try
+                    {
+                        ObjPost.Save();
+                    }
+                    finally
+                    {
+                        _IgnoreSavetoDB = false;
+                    }
 
                     objInspector = ObjPost.GetInspector;
                 }
@@ -66,8 +72,9 @@ namespace SelteRex
                     objInspector = null;
                 }                
             }
-            catch
+            catch (Exception ex)
             {
+                cErrorHandling err = new cErrorHandling(new StackTrace(1, true), ex, false);
             }
             finally
             {
