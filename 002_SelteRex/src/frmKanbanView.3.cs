@@ -618,7 +618,7 @@ namespace SelteRex
                 if (MaxTaskUpdateCounter < 100)
                 {
                     MaxTaskUpdateCounter++;
-                    double seqVal = Convert.ToDouble(Sequence);
+                    double seqVal = Convert.ToDouble(Sequence, System.Globalization.CultureInfo.InvariantCulture);
                     cTicket ticket = new cTicket();
                     ticket.TicketID = TicketID;
                     _PostItem PostItem = ticket.GetPostItem();
