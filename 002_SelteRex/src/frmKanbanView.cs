@@ -239,9 +239,9 @@ namespace SelteRex
                 // navigated. In that case the loader is not hidden either.
                 if (LORDEVOCommonCodes.cCommonVariables.objCommonSettings != null)
                 {
-                    CheckLaneSettings();
                     SyvaNia.RENTERAStatic.objRENTERASettings = new SyvaNia.cRENTERASettings();
                     SyvaNia.RENTERAStatic.objOLSettings = new SyvaNia.cOutlookSettings();
+                    CheckLaneSettings();
                     var strColorAssociation = LORDEVOCommonCodes.cCommonVariables.objCommonSettings.OtherSettings.GetValue("Color Association", LORDEVOCommonCodes.cCommonVariables.PropertyDataType.String);
                     // Any value other than exactly "Responsible", including empty or differently
                     // cased text, falls back to colouring by project.
@@ -431,6 +431,10 @@ namespace SelteRex
                 {
                     return;
                 }
+                if (SyvaNia.RENTERAStatic.objRENTERASettings.Lanes == null)
+                {
+                    SyvaNia.RENTERAStatic.objRENTERASettings.Lanes = new SyvaNia.cLanePropertiesSP[0];
+                }
                 int LaneCount = SyvaNia.RENTERAStatic.objRENTERASettings.Lanes.Count();
                 bool IsExists = false;
                 foreach (SyvaNia.cLanePropertiesSP objLaneTemp in SyvaNia.RENTERAStatic.objRENTERASettings.Lanes)
@@ -453,7 +457,7 @@ namespace SelteRex
                     objNewLane.Name = LaneCaption;
                     objNewLane.WIP = 0;
                     objNewLane.Sequence = LaneCount + 1;
-                    List<SyvaNia.cLanePropertiesSP> lstLanes = new List<SyvaNia.cLanePropertiesSP>();
+                    List<SyvaNia.cLanePropertiesSP> lstLanes = new List<SyvaNia.cLanePropertiesSP>(SyvaNia.RENTERAStatic.objRENTERASettings.Lanes);
                     lstLanes.Add(objNewLane);
                     SyvaNia.RENTERAStatic.objRENTERASettings.Lanes = lstLanes.ToArray();
                 }
