@@ -20,8 +20,8 @@ namespace LORDEVOCommonCodes
         public DateTime dteBreakEnd;
 
         /// <summary>
-        /// Working weekday range from settings, on the Weekday scale where Monday is 1 and Sunday
-        /// is 7.
+        /// Working weekday range from settings, as the settings' day indexes where Monday is 0 and
+        /// Sunday is 6, one less than Weekday.
         /// </summary>
         int intDayService;
         int intDayServiceEnd;
@@ -207,9 +207,10 @@ namespace LORDEVOCommonCodes
                     dteTime = dteTime.AddDays(8 - intDay);
                     dteHour = new DateTime(dteTime.Year, dteTime.Month, dteTime.Day, dteServiceStart.Hour, dteServiceStart.Minute, 0);
                 }
-                else if (intDay < intDayService)
+                else if (intDay < intDayService + 1)
                 {
-                    dteHour = dteTime.AddDays(-8 + intDayService);
+                    dteTime = dteTime.AddDays(intDayService + 1 - intDay);
+                    dteHour = new DateTime(dteTime.Year, dteTime.Month, dteTime.Day, dteServiceStart.Hour, dteServiceStart.Minute, 0);
                 }
                 return dteHour;
             }

@@ -59,6 +59,22 @@ namespace LORDEVO.Tests.Common
             Assert.True(objData.VerifyDataBase());
         }
 
+        /// <summary>A closed ticket's open minutes count only the service days, here Wednesday to Friday.</summary>
+        [Fact]
+        public void OpenMinutesCountOnlyTheServiceDays()
+        {
+            HelpDeskPlace.NewHelpDesk();
+            cCommonVariables.objCommonSettings.OtherSettings.SetValue("DayServiceStart", 2);
+            cTicket objTicket = NewTicket(new cCaller { FullName = "Ann Caller", Email = "ann@example.org" });
+            // Opened on Monday, so it counts from Wednesday 08:00 until it is closed at 10:00.
+            objTicket.DateCreated = new DateTime(2026, 3, 2, 10, 0, 0);
+            objTicket.DateClosed = new DateTime(2026, 3, 4, 10, 0, 0);
+            objTicket.Closed = true;
+            Assert.True(cCommonVariables.objDataLayer.AddEditTicket(objTicket));
+
+            Assert.Equal("120", cCommonVariables.objDataLayer.GetLORDEVODataTable("select intMinutesOpen from tblTickets where strTicketID = '" + objTicket.TicketID + "'").Rows[0][0].ToString());
+        }
+
         [Fact]
         public void SettingsAreSavedToTheSharedFileAndLoadedBack()
         {
