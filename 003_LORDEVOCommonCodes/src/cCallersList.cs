@@ -32,10 +32,9 @@ namespace LORDEVOCommonCodes
                 // Splitting on both characters of a CRLF newline leaves an empty entry between
                 // every pair of lines, so empty entries are skipped below.
                 string[] arrCallers = StringToParse.Split(Environment.NewLine.ToCharArray());
-                // The loop stops one short of the upper bound, so the last split entry is never
-                // parsed; text ending in a newline loses only the empty tail, but text without one
-                // loses its final caller.
-                for (int i = 0; i <= arrCallers.GetUpperBound(0) - 1; i++)
+                // The loop runs to the upper bound, so the last split entry is parsed too; an
+                // empty tail left by a closing newline is skipped below.
+                for (int i = 0; i <= arrCallers.GetUpperBound(0); i++)
                 {
                     if (!string.IsNullOrEmpty(arrCallers[i]))
                     {
@@ -103,9 +102,12 @@ namespace LORDEVOCommonCodes
                         // AutoEmail is always false for callers built from the grid, whatever the
                         // stored value was.
                         objCaller.AutoEmail = false;
-                        // Add throws on a repeated name, and the catch below ends the load, so
-                        // rows after a duplicate are not added.
-                        DicList.Add(varKey, objCaller);
+                        // A repeated name keeps the first row; later duplicates are skipped and
+                        // the load goes on past them.
+                        if (!DicList.ContainsKey(varKey))
+                        {
+                            DicList.Add(varKey, objCaller);
+                        }
                     }
                 }
 
