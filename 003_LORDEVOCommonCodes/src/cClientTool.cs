@@ -64,10 +64,9 @@ namespace LORDEVOCommonCodes
                     return;
                 }
                 // Any older edition is removed first, before the new package is run.
-                checkOldCleintTool(v12ClientInstalled);
-
                 if (IsUgrade == false)
                 {
+                    checkOldCleintTool(v12ClientInstalled);
                     cCommonFunctions.ExecuteApplication(ClientToolExeepath, "",true);
                 }
                 else
@@ -79,6 +78,7 @@ namespace LORDEVOCommonCodes
                         // Trimming here has no effect on the path already built above; it only
                         // affects later uses of NetworkFolderPath.
                         NetworkFolderPath = cCommonFunctions.ClearEndSlash(NetworkFolderPath);
+                        checkOldCleintTool(v12ClientInstalled);
                         cCommonFunctions.ExecuteApplication(ClientToolExeepath, "",true);
                     
                     }
