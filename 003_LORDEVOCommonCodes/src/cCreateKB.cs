@@ -202,7 +202,7 @@ namespace LORDEVOCommonCodes
                 }
 
                 // Every failure branch sets this flag. On success the splash was already closed,
-                // or it stays open if no post item was returned.
+                // and any splash still open is closed when this method ends.
                 if (blnShowKBoxMessage)
                 {
                     objfrmsplash.Close();
@@ -216,6 +216,13 @@ namespace LORDEVOCommonCodes
             catch (System.Exception ex)
             {
                 cErrorHandling newError = new cErrorHandling((new StackTrace(1, true)), ex, false);
+            }
+            finally
+            {
+                if (!objfrmsplash.IsDisposed)
+                {
+                    objfrmsplash.Close();
+                }
             }
         }
 
