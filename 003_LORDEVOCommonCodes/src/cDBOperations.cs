@@ -1081,29 +1081,29 @@ namespace LORDEVOCommonCodes
 
                 if (objDataRow[3] != DBNull.Value )
                 {
-                    objTicketPro.ProblemType.ProblemCategory = objDataRow[3].ToString();
+                    objTicketPro.ProblemType.ID = Convert.ToInt32(objDataRow[3]);
                 }
                 else
                 {
-                    objTicketPro.ProblemType.ProblemCategory = "";
+                    objTicketPro.ProblemType.ID = 0;
                 }
 
                 if (objDataRow[4] != DBNull.Value )
                 {
-                    objTicketPro.Responsible.FullName = objDataRow[4].ToString();
+                    objTicketPro.Caller.FullName = objDataRow[4].ToString();
                 }
                 else
                 {
-                    objTicketPro.Responsible.FullName = "";
+                    objTicketPro.Caller.FullName = "";
                 }
 
                 if (objDataRow[5] != DBNull.Value )
                 {
-                    objTicketPro.Responsible.Email = objDataRow[5].ToString();
+                    objTicketPro.Caller.Email = objDataRow[5].ToString();
                 }
                 else
                 {
-                    objTicketPro.Responsible.Email = "";
+                    objTicketPro.Caller.Email = "";
                 }
 
                 if (objDataRow[6] != DBNull.Value)
