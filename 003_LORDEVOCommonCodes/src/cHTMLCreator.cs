@@ -288,7 +288,7 @@ namespace LORDEVOCommonCodes
                 string HTMLBody;
                 HTMLBody = @"<html>" + Environment.NewLine;
                 HTMLBody = HTMLBody + @"<head>" + Environment.NewLine + Environment.NewLine;
-                HTMLBody = HTMLBody + @"<style>" + Environment.NewLine;
+                HTMLBody = HTMLBody + @"<style></style>" + Environment.NewLine;
                 HTMLBody = HTMLBody + @"</head>" + Environment.NewLine;
                 HTMLBody = HTMLBody + @"<body topmargin='0' leftmargin='0'>" + Environment.NewLine;
                 HTMLBody = HTMLBody + @"<h3>Folder HelpDesk Ticket [TICKETID]</h3>" + Environment.NewLine;
