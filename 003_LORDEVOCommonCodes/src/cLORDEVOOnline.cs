@@ -619,7 +619,7 @@ namespace LORDEVOCommonCodes
                 strResponse = GetHttpResponce(strTempURL, "");
                 // The ASP.NET page is tried first, then the classic ASP page of the same name;
                 // success means the response contains "SUCCESS".
-                if (strResponse.IndexOf("SUCCESS") >= 0)
+                if (strResponse != null && strResponse.IndexOf("SUCCESS") >= 0)
                 {
                     return true;
                 }
