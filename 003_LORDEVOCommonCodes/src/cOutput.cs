@@ -232,7 +232,7 @@ namespace LORDEVOCommonCodes
                 if ((objItem != null)) 
                 {
                     // The third argument is the negation of IncludeAttachment, so true here means
-                    // attachments are left out. SendConfirmationEmail passes false when
+                    // only inline images are copied. SendConfirmationEmail passes true when
                     // NoAttachmentCallerEmail is 1, which fits the same reading.
                     objRedemption.CopyAttachments(objItem, cCommonVariables.ouiMailNotification, !IncludeAttachment);
                     cCommonVariables.ouiMailNotification.Save();
@@ -631,11 +631,11 @@ namespace LORDEVOCommonCodes
                 //attachment
                 if ((cCommonVariables.objCommonSettings.OtherSettings.GetValue("NoAttachmentCallerEmail", cCommonVariables.PropertyDataType.dtInteger) == 1)) 
                 {
-                    objRedemption.CopyAttachments(ouiPostItem, ouiMail, false);
+                    objRedemption.CopyAttachments(ouiPostItem, ouiMail, true);
                 }
                 else 
                 {
-                    objRedemption.CopyAttachments(ouiPostItem, ouiMail, true);
+                    objRedemption.CopyAttachments(ouiPostItem, ouiMail, false);
                 }
                 // The template is filled first with ID, body and subject, and then with the caller
                 // and ticket fields. A placeholder left inside the inserted description can

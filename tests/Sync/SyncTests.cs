@@ -192,6 +192,32 @@ namespace LORDEVO.Tests.Sync
             Assert.Contains(Sent(), ouiMail => ouiMail.To == "anna@example.com" && ouiMail.Subject.Contains("{" + strTicketID + "}"));
         }
 
+        /// <summary>S1: the caller's confirmation carries the mail's attachments.</summary>
+        [Fact]
+        public void TheConfirmationCarriesTheMailsAttachment()
+        {
+            Outlook.MAPIFolder oufSupport = Folder("Support");
+            objSettings.EmailFolders.DicList["Support"] = new cRedemption().GetOLFolderPathWithoutUserID(oufSupport);
+            objSettings.OtherSettings.SetValue("EnableNewTicketNotifyCaller", "1");
+            string strFile = Path.Combine(Path.GetTempPath(), "error41-" + Guid.NewGuid().ToString("N") + ".txt");
+            File.WriteAllText(strFile, "error 41");
+            HashSet<string> setSentBefore = new HashSet<string>(Sent().Select(ouiSent => ouiSent.EntryID));
+
+            Run(NewMain(""), "MonitorMailFolders");
+            Outlook._MailItem ouiMail = (Outlook._MailItem)cCommonFunctions.OutlookApp.CreateItem(Outlook.OlItemType.olMailItem);
+            ouiMail.Subject = "Scanner log attached";
+            ouiMail.SenderName = "Anna Berg";
+            ouiMail.SenderEmailAddress = "anna@example.com";
+            ouiMail.To = "helpdesk@example.com";
+            ouiMail.Body = "The log is attached.";
+            ouiMail.Attachments.Add(strFile);
+            ouiMail.Save();
+            ouiMail.Move(oufSupport);
+            WaitFor(() => Items<Outlook._PostItem>(oufRoot).Any());
+
+            Assert.Equal(1, Sent().Single(ouiSent => !setSentBefore.Contains(ouiSent.EntryID) && ouiSent.To == "anna@example.com").Attachments.Count);
+        }
+
         /// <summary>The mails the rules skip: the marker posts of monitoring programs.</summary>
         [Fact]
         public void MarkerPostsAreNoTickets()
