@@ -134,19 +134,17 @@ namespace LORDEVOCommonCodes
                 // Splitting on each of '\r' and '\n' turns every CRLF into an empty entry; those
                 // are skipped below.
                 string[] allRows = StringToParse.Split(Environment.NewLine.ToCharArray());
-                // The last split element is never parsed, so text must end with a line break or
-                // its final row is dropped. For example, "a;b;c;5" with no trailing newline gives
-                // an empty list.
-                for (int i = 0; i <= allRows.GetUpperBound(0) - 1; i++)
+                // Every split element is parsed, so a final row without a trailing line break
+                // is kept.
+                for (int i = 0; i <= allRows.GetUpperBound(0); i++)
                 {
                     if (!String.IsNullOrEmpty(allRows[i]))
                     {
                         objT = new cProblemType();
                         objT.FromString(allRows[i]);
-                        // A row that failed to parse may leave ProblemDescription null, and a null
-                        // key makes ContainsKey throw. That aborts the rest of the rows through
-                        // the catch. For duplicate descriptions the first row wins.
-                        if (!DicList.ContainsKey(objT.ProblemDescription))
+                        // A row that failed to parse may leave ProblemDescription null; such rows
+                        // are skipped. For duplicate descriptions the first row wins.
+                        if (objT.ProblemDescription != null && !DicList.ContainsKey(objT.ProblemDescription))
                             DicList.Add(objT.ProblemDescription, objT);
                     }
                 }
