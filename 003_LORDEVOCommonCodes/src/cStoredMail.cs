@@ -500,7 +500,7 @@ namespace LORDEVOCommonCodes
                     HTMLHRElement objHr = (HTMLHRElement) objEl;
                     // Matches the centered full-width size-2 rule used as a reply separator; the
                     // first match cuts everything from it to the end of the document.
-                    if (objHr.size == "2" && objHr.width == "100%" && objHr.align == "center")
+                    if (Convert.ToString(objHr.size) == "2" && Convert.ToString(objHr.width) == "100%" && objHr.align == "center")
                     {
                         ExcludeAllAfterElement(ref objRealDoc, objHr);
                         Marshal.ReleaseComObject(objHr);
