@@ -533,9 +533,9 @@ namespace LORDEVOCommonCodes
                         UpdateCaller();
                     }
                 }
-                // DateClosed is stamped with the current time on every save of a ticket that is
-                // not a reopen, open or closed alike.
-                if (!IsReopen)
+                // DateClosed is stamped with the current time on a save of a closed ticket that
+                // is not a reopen.
+                if (!IsReopen && this.Closed)
                 {
                     this.DateClosed = System.DateTime.Now;
                 }
