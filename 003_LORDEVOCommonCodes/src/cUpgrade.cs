@@ -81,12 +81,12 @@ namespace LORDEVOCommonCodes
         }
 
         /// <summary>
-        /// Returns the result of the last column check that ran, the IsReopen one, so a failure in
-        /// the first-response step can be overwritten by a later success.
+        /// Returns true only when both the first-response and the IsReopen column steps succeeded.
         /// </summary>
         private bool UpgradeDataBase()
         {
             bool blnIsUpgrade = false;
+            bool blnIsReopen = false;
 
             OleDbConnection con = new OleDbConnection();
 
@@ -124,12 +124,12 @@ namespace LORDEVOCommonCodes
                 OleDbDataAdapter da = new OleDbDataAdapter(sqlStr, con);
                 DataTable data = new DataTable();
                 da.Fill(data);
-                blnIsUpgrade = true;
+                blnIsReopen = true;
             }
             catch
             {
                 cDataBaseCommands cDataBase = new cDataBaseCommands(con.ConnectionString);
-                blnIsUpgrade = cDataBase.AddNewFields("tblTickets", "IsReopen", cCommonFunctions.MSAccessDatabaseType.dbtBoolean, con, cCommonVariables.objDataLayer.getConnctionInfo().ConnectionType);
+                blnIsReopen = cDataBase.AddNewFields("tblTickets", "IsReopen", cCommonFunctions.MSAccessDatabaseType.dbtBoolean, con, cCommonVariables.objDataLayer.getConnctionInfo().ConnectionType);
             }
 
             // Key check, attachment table and colour columns run whatever the result of the column
@@ -145,7 +145,7 @@ namespace LORDEVOCommonCodes
 
             CheckColorCodeandStatus(con);
 
-            return blnIsUpgrade;
+            return blnIsUpgrade && blnIsReopen;
         }
 
         /// <summary>
