@@ -61,7 +61,7 @@ namespace LORDEVOExampleDataLoader
                     // so on a failure partway through, the database can hold more entries than the
                     // settings.
                     cCommonVariables.objDataLayer.AddEditFAQ(objFAQ);
-                    if (cCommonVariables.objCommonSettings.objFAQs == null)
+                    if (cCommonVariables.objCommonSettings.objFAQs == null || cCommonVariables.objCommonSettings.objFAQs.DicList == null)
                     {
                         cCommonVariables.objCommonSettings.objFAQs = new cFAQs();
                     }
