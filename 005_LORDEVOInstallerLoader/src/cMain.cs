@@ -540,6 +540,7 @@ namespace LORDEVOInstallerLoader
             }
             catch
             {
+                throw;
             }
         }
 
@@ -551,7 +552,8 @@ namespace LORDEVOInstallerLoader
             try
             {
                 // Without overwrite, an existing file is still replaced, because FileMode.Create
-                // truncates it. Any failure, such as a locked file, is silently ignored.
+                // truncates it. A failure, such as a locked file, is passed to the caller when
+                // overwrite is on, and ignored otherwise.
                 if (Overwrite)
                 {
                     if (File.Exists(fileNameWithFolderPath))
@@ -567,7 +569,12 @@ namespace LORDEVOInstallerLoader
                 bw.Close();
             }
             catch
-            { }
+            {
+                if (Overwrite)
+                {
+                    throw;
+                }
+            }
         }
 
         private void LORDEVOApplicationSQLFiles()

@@ -32,7 +32,14 @@ namespace LORDEVOInstallerLoader
             cMain objAppFolderCreate = new cMain();
             // This uses the executable's own folder, not the caller-supplied strStartUpPath, and
             // the two can differ.
-            objAppFolderCreate.CreateStartUpDll(Application.StartupPath);
+            try
+            {
+                objAppFolderCreate.CreateStartUpDll(Application.StartupPath);
+            }
+            catch
+            {
+                // A file of this folder still held by a closing installer keeps the copy there.
+            }
 
             _Is64bitOffice = Is64bitOffice;
         }
