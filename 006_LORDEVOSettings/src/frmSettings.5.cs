@@ -89,12 +89,14 @@ namespace LORDEVOSettings
                             checkIFSave = false;
 
                             // The id is set to "--" before SetValue, so the rejected body is
-                            // stored under the key "--" and the next selection change maps "--"
-                            // back to ConvertedEmailMessage.
+                            // stored under the key "--"; the id is then put back so the next
+                            // save checks the same template again.
+                            string strRefusedTemplateId = cSettingConstants.strCurrentTemplateId;
                             cSettingConstants.strCurrentTemplateId = "--";
                             cCommonVariables.objCommonSettings.OtherSettings.SetValue(cSettingConstants.strCurrentTemplateId, HTMLTamplateEditor.HTML);
+                            cSettingConstants.strCurrentTemplateId = strRefusedTemplateId;
                             // Returning here skips the clearing of strCurrentTemplateId at the
-                            // end, so "--" stays in place for the next call.
+                            // end, so the refused template's id stays in place for the next call.
                             return checkIFSave;
                         }
                         if (!cSettingConstants.IsValidSubject(txtSubjectAndID.Text))
@@ -103,8 +105,10 @@ namespace LORDEVOSettings
                             checkIFSave = false;
 
                             // Same "--" handling as the missing-placeholder case above.
+                            string strRefusedTemplateId = cSettingConstants.strCurrentTemplateId;
                             cSettingConstants.strCurrentTemplateId = "--";
                             cCommonVariables.objCommonSettings.OtherSettings.SetValue(cSettingConstants.strCurrentTemplateId, HTMLTamplateEditor.HTML);
+                            cSettingConstants.strCurrentTemplateId = strRefusedTemplateId;
                             return checkIFSave;
                         }
                         // On save, the edit form "[TICKETID]" is turned back into the stored form

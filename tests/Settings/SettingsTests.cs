@@ -160,6 +160,25 @@ namespace LORDEVO.Tests.Settings
             Assert.Equal("Answer {[TICKETID]}", (string)objRead.GetValue("EmailToCallerSubject", cCommonVariables.PropertyDataType.dtString));
         }
 
+        /// <summary>T3: a caller template refused for its subject is saved under its own name once the subject is mended.</summary>
+        [Fact]
+        public void T3_ARefusedCallerTemplateIsSavedUnderItsOwnName()
+        {
+            string strPath = HelpDeskPlace.NewHelpDesk();
+            frmSettings frmForm = LoadForm();
+            OpenTab(frmForm, "tabTemplates");
+            Get<WYSIWYGEditor.WYSIWYGEditor>(frmForm, "HTMLTamplateEditor").HTML = "<p>Dear [CALLERNAME]</p>";
+            Get<TextBox>(frmForm, "txtSubjectAndID").Text = "Answer";
+            using (MessageBoxes objBoxes = new MessageBoxes(false))
+            {
+                Assert.False((bool)Run(frmForm, "SaveCurrentTemplate"));
+            }
+            Get<TextBox>(frmForm, "txtSubjectAndID").Text = "Answer [TICKETID]";
+            Click(frmForm, "btnOk_Click");
+
+            Assert.Equal("Answer {[TICKETID]}", (string)NextStart(strPath).OtherSettings.GetValue("EmailToCallerSubject", cCommonVariables.PropertyDataType.dtString));
+        }
+
         [Fact]
         public void T4_ANewFaqIsAddedToTheDatabase()
         {
