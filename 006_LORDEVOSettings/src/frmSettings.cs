@@ -789,7 +789,13 @@ namespace LORDEVOSettings
             }
             catch(Exception ex)
             {
-                cErrorHandling objErrorHandling = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex);
+                cErrorHandling objErrorHandling = new cErrorHandling(new System.Diagnostics.StackTrace(1, true), ex, true);
+                if(objLoader != null)
+                {
+                    objLoader.HideLoader();
+                }
+                this.Cursor = Cursors.Default;
+                SetControlsEnable(true);
             }
         }
 
