@@ -10,7 +10,7 @@ namespace ObraNia
     {
         /// <summary>
         /// Converts an Outlook item into a ticket and returns its ticket number, or "" when the log
-        /// check fails, the item is rejected, reading fails or an exception is caught.
+        /// check fails, the item is rejected, reading or saving fails or an exception is caught.
         /// </summary>
         public string CreateSingleTicket(dynamic ouiItem, string strFixedId)
 {
@@ -96,6 +96,10 @@ namespace ObraNia
                 objTicket.TicketID = strFixedId;
             }
             FN = objTicket.SaveToDB(false, false);
+            if (string.IsNullOrEmpty(FN))
+            {
+                return "";
+            }
             // Assigning back to TicketID lets the ticket object normalise the number's format, and
             // FN is then re-read from it so both items carry the formatted value.
             objTicket.TicketID = FN;
