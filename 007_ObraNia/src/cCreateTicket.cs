@@ -197,7 +197,7 @@ namespace ObraNia
                                         //---------
                                         if (LORDEVOCommonCodes.cCommonVariables.objCommonSettings.OtherSettings.GetValue("SaveMailHistoryInTicketBody",
                                             LORDEVOCommonCodes.cCommonVariables.PropertyDataType.pdtText) != 0 ||
-                                            LORDEVOCommonCodes.cCommonVariables.objCommonSettings.OtherSettings.GetValue("SaveMailHistoryInTicketBody",
+                                            LORDEVOCommonCodes.cCommonVariables.objCommonSettings.OtherSettings.GetValue("EmailSubFolders",
                                             LORDEVOCommonCodes.cCommonVariables.PropertyDataType.pdtText) != 0)
                                         {
                                             oCheckTicket.LoadByID(strTicketID);
