@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Collections.Generic;
 using Microsoft.Office.Interop.Outlook;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -74,6 +75,7 @@ namespace ObraNia
 
                 int lProgress;
                 cValidationClient objValClient = new cValidationClient();
+                List<string> lstConverted = new List<string>();
 
 
                 lProgress = 1;
@@ -111,7 +113,7 @@ namespace ObraNia
                             if (oufRec != null)
                             {
                                 //add all mails of the received folder as incomming mails
-                                foreach (_MailItem oumMail in oufRec.Items)
+                                foreach (object oumMail in oufRec.Items)
                                 {
                                     // Received mails are stored as ReceivedFromCustomer under the
                                     // folder's ticket ID.
@@ -131,7 +133,7 @@ namespace ObraNia
                             if (oufSent != null)
                             {
                                 //add all mails of the sent folder as outgoing mail
-                                foreach (_MailItem oumMail in oufSent.Items)
+                                foreach (object oumMail in oufSent.Items)
                                 {
                                     // Sent mails are stored as SentToCustomer.
                                     objStoreMailCollection.AddReplyMail(oumMail, strTicketID, cCommonVariables.StoredMailType.SentToCustomer, true, false);
@@ -147,6 +149,7 @@ namespace ObraNia
                             // and 8 valid tickets it ends at 8 of 10.
                             OnProgressChange(lProgress, lMax, objTicket.Subject);
                             lProgress++;
+                            lstConverted.Add(strTicketID);
                         }
                         #endregion
                     }
@@ -179,13 +182,14 @@ namespace ObraNia
                 //delete the mailboxes if required
                 if (bConvert)
                 {
-                    // Deletion walks all subfolders of the root, including non-numeric and
-                    // unloaded ones, not only those converted above.
-                    foreach (MAPIFolder oufTicketMailBox in cCommonVariables.oufRoot.Folders)
+                    // Deletion removes only the subfolders of the root that were converted above.
+                    for (int i = cCommonVariables.oufRoot.Folders.Count; i >= 1; i--)
                     {
-                        // Deleting while enumerating the same Folders collection may skip entries,
-                        // since the collection changes under the loop.
-                        oufTicketMailBox.Delete();
+                        // The Folders collection is walked backwards by index, since it changes
+                        // as entries are deleted.
+                        MAPIFolder oufTicketMailBox = cCommonVariables.oufRoot.Folders[i];
+                        if (lstConverted.Contains(oufTicketMailBox.Name))
+                            oufTicketMailBox.Delete();
                         Marshal.ReleaseComObject(oufTicketMailBox);
                     }
                     // Set only after every delete succeeds; an exception leaves MailsDeleted false

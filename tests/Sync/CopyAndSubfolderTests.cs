@@ -153,5 +153,22 @@ namespace LORDEVO.Tests.Sync
             // The ticket's post stays.
             Assert.Single(Items<Outlook._PostItem>(oufRoot));
         }
+
+        /// <summary>S10 deletes only the ticket folders it converted: the help desk's own sent folder stays.</summary>
+        [Fact]
+        public void TheHelpDesksSentFolderStaysWhenTicketFoldersAreConverted()
+        {
+            objSettings.OtherSettings.SetValue("SaveMailHistoryInTicketBody", "1");
+            cTicket objTicket = OpenTicket("Scanner jams");
+            oufRoot.Folders.Add(objTicket.TicketID).Folders.Add("Received");
+            oufRoot.Folders.Add(cCommonVariables.LORDEVO_SENT_FOLDER_NAME);
+
+            frmSubFolderConvertor frmConvertor = new frmSubFolderConvertor();
+            frmConvertor.Show();
+            Assert.True(frmConvertor.ConvertEmail());
+            frmConvertor.Close();
+
+            Assert.Equal(new[] { cCommonVariables.LORDEVO_SENT_FOLDER_NAME }, oufRoot.Folders.Cast<Outlook.MAPIFolder>().Select(oufFolder => oufFolder.Name));
+        }
     }
 }
