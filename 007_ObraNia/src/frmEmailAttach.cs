@@ -221,6 +221,7 @@ namespace ObraNia
             }
             catch (Exception er)
             {
+                this.btnOK.Enabled = true;
                 cErrorHandling eh = new cErrorHandling(new StackTrace(1, true), er, false);
             }
         }
