@@ -130,8 +130,8 @@ private void FixClosedTickets()
                         string strBlnClosed = dt.Rows[i]["blnClosed"].ToString();
                         if ((!string.IsNullOrEmpty(strBlnClosed)))
                         {
-                            // IsTicketOpened also returns false when its own lookup throws, so a
-                            // ticket is closed in that case as well.
+                            // IsTicketOpened returns true when its own lookup throws, so a
+                            // ticket stays open in that case.
                             strTicketID = dt.Rows[i]["strTicketID"].ToString();
                             //check if ticket still opened
                             if (!IsTicketOpened(strTicketID))
@@ -294,7 +294,7 @@ private void FixClosedTickets()
             catch (System.Exception objException)
             {
                 bs365.cErrorHandling objErrorHandling = new bs365.cErrorHandling(new System.Diagnostics.StackTrace(1, true), objException, false);
-                return false;
+                return true;
             }
         }
 
