@@ -28,6 +28,7 @@ namespace ObraNia
         private cOutlookCloseEventHandler  objOlEvent;
         private cChangedSettingDictionaries objChangedSettingsDic;
         private bool blnNotSuccessful = false;
+        private System.Threading.Mutex objInstanceMutex = null;
         /// <summary>
         /// Counts online-timer ticks since the last pull; see timOnlineTickets_Tick.
         /// </summary>
@@ -213,6 +214,7 @@ namespace ObraNia
                     // mail-folder monitors and the online-ticket timer. A second instance started
                     // with the same name skips all of that.
                     System.Threading.Mutex objMutex = new System.Threading.Mutex(true, AppDomain.CurrentDomain.FriendlyName, out blnCreatedNew);
+                    objInstanceMutex = objMutex;
                     if (blnCreatedNew)
                     {
                         cUpgrade objUpgrade = new cUpgrade();
@@ -1787,6 +1789,7 @@ namespace ObraNia
             }
             catch
             {
+                blnNotSuccessful = false;
             }
         }
 
