@@ -280,7 +280,7 @@ namespace KBaseCommonCodes
                     }
                 }
 
-                objOLPost.Subject = strSubject.Trim();
+                objOLPost.Subject = Subject.Trim();
                 // An empty body is not written, so the post keeps whatever body it already had.
                 if (!(string.IsNullOrEmpty(strHTMLBody)))
                 {
@@ -324,14 +324,15 @@ namespace KBaseCommonCodes
                     }
                 }
 
-                // A failed save is ignored, so the caller is not told that the post was left
-                // unsaved.
+                // A failed save is reported through the error handler, so the unsaved post is not
+                // passed over silently.
                 try
                 {
                     objOLPost.Save();
                 }
-                catch
+                catch (System.Exception ex)
                 {
+                    var objError = new bs365.cErrorHandling(new StackTrace(1, true), ex, false);
                 }
             }
             catch (System.Exception ex)
