@@ -119,9 +119,8 @@ namespace KBaseCommonCodes
                 cCryptographer objCryptographerGlobal = new cCryptographer("KBase");
                 if (objConnectionInfo != null)
                 {
-                    // The password is encrypted in place only for the write and decrypted below;
-                    // if serialization throws between the two, the in-memory password stays
-                    // encrypted.
+                    // The password is encrypted in place only for the write and decrypted below,
+                    // whether or not the write succeeds.
                     objConnectionInfo.DBPassword = objCryptographerGlobal.Encrypt(objConnectionInfo.DBPassword);
                 }
 
@@ -129,25 +128,31 @@ namespace KBaseCommonCodes
 
                 string Filepath = cCommonFunctions.GetFilePath("KBase", "KBaseSettings.txt");
 
-                if (File.Exists(Filepath))
-                {
-                    File.Delete(Filepath);
-                }
-
-                // Serialization runs before the file is opened; the old file has already been
-                // deleted at this point, so a serializer failure leaves no settings file.
+                // Serialization runs before the old file is deleted, so a serializer failure
+                // leaves the previous settings file in place.
                 var serializer = new JavaScriptSerializer();
                 serializer.MaxJsonLength = Int32.MaxValue;
-                var serializedResult = serializer.Serialize(this);
-                var file = File.CreateText(Filepath);
-                file.Write(serializedResult);
-                file.Flush();
-                file.Close();
-
-                if (objConnectionInfo != null)
+                string serializedResult;
+                try
                 {
-                    objConnectionInfo.DBPassword = objCryptographerGlobal.Decrypt(objConnectionInfo.DBPassword);
+                    serializedResult = serializer.Serialize(this);
 
+                    if (File.Exists(Filepath))
+                    {
+                        File.Delete(Filepath);
+                    }
+
+                    var file = File.CreateText(Filepath);
+                    file.Write(serializedResult);
+                    file.Flush();
+                    file.Close();
+                }
+                finally
+                {
+                    if (objConnectionInfo != null)
+                    {
+                        objConnectionInfo.DBPassword = objCryptographerGlobal.Decrypt(objConnectionInfo.DBPassword);
+                    }
                 }
 
 
