@@ -939,15 +939,15 @@ namespace KBaseCommonCodes
                 string strSql = null;
                 if (cCommonVariables.objCommonSettings.objConnectionInfo.ConnectionType == cConnectionInfo.DBConnectionType.SQLSERVER)
                 {
-                    // The soft-deleted row is stamped one minute ahead of local now. Incremental
+                    // The soft-deleted row is stamped one minute ahead of UTC now. Incremental
                     // reads keep rows with ModifiedDate >= the last read time, so a read whose
                     // cutoff falls up to a minute after the delete still returns the row and sees
                     // the Deleted flag.
-                    strSql = "update tblArticles set  Deleted = 'True', ModifiedDate = " + cCommonFunctions.GetSQLDateFormat(DateTime.Now.AddMinutes(1)) + " where ArticleID = " + intArticleId;
+                    strSql = "update tblArticles set  Deleted = 'True', ModifiedDate = " + cCommonFunctions.GetSQLDateFormat(DateTime.UtcNow.AddMinutes(1)) + " where ArticleID = " + intArticleId;
                 }
                 else
                 {
-                    strSql = "update tblArticles set  Deleted = True, ModifiedDate = " + cCommonFunctions.GetAccessDateFormat(DateTime.Now.AddMinutes(1)) + " where ArticleID = " + intArticleId;
+                    strSql = "update tblArticles set  Deleted = True, ModifiedDate = " + cCommonFunctions.GetAccessDateFormat(DateTime.UtcNow.AddMinutes(1)) + " where ArticleID = " + intArticleId;
                 }
 
                 int intDBReturn = objDatabase.ExecuteCommand(strSql);
