@@ -1011,6 +1011,13 @@ namespace KBaseCommonCodes
                         {
                             //get the sp item
                             SP.ListItem typeitem = objSPHelper.GetItemById("KBase Types", key.Value.ItemID);
+                            // An item that cannot be read puts the old token back, so its change is read
+                            // again on the next sync.
+                            if (typeitem == null)
+                            {
+                                cCommonVariables.SetValuesToReg(cCommonVariables.Tokennames.TypeToken.ToString(), strToken);
+                                continue;
+                            }
                             //get the object details
                             objTypeCls = GetTypeProperties(typeitem);
                         }
@@ -1067,6 +1074,13 @@ namespace KBaseCommonCodes
                         {
                             //get the sp item
                             SP.ListItem categoryitem = objSPHelper.GetItemById("KBase Categories", key.Value.ItemID);
+                            // An item that cannot be read puts the old token back, so its change is read
+                            // again on the next sync.
+                            if (categoryitem == null)
+                            {
+                                cCommonVariables.SetValuesToReg(cCommonVariables.Tokennames.CategoryToken.ToString(), strToken);
+                                continue;
+                            }
                             //get the object details
                             objCategoryCls = GetCategoryProperties(categoryitem);
                         }
@@ -1127,6 +1141,13 @@ namespace KBaseCommonCodes
                         {
                             //get the sp item
                             SP.ListItem articleitem = objSPHelper.GetItemById("KBase Articles", key.Value.ItemID);
+                            // An item that cannot be read puts the old token back, so its change is read
+                            // again on the next sync.
+                            if (articleitem == null)
+                            {
+                                cCommonVariables.SetValuesToReg(cCommonVariables.Tokennames.ArticleToken.ToString(), strToken);
+                                continue;
+                            }
                             //get the object details
                             objArticleCls = GetArticleProperties(articleitem);
                         }
