@@ -1883,7 +1883,7 @@ namespace SyvaNia
             }
             // A missing project keeps the current default unless the configured default is
             // LNGEMPTY.
-            if (objRENTERASettings.DefaultValues.Project == objLang.LNGEMPTY)
+            if (objRENTERASettings.DefaultValues != null && objRENTERASettings.DefaultValues.Project == objLang.LNGEMPTY)
             {
                 DefaultProject = "";
                 iDefaultProjectId = 0;
