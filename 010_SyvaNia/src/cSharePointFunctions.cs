@@ -562,8 +562,7 @@ namespace SyvaNia
 
                 // When a responsibles list exists, the AssignedTo user field is written, or
                 // cleared when the user could not be resolved. Otherwise the ID goes into the
-                // localized assign-to column. That branch dereferences objResponsible without a
-                // null check.
+                // localized assign-to column, or null when the task has no responsible.
                 if (RENTERAStatic.objRENTERASettings.Responsibles != null)
                 {
                     if (user != null)
@@ -578,7 +577,7 @@ namespace SyvaNia
                 }
                 else
                 {
-                    listItem[RENTERAStatic.objOLSettings.objDicInternalTaskName[objSPLang.LNGASSIGNTO]] = obj.objResponsible.ID;
+                    listItem[RENTERAStatic.objOLSettings.objDicInternalTaskName[objSPLang.LNGASSIGNTO]] = obj.objResponsible != null ? (object)obj.objResponsible.ID : null;
                 }
 
                 listItem["RENTERATaskSequence"] = obj.Sequence;
@@ -907,9 +906,9 @@ namespace SyvaNia
         {
             try
             {
-                // ToList throws on a null Responsibles, so the null check after it is never
-                // reached. The catch then returns null and GetResponsible stores that.
-                List<cResponsibleProps> lstRes = RENTERAStatic.objRENTERASettings.Responsibles.ToList();
+                // A null Responsibles gives a null list, which the check below replaces with an
+                // empty one.
+                List<cResponsibleProps> lstRes = RENTERAStatic.objRENTERASettings.Responsibles != null ? RENTERAStatic.objRENTERASettings.Responsibles.ToList() : null;
                 if (lstRes == null)
                 {
                     lstRes = new List<cResponsibleProps>();
@@ -1517,11 +1516,13 @@ namespace SyvaNia
                         ListItemCollection lstprojects = objSPHelper.GetListItems("RENTERA Projects", "");
                         foreach (ListItem olitem in lstprojects)
                         {
-                            // A null End Date converts to DateTime.MinValue, and that value is
-                            // written as it is.
-                            DateTime completeDate = Convert.ToDateTime(olitem[dicprojectsproperties["End Date"]]);
-                            olitem[dicprojectsproperties[objSPLang.LNGCOMPLETEDDATE]] = completeDate;
-                            olitem.Update();
+                            // A null End Date is skipped, so the completed date stays empty.
+                            if (olitem[dicprojectsproperties["End Date"]] != null)
+                            {
+                                DateTime completeDate = Convert.ToDateTime(olitem[dicprojectsproperties["End Date"]]);
+                                olitem[dicprojectsproperties[objSPLang.LNGCOMPLETEDDATE]] = completeDate;
+                                olitem.Update();
+                            }
                         }
 
                         ViewCollection vwProjCol = lstProjects.Views;
@@ -2179,9 +2180,9 @@ namespace SyvaNia
                     // That makes the null test on the next line always false.
                     objOldSettings.Lanes = new cLanePropertiesSP[] { };
                 }
-                // SequenceEqual throws if the current lanes are null, and the catch then skips the
-                // extra-field update below.
-                if ((objOldSettings.Lanes == null && RENTERAStatic.objRENTERASettings.Lanes != null && RENTERAStatic.objRENTERASettings.Lanes.Count() > 0) || !objOldSettings.Lanes.SequenceEqual(RENTERAStatic.objRENTERASettings.Lanes))
+                // The lanes are compared only when the current lanes are set, because
+                // SequenceEqual throws on null.
+                if ((objOldSettings.Lanes == null && RENTERAStatic.objRENTERASettings.Lanes != null && RENTERAStatic.objRENTERASettings.Lanes.Count() > 0) || (RENTERAStatic.objRENTERASettings.Lanes != null && !objOldSettings.Lanes.SequenceEqual(RENTERAStatic.objRENTERASettings.Lanes)))
                 {
                     AddValuesChoiceField(RENTERAStatic.MyChoiceFieldValues(RENTERAStatic.objRENTERASettings.Lanes), RENTERAStatic.objRENTERASettings.LanePros.InternalName);
                 }
