@@ -736,7 +736,7 @@ namespace SelteRex.Forms
                 if (MaxTaskUpdateCounter < 100)
                 {
                     MaxTaskUpdateCounter++;
-                    double dblSequence = Convert.ToDouble(Sequence);
+                    double dblSequence = Convert.ToDouble(Sequence, System.Globalization.CultureInfo.InvariantCulture);
                     cTicket objTicket = new cTicket();
 
                     objTicket.TicketID = TicketID;
