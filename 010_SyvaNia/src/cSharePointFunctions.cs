@@ -883,6 +883,13 @@ namespace SyvaNia
                         else
                         {
                             ListItem olitm = objSPHelper.GetItemById(RENTERAStatic.TaskListName, item.Value.ItemID);
+                            // An item that cannot be read puts the old token back, so its change is read
+                            // again on the next sync.
+                            if (olitm == null)
+                            {
+                                RENTERAStatic.SetValuesToReg(RENTERAStatic.Tokennames.TaskToken.ToString(), nextToken);
+                                continue;
+                            }
                             task = GetTaskProperties(olitm);
                         }
 
