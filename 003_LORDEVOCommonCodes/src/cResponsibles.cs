@@ -71,8 +71,8 @@ namespace LORDEVOCommonCodes
 
 
         /// <summary>
-        /// The last split element is skipped, so the text needs a trailing line break. Duplicate
-        /// names keep the first row, and a null name aborts the remaining rows.
+        /// Every split element is parsed, so a final row without a trailing line break is kept.
+        /// Duplicate names keep the first row, and a row without a name is skipped.
         /// </summary>
         public void FromString(string StringToParse)
         {
@@ -82,13 +82,13 @@ namespace LORDEVOCommonCodes
             {
                 cResponsible objT;
                 string[] allRows = StringToParse.Split(Environment.NewLine.ToCharArray());
-                for (int i = 0; i <= allRows.GetUpperBound(0) - 1; i++)
+                for (int i = 0; i <= allRows.GetUpperBound(0); i++)
                 {
                     if (!String.IsNullOrEmpty(allRows[i]))
                     {
                         objT = new cResponsible();
                         objT.FromString(allRows[i]);
-                        if (!DicList.ContainsKey(objT.FullName))
+                        if (objT.FullName != null && !DicList.ContainsKey(objT.FullName))
                             DicList.Add(objT.FullName, objT);
                     }
                 }
