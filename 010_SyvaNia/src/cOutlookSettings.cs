@@ -89,23 +89,27 @@ namespace SyvaNia
                 }                
 
                 JavaScriptSerializer serializeSettings = new JavaScriptSerializer();
-                // Serializing this instance writes every public member, including
-                // objConnectionInfo.
-                string strSettingsJSon = serializeSettings.Serialize(this);
-                 // File.CreateText overwrites any existing settings file.
-                 StreamWriter objSW = File.CreateText(strSettingsJSonFilePath);
-                 objSW.Write(strSettingsJSon);
-                 objSW.Flush();
-                 objSW.Close();
-                 objSW = null;
-
-                // Restores the plaintext password so the in-memory object stays usable after
-                // saving. If writing throws, this step is skipped and DBPassword stays encrypted
-                // in memory.
-                if (objConnectionInfo != null && !string.IsNullOrEmpty(objConnectionInfo.DBPassword))
+                try
                 {
-                    objConnectionInfo.DBPassword = objCrypto.Decrypt(objConnectionInfo.DBPassword);
-                }                
+                    // Serializing this instance writes every public member, including
+                    // objConnectionInfo.
+                    string strSettingsJSon = serializeSettings.Serialize(this);
+                    // File.CreateText overwrites any existing settings file.
+                    StreamWriter objSW = File.CreateText(strSettingsJSonFilePath);
+                    objSW.Write(strSettingsJSon);
+                    objSW.Flush();
+                    objSW.Close();
+                    objSW = null;
+                }
+                finally
+                {
+                    // Restores the plaintext password so the in-memory object stays usable after
+                    // saving, whether or not the write succeeded.
+                    if (objConnectionInfo != null && !string.IsNullOrEmpty(objConnectionInfo.DBPassword))
+                    {
+                        objConnectionInfo.DBPassword = objCrypto.Decrypt(objConnectionInfo.DBPassword);
+                    }
+                }
             }
             catch (Exception objEx)
             {
