@@ -39,20 +39,19 @@ namespace KBaseCommonCodes
                 // The whole object is serialized, so every public field lands in the file.
                 string Filepath = cCommonFunctions.GetFilePath("KBase", "KBaseChangedSettings.txt");
 
+                // Serialization runs before the old file is deleted, so a serializer failure
+                // leaves the previous file in place.
+                var serializer = new JavaScriptSerializer();
+                // Raises the serializer's default length limit so large dictionaries do not throw.
+                serializer.MaxJsonLength = Int32.MaxValue;
+                var serializedResult = serializer.Serialize(this);
+
                 if (File.Exists(Filepath))
                 {
                     File.Delete(Filepath);
                 }
 
-                // Deleting first and then CreateText means a failure midway leaves no file or a
-                // partial file, not the old contents.
                 var file = File.CreateText(Filepath);
-
-
-                var serializer = new JavaScriptSerializer();
-                // Raises the serializer's default length limit so large dictionaries do not throw.
-                serializer.MaxJsonLength = Int32.MaxValue;
-                var serializedResult = serializer.Serialize(this);
                 file.Write(serializedResult);
                 file.Flush();
                 file.Close();
