@@ -93,7 +93,7 @@ namespace SyvaNia
                 // A project id of 0 yields an empty project only when the default project setting
                 // is the "empty" language value. Otherwise 0 is still resolved by name lookup, so
                 // a configured default can apply.
-                if (PRojectId == 0 && RENTERAStatic.objRENTERASettings.DefaultValues.Project == RENTERAStatic.objLang.LNGEMPTY)
+                if (PRojectId == 0 && RENTERAStatic.objRENTERASettings.DefaultValues != null && RENTERAStatic.objRENTERASettings.DefaultValues.Project == RENTERAStatic.objLang.LNGEMPTY)
                 {
                     objTaskProperty.Project = "";
                 }
@@ -119,7 +119,7 @@ namespace SyvaNia
                     // The responsible person follows the same rule as the project. A 0 id with an
                     // "empty" default gives no responsible; any other case is looked up. In
                     // single-user mode there is never a responsible.
-                    if (ResId == 0 && RENTERAStatic.objRENTERASettings.DefaultValues.Responsible == RENTERAStatic.objLang.LNGEMPTY)
+                    if (ResId == 0 && RENTERAStatic.objRENTERASettings.DefaultValues != null && RENTERAStatic.objRENTERASettings.DefaultValues.Responsible == RENTERAStatic.objLang.LNGEMPTY)
                     {
                         objTaskProperty.objResponsible = null;
                     }
