@@ -1410,9 +1410,9 @@ namespace SyvaNia
         {
             try
             {
-                // ToList throws when Responsibles is null, and that exception is caught, so the
-                // null check after it never applies and null is returned.
-                List<cResponsibleProps> objResCollection = objRENTERASettings.Responsibles.ToList();
+                // A null Responsibles gives a null list, which the check below replaces with an
+                // empty one.
+                List<cResponsibleProps> objResCollection = objRENTERASettings.Responsibles != null ? objRENTERASettings.Responsibles.ToList() : null;
 
                 if (objResCollection == null)
                     objResCollection = new List<cResponsibleProps>();
