@@ -691,7 +691,7 @@ namespace LORDEVOCommonCodes
                 lstAttachment.Clear();
 
                 strResponse = GetHttpResponce(strTempURL, "");
-                if (strResponse.IndexOf("SUCCESS") >= 0)
+                if (strResponse != null && strResponse.IndexOf("SUCCESS") >= 0)
                 {
                     return true;
                 }
