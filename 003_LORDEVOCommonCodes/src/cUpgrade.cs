@@ -60,18 +60,21 @@ namespace LORDEVOCommonCodes
                 {
                     frmCommonSplash frmSplash = new frmCommonSplash(cCommonFunctions.ProductName, cCommonVariables.objLang.LNGUPGRADEMESSAGE.Replace("[PRODUCT]", cCommonFunctions.ProductName));
                     frmSplash.Show();
-
-                    if (UpgradeDataBase())
+                    try
                     {
-                        // The stored version moves forward only after a successful upgrade, so a
-                        // failed run is retried at the next start.
-                        cCommonVariables.objCommonSettings.OtherSettings.SetValue("LastUpdatedVersion", CurrentUpdateVersion);
-                        IsUpgrade = true;
+                        if (UpgradeDataBase())
+                        {
+                            // The stored version moves forward only after a successful upgrade, so a
+                            // failed run is retried at the next start.
+                            cCommonVariables.objCommonSettings.OtherSettings.SetValue("LastUpdatedVersion", CurrentUpdateVersion);
+                            IsUpgrade = true;
+                        }
                     }
-
-                    // If an exception is thrown first, this line is skipped and the splash form
-                    // stays open.
-                    frmSplash.Close();
+                    finally
+                    {
+                        // The splash form is closed also when the upgrade throws.
+                        frmSplash.Close();
+                    }
                 }
             }
             catch (Exception ex)
