@@ -14,7 +14,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 namespace LORDEVO.Tests.AddIn
 {
     /// <summary>
-    /// A1-A10: the add-in (SelteRex.AddinModule) driven as the host example drives it (issue 18).
+    /// A1-A10: the add-in (SelteRex.AddinModule) driven as the host example drives it.
     /// A6 is in DeleteTicketTests.
     /// </summary>
     [Collection("Outlook")]

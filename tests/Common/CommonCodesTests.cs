@@ -8,7 +8,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 
 namespace LORDEVO.Tests.Common
 {
-    /// <summary>L1 and the shared steps of the jobs in 003 (issue 15): database, settings, tickets.</summary>
+    /// <summary>L1 and the shared steps of the jobs in 003: database, settings, tickets.</summary>
     [Collection("Outlook")]
     public class CommonCodesTests
     {

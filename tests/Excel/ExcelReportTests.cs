@@ -9,7 +9,7 @@ using Xunit;
 
 namespace LORDEVO.Tests.Excel
 {
-    /// <summary>S13: the Excel report written as a workbook (issues 9 and 30).</summary>
+    /// <summary>S13: the Excel report written as a workbook.</summary>
     [Collection("Outlook")]
     public class ExcelReportTests
     {

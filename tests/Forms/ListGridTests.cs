@@ -11,7 +11,7 @@ using Xunit;
 
 namespace LORDEVO.Tests.Forms
 {
-    /// <summary>T1: a list tab's grid (clsAddGridToForm) as the settings program uses it (issue 13).</summary>
+    /// <summary>T1: a list tab's grid (clsAddGridToForm) as the settings program uses it.</summary>
     [Collection("Outlook")]
     public class ListGridTests
     {

@@ -16,7 +16,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 namespace LORDEVO.Tests.Installer
 {
     /// <summary>
-    /// I1, I2 and the refused folder path (issues 22 and 33) through the installer's own classes: the copy
+    /// I1, I2 and the refused folder path through the installer's own classes: the copy
     /// and the upgrade run from their wizard pages' Next, with the cMain jobs the wizard hands them.
     /// The pages are never shown (ShowDialog would wait for a person); the Outlook folder picker,
     /// which is modal, is not opened: the upgrade starts with the help-desk folder already picked.

@@ -9,7 +9,7 @@ using Xunit;
 namespace LORDEVO.Tests.Installer
 {
     /// <summary>
-    /// P1 (issue 24): frmSetup's check for .NET and the unpacking of the installer, through its own
+    /// P1: frmSetup's check for .NET and the unpacking of the installer, through its own
     /// methods, and the whole run from the program's start to the installer's first page.
     /// </summary>
     public class SetupTests

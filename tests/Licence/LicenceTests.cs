@@ -8,7 +8,7 @@ using Xunit;
 
 namespace LORDEVO.Tests.Licence
 {
-    /// <summary>S15: trial from the first start, expiry, and the key check (issue 14).</summary>
+    /// <summary>S15: trial from the first start, expiry, and the key check.</summary>
     [Collection("Outlook")]
     public class LicenceTests
     {

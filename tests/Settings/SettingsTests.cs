@@ -16,7 +16,7 @@ using Xunit;
 namespace LORDEVO.Tests.Settings
 {
     /// <summary>
-    /// T1 to T8 (issue 20): frmSettings as its load leaves it, past the licence check, changed the
+    /// T1 to T8: frmSettings as its load leaves it, past the licence check, changed the
     /// way a person does and saved through the handlers its buttons call.
     /// </summary>
     [Collection("Outlook")]

@@ -20,7 +20,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 namespace LORDEVO.Tests.Sync
 {
     /// <summary>
-    /// The sync program's jobs (issue 19) through its own classes, as frmMain joins them; S3 from the
+    /// The sync program's jobs through its own classes, as frmMain joins them; S3 from the
     /// program's start in its own process (frmMain.StartUP joins a cRootExplorer that ends the
     /// process). S6 and S10 are in
     /// CopyAndSubfolderTests, S11 in OnlineTicketsTests, S13 and S15 in tests/Excel and tests/Licence.

@@ -17,7 +17,7 @@ using Outlook = Microsoft.Office.Interop.Outlook;
 namespace LORDEVO.Tests.Tools
 {
     /// <summary>
-    /// E1 (example data, issue 21) and C1 (clean sub folders, issue 23) through their own classes.
+    /// E1 (example data) and C1 (clean sub folders) through their own classes.
     /// The steps behind buttons are called as the buttons call them (OK and the refusal end the
     /// process with Environment.Exit); the refusal, which ends in ApplicationEnd's Environment.Exit,
     /// runs in its own process.

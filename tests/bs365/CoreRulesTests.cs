@@ -6,7 +6,7 @@ using Xunit;
 
 namespace LORDEVO.Tests.bs365Tests
 {
-    /// <summary>The rules bs365's core helpers carry for the jobs (issue 10).</summary>
+    /// <summary>The rules bs365's core helpers carry for the jobs.</summary>
     public class CoreRulesTests
     {
         [Fact]
