@@ -35,11 +35,10 @@ namespace ObraNia
                             // Age of the notice since it was received, measured in local time.
                             TimeSpan timeDiff = DateTime.Now.Subtract(ouiCurrItem.ReceivedTime);
 
-                            // Deletes when the body names another user or machine, or when a same
-                            // user-and-machine notice is 24 hours old or more; a body of just the
-                            // user name is always deleted. Example: a body of the current user
-                            // plus " - " plus this machine, received 30 hours ago, is deleted, and
-                            // one received 2 hours ago is kept.
+                            // Keeps only a notice of another user or machine received less than
+                            // 24 hours ago, as that program still monitors the folder. This
+                            // program's own notice, any notice 24 hours old or more, and a body of
+                            // just the user name are deleted.
                             if (!(!(sBody.ToUpper().Trim() == (sSenderName + " - " + System.Environment.MachineName).ToUpper().Trim()) &&
                                 timeDiff.TotalHours < 24) ||
                                 sBody.ToUpper().Trim() == sSenderName.ToUpper().Trim())
