@@ -50,7 +50,7 @@ namespace LORDEVOCommonCodes
                 intEdays = Weekday(dteEndDate, DayOfWeek.Monday);
 
                 // Number of service days in a week, for example settings 1 and 5 give 5.
-                intFullDays = System.Convert.ToInt32(intDayServiceEnd) - System.Convert.ToInt32(intDayService) + 1;
+                intFullDays = intDayServiceEnd - intDayService + 1;
                 // Calendar days strictly between the dates, for example Monday to Thursday gives 3
                 // - 1 = 2.
                 intBusinessDay = dteEndDate.Date.Subtract(dteStartDate).Days - 1;

@@ -629,8 +629,8 @@ namespace SelteRex.Forms
                     dueDate = objDicActionInfo["end_date"].ToString();
                 }
                string strSubject = cCommonFunctions.IsString(Convert.ToString(objDicActionInfo["text"]));
-               NewTicketOutlook(Convert.ToInt32(intPhaseId), intProject, intResponsibleID, intExtraValue, importance,
-                   Convert.ToInt32(intLaneID),  intSeq, responsible, strSubject,
+               NewTicketOutlook(intPhaseId, intProject, intResponsibleID, intExtraValue, importance,
+                   intLaneID,  intSeq, responsible, strSubject,
                    string.IsNullOrEmpty(startDate) ? new DateTime(4501, 1, 1) : Convert.ToDateTime(startDate),
                    string.IsNullOrEmpty(dueDate) ? new DateTime(4501, 1, 1) : Convert.ToDateTime(dueDate));
 
