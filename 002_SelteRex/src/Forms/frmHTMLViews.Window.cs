@@ -43,12 +43,12 @@ namespace SelteRex.Forms
           {
             LoaderShow();
           }
-          webKanban.Visible = true;
           if (webKanban.IsDisposed)
           {
             // Rebuilds the browser control when it has been disposed.
             InitialiseWebRENTERA();
           }
+          webKanban.Visible = true;
 
           // Pumps the message loop until the current load finishes, so Navigate is only issued
           // once the control is idle; this blocks here for as long as the page stays busy.
