@@ -164,7 +164,7 @@ namespace LORDEVOSetup
                         string strVersion = sNDPKeyName[i].Replace("v", "");
 
                         //On France machine "." is not supported so need to get decimal seperator [use current in machine.]
-                        strVersion = strVersion.Replace(GetDecimalFormat(), ".");
+                        strVersion = strVersion.Replace(".", GetDecimalFormat());
                         // A key name such as v2.0.50727 has more than one dot and cannot parse, so
                         // it falls to 0.0 below; v4 becomes 4 and passes.
                         dVersion[i] = Convert.ToDouble(strVersion);

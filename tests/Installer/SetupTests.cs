@@ -1,6 +1,8 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
+using System.Threading;
 using LORDEVO.Tests.Common;
 using LORDEVOSetup;
 using Microsoft.Win32;
@@ -23,6 +25,21 @@ namespace LORDEVO.Tests.Installer
             // Mono's registry has no .NET key: a key that can't be read counts as installed.
             Assert.Null(Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP"));
             Assert.True(frmForm.IsFramworkInstalled());
+            // Where the comma is the decimal mark and the dot groups digits, .NET 3.5 alone is too old.
+            CultureInfo objCulture = Thread.CurrentThread.CurrentCulture, objUICulture = Thread.CurrentThread.CurrentUICulture;
+            try
+            {
+                Registry.LocalMachine.CreateSubKey(@"SOFTWARE\Microsoft\NET Framework Setup\NDP\v3.5").Close();
+                // Mono's Application.CurrentCulture is the UI culture.
+                Thread.CurrentThread.CurrentCulture = Thread.CurrentThread.CurrentUICulture = new CultureInfo("de-DE");
+                Assert.False(frmForm.IsFramworkInstalled());
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = objCulture;
+                Thread.CurrentThread.CurrentUICulture = objUICulture;
+                Registry.LocalMachine.DeleteSubKeyTree(@"SOFTWARE\Microsoft\NET Framework Setup");
+            }
 
             typeof(frmSetup).GetMethod("GetFilesToWrite", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(frmForm, new object[] { strPath });
 
