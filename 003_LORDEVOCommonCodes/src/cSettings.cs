@@ -667,6 +667,7 @@ namespace LORDEVOCommonCodes
                                     splash.Close();
                                     cCommonFunctions.ShowMessageBox("Folder HelpDesk is not able to create database, please check your permission on SQL Server and try again.", MessageBoxButtons.OK);
                                     blnCreated = false;
+                                    connectionpath = "";
                                 }
 
                             }

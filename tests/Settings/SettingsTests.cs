@@ -294,5 +294,34 @@ namespace LORDEVO.Tests.Settings
                 Assert.Equal(0, objProcess.ExitCode);
             }
         }
+
+        /// <summary>
+        /// The settings program's start on a new help desk: an SQL Server database that can't be
+        /// created is not written to DBConnection.txt, and the program ends.
+        /// </summary>
+        [Fact]
+        public void AnSqlDatabaseThatCannotBeCreatedIsNotRecorded()
+        {
+            string strBin = AppDomain.CurrentDomain.BaseDirectory;
+            string strNetworkPath = TestPlace.NewFolder();
+            File.Copy(Path.Combine(strBin, "LORDEVOSynch.exe"), Path.Combine(strNetworkPath, "LORDEVOSynch.exe"));
+            // A store of its own whose help-desk folder names the new network folder.
+            string strStore = TestPlace.NewFolder();
+            string strHidden = Path.Combine(strStore, "Outlook", "Inbox", "HelpDesk", ".hidden");
+            Directory.CreateDirectory(strHidden);
+            File.WriteAllText(Path.Combine(strHidden, new string('0', 39) + "1.xml"), "<Item><MessageClass>IPM.Note.CB.Config</MessageClass><Subject>PFHelpDesk Settings object</Subject><UserProperties><UserProperty Name=\"PFHDNWPATH\" Type=\"olText\">" + strNetworkPath + "</UserProperty></UserProperties></Item>");
+            using (ProgramRun objRun = new ProgramRun(Path.Combine(strBin, "LORDEVOSettings.exe"), "", "OUTLOOK_STUB_STORE=" + strStore, "HOME=" + TestPlace.NewFolder()))
+            {
+                ProgramRun.Window objForm = objRun.WaitForWindow("Folder HelpDesk", "SQL Server");
+                ProgramRun.Click(objForm, "SQL Server");
+                // The server's box comes after the choice of a new or an existing database.
+                Process.Start(new ProcessStartInfo("xdotool", "key Tab Tab type sqlhost.invalid") { UseShellExecute = false }).WaitForExit();
+                ProgramRun.Click(objForm, "LNGSQLISECURITY");
+                ProgramRun.Click(objForm, "LNGOK");
+                Assert.True(ProgramRun.ClickUntilGone(objRun.WaitForWindow("Folder HelpDesk", "OK"), "OK"));
+                Assert.True(objRun.objProcess.WaitForExit(60000));
+            }
+            Assert.False(File.Exists(Path.Combine(strNetworkPath, "DBConnection.txt")));
+        }
     }
 }
