@@ -260,9 +260,10 @@ namespace LORDEVOCommonCodes
                     {
                         IsLORDEVOFolder = objLORDEVOOcode.IsLORDEVOOutlookFolder(oufLORDEVO, out networkpath, false, true);
 
-                        if (objLORDEVOOutlookFolder != null)
+                        if (IsLORDEVOFolder)
                         {
-                            objLORDEVOOutlookFolder.NetworkPath = networkpath;
+                            cCommonVariables.oufRoot = oufLORDEVO;
+                            SetLORDEVOOutlookFolder(networkpath);
                         }
 
                         if (!IsLORDEVOFolder)

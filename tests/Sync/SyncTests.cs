@@ -455,6 +455,22 @@ namespace LORDEVO.Tests.Sync
             cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder = oufRoot;
             objSettings.SetLORDEVOOutlookFolder(false);
             cCommonFunctions.OutlookApp.ActiveExplorer().CurrentFolder = cCommonFunctions.OutlookApp.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox);
+            // With the Inbox open, the person picks the help-desk folder, and that is recorded too.
+            objSettings.objLORDEVOOutlookFolder.EntrryID = "";
+            using (System.Windows.Forms.Timer timPick = new System.Windows.Forms.Timer { Interval = 300 })
+            {
+                timPick.Tick += (objSender, objArgs) =>
+                {
+                    foreach (Form frmPicker in Application.OpenForms.Cast<Form>().Where(frmOpen => frmOpen.GetType().Name == "FolderPickerForm").ToList())
+                    {
+                        ((ListBox)frmPicker.GetType().GetField("lstFolders", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(frmPicker)).SelectedItem = oufRoot.FolderPath;
+                        frmPicker.DialogResult = DialogResult.OK;
+                    }
+                };
+                timPick.Start();
+                objSettings.SetLORDEVOOutlookFolder(false);
+            }
+            Assert.Equal(oufRoot.EntryID, objSettings.objLORDEVOOutlookFolder.EntrryID);
 
             using (ProgramRun objRun = new ProgramRun(Path.Combine(strNetworkPath, "LORDEVOSynch.exe"), "OpenTicket " + objTicket.TicketID, "MONO_PATH=" + strBin))
             {
