@@ -180,7 +180,7 @@ namespace LORDEVOCommonCodes
                         } 
                     }
                     //To Check Items Exit In Database & Delete If The Are No Longer Exit In Dictionary
-                    if (objDataCaller != null)
+                    if (objDataCallers.DicList != null)
                     {
                         foreach (string varKey in objDataCallers.DicList.Keys)
                         {

@@ -291,9 +291,7 @@ namespace LORDEVOCommonCodes
                         }
                     }
 
-                    // objProblemIn is non-null only if at least one entry was processed. An empty
-                    // list therefore deletes nothing, rather than wiping every stored type.
-                    if (objProblemIn != null)
+                    if (ExistingRecords.DicList != null)
                     {
                         foreach (string strKey in ExistingRecords.DicList.Keys)
                         {

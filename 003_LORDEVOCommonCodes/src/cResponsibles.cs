@@ -171,7 +171,7 @@ namespace LORDEVOCommonCodes
                         }
                     }
 
-                    if (objResponsibleIn != null)
+                    if (ExistingRecords.DicList != null)
                     {
                         foreach (string strKey in ExistingRecords.DicList.Keys)
                         {

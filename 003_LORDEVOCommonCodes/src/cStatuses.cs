@@ -125,7 +125,7 @@ namespace LORDEVOCommonCodes
                     }
 
                     // Delete those in the database but not in this.DicList
-                    if (objStatus != null)
+                    if (objDBStatuses.DicList != null)
                     {
                         foreach (string strstatus in objDBStatuses.DicList.Keys)
                         {

@@ -57,6 +57,24 @@ namespace LORDEVO.Tests.Common
             new cUpgrade().CheckUpgrade(ref blnUpgraded, ref strVersion);
             Assert.False(blnUpgraded);
             Assert.True(objData.VerifyDataBase());
+
+            // Saved with every caller, responsible, status and problem type removed, none stays stored.
+            objData.AddEditResponsible(new cResponsible { FullName = "Bob Tech" });
+            objData.AddEditStatus(new cStatus { Status = "Open", Sequence = 1 });
+            objData.AddEditProblemType(new cProblemType { ProblemDescription = "Printer", ProblemCategory = "Hardware" });
+            cSettings objSettings = cCommonVariables.objCommonSettings;
+            objSettings.GetSettings(false, false, true);
+            Assert.Single(objSettings.Callers.DicList);
+            objSettings.Callers.DicList.Clear();
+            objSettings.Responsibles.DicList.Clear();
+            objSettings.objStatuses.DicList.Clear();
+            objSettings.objProblemTypes.DicList.Clear();
+            objSettings.SaveSettings(false);
+            objSettings.GetSettings(false, false, true);
+            Assert.Empty(objSettings.Callers.DicList);
+            Assert.Empty(objSettings.Responsibles.DicList);
+            Assert.Empty(objSettings.objStatuses.DicList);
+            Assert.Empty(objSettings.objProblemTypes.DicList);
         }
 
         /// <summary>A closed ticket's open minutes count only the service days, here Wednesday to Friday.</summary>
