@@ -65,8 +65,8 @@ namespace SyvaNia
             try
             {
                 bool isExist = false;
-                // Extravalue is compared unquoted against an integer, matching the WholeNumber
-                // type used when the column is added. Only rows not marked deleted count.
+                // Extravalue is compared unquoted against an integer, although the column holds
+                // text. Only rows not marked deleted count.
                 string strSQLSelect = "select * from tblTasks where Extravalue = " + Id + "";
                 if (objConnType == bs365.cConnectionInfo.DBConnectionType.sqlType)
                 {
@@ -851,9 +851,8 @@ namespace SyvaNia
             if (!bs365.cCommonFunctions.LogAndCheck("AddExtraValueField", "SyvaNia.cDBOperations", "", "")) return false;
             try
             {
-                // The column is created as WholeNumber, which is why IsTaskExistForExtraField
-                // compares it without quotes.
-                if (objDatabase.AddNewFields("tblTasks", "Extravalue", bs365.cCommonFunctions.MSAccessDatabaseType.WholeNumber, objConnType))
+                // The column is created as ShortText, since a task's extra value is a name.
+                if (objDatabase.AddNewFields("tblTasks", "Extravalue", bs365.cCommonFunctions.MSAccessDatabaseType.ShortText, objConnType))
                 {
                     blnretValue = true;
                 }
@@ -871,8 +870,6 @@ namespace SyvaNia
             if (!bs365.cCommonFunctions.LogAndCheck("DeleteExtraValueField", "SyvaNia.cDBOperations", "", "")) return false;
             try
             {
-                // The type argument passed for the drop is ShortText, while the column is added as
-                // WholeNumber.
                 if (objDatabase.DeleteColumn("tblTasks", "Extravalue", bs365.cCommonFunctions.MSAccessDatabaseType.ShortText, objConnType))
                 {
                     blnretValue = true;

@@ -76,6 +76,14 @@ namespace LORDEVO.Tests.SyvaNiaTests
 
             Assert.True(objStore.DeleteTask(objDicTasks[objAdded.TaskId]));
             Assert.True(objStore.GetLatestTasks(DateTime.Now.AddDays(-1), true)[objAdded.TaskId].IsDeleted);
+
+            // With the callers as the board's extra field, a task keeps its caller's name.
+            RENTERAStatic.objRENTERASettings.ExtraFieldName = "Callers";
+            objStore.EnableExtraField();
+            cTaskProperties objWithCaller = NewTask(0);
+            objWithCaller.ExtraValue = "Ann Caller";
+            objWithCaller = objStore.AddEditTask(objWithCaller, strFolder);
+            Assert.Equal("Ann Caller", objStore.GetLatestTasks(DateTime.Now.AddDays(-1), true)[objWithCaller.TaskId].ExtraValue);
         }
 
         [Fact]
