@@ -467,7 +467,9 @@ namespace LORDEVOSettings
                 try //COM
                 {
                     string ClientToolGUID = "13FE32AD-4BF8-495f-AB4D-6C61BD463EA4";
-                    typeSelteRexVersion_PROD = Type.GetTypeFromCLSID(new Guid(ClientToolGUID));
+                    // Only a registered class is asked for: where it is not registered, the null type
+                    // fails at once into the fallback below (without COM, Mono ends the process instead).
+                    typeSelteRexVersion_PROD = Microsoft.Win32.Registry.ClassesRoot.OpenSubKey(@"CLSID\{" + ClientToolGUID + "}") != null ? Type.GetTypeFromCLSID(new Guid(ClientToolGUID)) : null;
                     objSelteRexVersion_PROD = Activator.CreateInstance(typeSelteRexVersion_PROD);
                     // Only the created instance is needed after this point.
                     typeSelteRexVersion_PROD = null;
